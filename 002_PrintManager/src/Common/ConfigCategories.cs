@@ -1,0 +1,19 @@
+namespace PrintManager.Common
+{
+    /// <summary>
+    /// WebPortal is pinned at 100; the others run 0 to 8 implicitly, so new members inserted before
+    /// it shift those values.
+    /// </summary>
+    public enum ConfigCategories
+    {
+        None,
+        UserRefesh,
+        AdminNotify,
+        Confirmation,
+        CustomUserFields,
+        CustomUserFieldNames,
+        XMLImport,
+        Privacy,
+        WebPortal = 100
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrintManager.Common
+{
+    /// <summary>
+    /// Reset is 0 and is the default when no option is set.
+    /// </summary>
+    public enum MembershipChangeOption
+    {
+        Reset,
+        Keep
+    }
+}
