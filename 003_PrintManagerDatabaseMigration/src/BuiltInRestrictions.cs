@@ -27,14 +27,14 @@ namespace PrintManager.DatabaseMigration
         /// </summary>
         void CreateBuiltInRestrictions(IDbConnection conn, IDbTransaction tran)
         {
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.JobSizeRegex, Resources.DB_JobSizeMessage);
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.TitleRegex, Resources.DB_TitleMessage);
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PageSizeRegex, Resources.DB_PageSizeMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.JobSize, Resources.DB_JobSizeMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Title, Resources.DB_TitleMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PageSize, Resources.DB_PageSizeMessage);
             AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PageCount, Resources.DB_PageCountMessage);
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.JobCostLimit, Resources.DB_JobCostMessage);
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Duplicates, Resources.DB_DuplicateMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.JobCost, Resources.DB_JobCostMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Duplicate, Resources.DB_DuplicateMessage);
             AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Duplex, Resources.DB_DuplexMessage);
-            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.DayTime, Resources.DB_DayTimeMessage);
+            AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.DayTimes, Resources.DB_DayTimeMessage);
             AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Copies, Resources.DB_CopiesMessage);
             AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Color, Resources.DB_ColorMessage);
             AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.BlackAndWhite, Resources.DB_BlackAndWhiteMessage);

@@ -46,17 +46,17 @@ namespace PrintManager.DatabaseMigration
             this.SetConfiguration("SERVER_NO_JOB_TIMER", ConfigCategories.Server, 240);
 
             // A null value inserts the row with empty Data, so the key exists for later updates.
-            this.SetConfiguration("AD_FIELD_01", ConfigCategories.Security, null);
-            this.SetConfiguration("AD_FIELD_02", ConfigCategories.Security, null);
-            this.SetConfiguration("AD_FIELD_03", ConfigCategories.Security, null);
-            this.SetConfiguration("AD_FIELD_04", ConfigCategories.Security, null);
-            this.SetConfiguration("AD_FIELD_05", ConfigCategories.Security, null);
+            this.SetConfiguration("AD_FIELD_01", ConfigCategories.CustomUserFields, null);
+            this.SetConfiguration("AD_FIELD_02", ConfigCategories.CustomUserFields, null);
+            this.SetConfiguration("AD_FIELD_03", ConfigCategories.CustomUserFields, null);
+            this.SetConfiguration("AD_FIELD_04", ConfigCategories.CustomUserFields, null);
+            this.SetConfiguration("AD_FIELD_05", ConfigCategories.CustomUserFields, null);
 
-            this.SetConfiguration("AD_FIELD_NAME_01", ConfigCategories.Active_Directory, null);
-            this.SetConfiguration("AD_FIELD_NAME_02", ConfigCategories.Active_Directory, null);
-            this.SetConfiguration("AD_FIELD_NAME_03", ConfigCategories.Active_Directory, null);
-            this.SetConfiguration("AD_FIELD_NAME_04", ConfigCategories.Active_Directory, null);
-            this.SetConfiguration("AD_FIELD_NAME_05", ConfigCategories.Active_Directory, null);
+            this.SetConfiguration("AD_FIELD_NAME_01", ConfigCategories.CustomUserFieldNames, null);
+            this.SetConfiguration("AD_FIELD_NAME_02", ConfigCategories.CustomUserFieldNames, null);
+            this.SetConfiguration("AD_FIELD_NAME_03", ConfigCategories.CustomUserFieldNames, null);
+            this.SetConfiguration("AD_FIELD_NAME_04", ConfigCategories.CustomUserFieldNames, null);
+            this.SetConfiguration("AD_FIELD_NAME_05", ConfigCategories.CustomUserFieldNames, null);
 
             // The three JM_ keys differ only by OEM; both branches must set all three so the table
             // stays complete.

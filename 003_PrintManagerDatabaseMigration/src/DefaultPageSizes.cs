@@ -27,7 +27,7 @@ namespace PrintManager.DatabaseMigration
         {
             // The default row holds the fallback costs, mono 0.05 and colour 0.1 per page, and is
             // written before the named sizes.
-            AddPageSize(conn, tran, new PageSize("", 0, 0, DefaultMonoCost, DefaultColorCost) {Type = PageSizeType.Default});
+            AddPageSize(conn, tran, new PageSize("", 0, 0, DefaultMonoCost, DefaultColorCost) {Type = PageSizeType.BuiltIn});
         }
 
 

@@ -47,12 +47,12 @@ END
                 DefaultMonoCostPerPage = 0.05,
                 DefaultColorCostPerPage = 0.10,
                 DefaultBalanceID = BalanceID,
-                PrinterType = PrinterType.GenericUniversalPrinter,
-                CostMethod = PrinterCostSettings.None
+                PrinterType = PrinterType.CostProfile,
+                CostMethod = PrinterCostSettings.PerPage
             }, tran);
 
             // create a global default pull printer profile in case one is configured
-            if (this.IsJetmobile())
+            if (this.IsLorrobex())
             {
                 // The same insert runs again for the pull printer type and gets its own existence
                 // check.
@@ -62,8 +62,8 @@ END
                     DefaultMonoCostPerPage = 0.05,
                     DefaultColorCostPerPage = 0.10,
                     DefaultBalanceID = BalanceID,
-                    PrinterType = PrinterType.GenericPullUniversalPrinter,
-                    CostMethod = PrinterCostSettings.None
+                    PrinterType = PrinterType.PullPrint,
+                    CostMethod = PrinterCostSettings.PerPage
                 }, tran);
             }
         }

@@ -56,7 +56,7 @@ EXEC @BUILTINADMIN = InsertNewUser @Name,@BuiltInDomainID,NULL
 Update Users Set [AdminLevel] = @AdminLevel, [UseCustomPassword] = 1 WHERE UserID=@BUILTINADMIN
 ";
 
-            conn.Execute(createBuilintAdmin, new {Name = Properties.Resources.DB_RootUser, AdminLevel = AdminLevel.Root, BuiltInDomainID }, tran);
+            conn.Execute(createBuilintAdmin, new {Name = Properties.Resources.DB_RootUser, AdminLevel = AdminLevel.Administrator, BuiltInDomainID }, tran);
         }
         
         private void CreateLocalGrouping(IDbConnection conn, IDbTransaction tran)
@@ -70,7 +70,7 @@ Select @BUILTINGROUP;
 ";
             // The procedure's return value is selected so Dapper can read it; FirstOrDefault
             // yields 0 when there is no row.
-            BuiltInLocalGroupID = conn.Query<int>(createBuiltinGroup, new { GroupName = Properties.Resources.DB_LocalUsers, BuiltInDomainID, GroupType = GroupType.Group }, tran, true).FirstOrDefault();
+            BuiltInLocalGroupID = conn.Query<int>(createBuiltinGroup, new { GroupName = Properties.Resources.DB_LocalUsers, BuiltInDomainID, GroupType = GroupType.Local }, tran, true).FirstOrDefault();
         }
 
 

@@ -85,17 +85,17 @@ INSERT INTO [Configuration]
         public static bool IsLorrobex(this Migration mig)
         {
             // Returns false when the migration runs without a PMMigrationContext.
-            return mig.ApplicationContext is PMMigrationRunner.PMMigrationContext context && context.OEM.IsJMOEM;
+            return PMMigrationRunner.ApplicationContext is PMMigrationRunner.PMMigrationContext context && context.OEM.IsJMOEM;
         }
         public static string Catalog(this Migration mig)
         {
-            if (mig.ApplicationContext is PMMigrationRunner.PMMigrationContext context)
+            if (PMMigrationRunner.ApplicationContext is PMMigrationRunner.PMMigrationContext context)
                 return context.Connection.Catalog;
             return null;
         }
         public static string Server(this Migration mig)
         {
-            if (mig.ApplicationContext is PMMigrationRunner.PMMigrationContext context)
+            if (PMMigrationRunner.ApplicationContext is PMMigrationRunner.PMMigrationContext context)
                 return context.Connection.Server;
             return null;
         }

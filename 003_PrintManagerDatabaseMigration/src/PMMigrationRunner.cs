@@ -1,9 +1,14 @@
 using Dapper;
 using FluentMigrator;
 using FluentMigrator.Runner;
-using FluentMigrator.Runner.Announcers;
+using FluentMigrator.Runner.Generators.SqlServer;
 using FluentMigrator.Runner.Initialization;
+using FluentMigrator.Runner.Processors;
 using FluentMigrator.Runner.Processors.SqlServer;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 using PrintManager.Common;
 using System;
 using System.Data.SqlClient;
@@ -443,34 +448,55 @@ Alter Database {QuoteName(appContext.Connection.Catalog)} SET AUTO_CLOSE OFF WIT
         /// <summary>
         /// Builds a fresh runner for each call. With a profile, FluentMigrator runs only that
         /// profile's migrations in addition to the version target. Timeout 0 removes the command
-        /// time limit so long migrations are not cut off.
+        /// time limit so long migrations are not cut off. Without a connection string the runner
+        /// works connectionless: it builds every expression and loads every script, and runs none.
         /// </summary>
-        private void Migrate(Action<IMigrationRunner> runnerAction, string connectionString, string profile = null)
+        internal void Migrate(Action<IMigrationRunner> runnerAction, string connectionString, string profile = null)
         {
             var options = new MigrationOptions {PreviewOnly = false, Timeout = 0};
 
-            var sqlserver2005ProcessorFactory = new SqlServer2005ProcessorFactory();
             var migrationAssembly = Assembly.GetAssembly(GetType());
-            // The announcer writes to a no-op delegate, so migration progress is discarded.
-            var announcer = new TextWriterAnnouncer(s => { });
-
-            var context = new RunnerContext(announcer)
-            {
-                Profile = profile
-            };
             // Migrations read the OEM flag and connection details through ApplicationContext, so
             // this has to be a PMMigrationContext.
-            context.ApplicationContext = appContext;
+            ApplicationContext = appContext;
 
-            var processor = sqlserver2005ProcessorFactory.Create(connectionString, announcer, options);
-            var runner = new MigrationRunner(migrationAssembly, context, processor);
-            runnerAction.Invoke(runner);
+            // No logging provider is added, so migration progress is discarded.
+            using (var services = new ServiceCollection()
+                .AddFluentMigratorCore()
+                .ConfigureRunner(rb => rb.AddSqlServer2005().WithGlobalConnectionString(connectionString).ScanIn(migrationAssembly).For.All())
+                .Replace(ServiceDescriptor.Scoped<IMigrationProcessor, SqlClientProcessor>())
+                .Configure<RunnerOptions>(opt => { opt.Profile = profile; opt.NoConnection = connectionString == null; })
+                .Configure<ProcessorOptions>(opt => { opt.PreviewOnly = options.PreviewOnly; opt.Timeout = TimeSpan.FromSeconds(options.Timeout.Value); })
+                .BuildServiceProvider(false))
+            using (var scope = services.CreateScope())
+            {
+                runnerAction.Invoke(scope.ServiceProvider.GetRequiredService<IMigrationRunner>());
+            }
+        }
+
+        /// <summary>
+        /// The context the running migrations reach through MigrationExtensions.
+        /// </summary>
+        internal static object ApplicationContext { get; private set; }
+
+        /// <summary>
+        /// FluentMigrator's SQL Server processor on System.Data.SqlClient, the client the rest of
+        /// this program uses, so an SQL error raised inside a migration arrives as the SqlException
+        /// that SimplifySqlError maps.
+        /// </summary>
+        private class SqlClientProcessor : SqlServerProcessor
+        {
+            public SqlClientProcessor(ILogger<SqlClientProcessor> logger, SqlServer2005Quoter quoter, SqlServer2005Generator generator,
+                IOptionsSnapshot<ProcessorOptions> options, IConnectionStringAccessor connectionStringAccessor, IServiceProvider serviceProvider)
+                : base(new[] { "SqlServer2005", "SqlServer" }, SqlClientFactory.Instance, generator, quoter, logger, options, connectionStringAccessor, serviceProvider)
+            {
+            }
         }
 
         private class MigrationOptions : IMigrationProcessorOptions
         {
             public bool PreviewOnly { get; set; }
-            public int Timeout { get; set; }
+            public int? Timeout { get; set; }
             public string ProviderSwitches { get; set; }
         }
         internal class PMMigrationContext

@@ -27,11 +27,11 @@ namespace PrintManager.DatabaseMigration
             if ((args.Length == 0) || (string.CompareOrdinal(args[0], @"-up") == 0))
             {
 
-                if (ret == PMMigrationRunner.DatabaseUpgradeResult.NoError)
+                if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                 {
                     ret = mf.Upgrade(out sMessage, (targetVersion == 0) ? (int?) null : targetVersion);
 
-                    if (ret == PMMigrationRunner.DatabaseUpgradeResult.NoError)
+                    if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                     {
                         Console.WriteLine(@"Database Updated...");
                     }
@@ -49,9 +49,9 @@ namespace PrintManager.DatabaseMigration
                 {
                     Exception ex = null;
                 
-                    if (ret == PMMigrationRunner.DatabaseUpgradeResult.NoError)
+                    if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                     {
-                        if ((ret = mf.RevertTo(targetVersion, out ex)) == PMMigrationRunner.DatabaseUpgradeResult.NoError)
+                        if ((ret = mf.RevertTo(targetVersion, out ex)) == PMMigrationRunner.DatabaseUpgradeResult.Success)
                         {
                             Console.WriteLine(@"Database Reverted...");
                         }

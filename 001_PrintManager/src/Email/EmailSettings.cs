@@ -12,6 +12,6 @@ namespace PrintManager.Email
         public String UserName { get; set; }
         public String Password { get; set; }
         public String FromAddress { get; set; }
-        public TlsEnabled Tls { get; set; }
+        public Common.EmailTLSOption Tls { get; set; }
     }
 }

@@ -1,10 +1,7 @@
 using System.Data.SqlClient;
 using System.ServiceModel.Security;
 using Dapper;
-using PrintManager.Auth;
 using PrintManager.Crypt;
-using PrintManager.Data;
-using PrintManager.Exceptions;
 using PrintManager.Licensing;
 using System;
 using NLog;
@@ -54,7 +51,7 @@ namespace PrintManager.Email
                         using (System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient(settings.Server, settings.Port))
                         {
                             smtp.Credentials = new System.Net.NetworkCredential(settings.UserName, settings.Password);
-                            smtp.EnableSsl = (settings.Tls == TlsEnabled.Prefer || settings.Tls == TlsEnabled.Require);
+                            smtp.EnableSsl = (settings.Tls == Common.EmailTLSOption.Prefer || settings.Tls == Common.EmailTLSOption.Require);
                             smtp.Send(mailMessage);
                             return true;
                         }

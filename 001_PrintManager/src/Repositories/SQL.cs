@@ -8,7 +8,7 @@ namespace PrintManager.Repositories
     {
         public static readonly string connectionString = CreateConnectionString();
 
-        const string RegistryPath = @"SOFTWARE\Print Manager\Print Manager Plus";
+        internal const string RegistryPath = @"SOFTWARE\Print Manager\Print Manager Plus";
 
         [Obsolete]
         private static string CreateConnectionString()

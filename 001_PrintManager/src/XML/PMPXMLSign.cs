@@ -47,7 +47,8 @@ namespace PrintManager.XML
                 
             PMPSecurity pmpsec = new PMPSecurity();
             string signature;
-            pmpsec.GenerateXMLSignature(relevantBytes, msg, PMPSecurity.PMP_SIGN_TYPE.Licensed, out signature);
+            if (!pmpsec.GenerateXMLSignature(relevantBytes, msg, PMPSecurity.PMP_SIGN_TYPE.Licensed, out signature))
+                return false;
 
             doc.DocumentElement.SetAttribute(PMPSecurity.PMP_SIGN_TYPE.Licensed.ToString(), signature);
             

@@ -14,6 +14,9 @@ namespace PrintManager.Common
         CustomUserFieldNames,
         XMLImport,
         Privacy,
+        Service,
+        Agent,
+        Server,
         WebPortal = 100
     }
 }

@@ -12,6 +12,11 @@ namespace PrintManager.Common
         CramMD5,
         CramSHA1,
         XOAuth2,
-        NTLM
+        NTLM,
+        Mapi,
+        TLSSSL10,
+        TLSSSL11,
+        PlainText,
+        Anonymous
     }
 }

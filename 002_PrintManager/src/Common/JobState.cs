@@ -30,5 +30,11 @@ namespace PrintManager.Common
         ScheduledRelease = 8,
         [XmlEnum("9")]
         Expired = 9,
+        [XmlEnum("10")]
+        Rejected = 10,
+        [XmlEnum("11")]
+        NotApplicable = 11,
+        [XmlEnum("12")]
+        ChargeQueued = 12,
     }
 }

@@ -7,6 +7,9 @@ namespace PrintManager.Common
     {
         Matches,
         StartsWith,
-        Contains
+        Contains,
+        ExcludeByDriver,
+        ExcludeByDisplayName,
+        ExcludeByPort
     }
 }

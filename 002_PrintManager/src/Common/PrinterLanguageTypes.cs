@@ -136,7 +136,7 @@ namespace PrintManager.Common
         /// <summary>
         /// The highest values are recent additions; append any new language after WindowsPageCount.
         /// </summary>
-        [LocalizedDescription("PrinterLanguageType_JetmobileXML", typeof(Properties.Common))]
+        [LocalizedDescription("PrinterLanguageType_LorrobexXML", typeof(Properties.Common))]
         JetmobileXML = 46,
 
         /// <summary>

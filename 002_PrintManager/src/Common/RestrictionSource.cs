@@ -46,5 +46,7 @@ namespace PrintManager.Common
         [XmlEnum("8")]
         [LocalizedDescription("RestrictionSource_Client", typeof(Properties.Common))]
         Client = 8,
+
+        Mapi = 9,
     }
 }

@@ -32,7 +32,7 @@ namespace PrintManager.Crypt
         {
             _sha1 = custom_sha1 ?? new SHA1CryptoServiceProvider();
             _sha256 = custom_sha256 ?? new SHA256CryptoServiceProvider();
-            _aesProvider = new AesCryptoServiceProvider();
+            _aesProvider = custom_rijndael as AesCryptoServiceProvider ?? new AesCryptoServiceProvider();
         }
 
         internal static PMP_HASH_TYPE GetHashType(ref String hash, Boolean stripPrefix = false)
@@ -225,7 +225,7 @@ namespace PrintManager.Crypt
         internal Boolean GenerateXMLSignature(Byte[] releventBytes, String salt, PMP_SIGN_TYPE type,
             out String signature)
         {
-            if (type == PMP_SIGN_TYPE.PM_XML_1)
+            if (type == PMP_SIGN_TYPE.PM_XML_1 || type == PMP_SIGN_TYPE.Licensed)
             {
                 String rand = GenerateSalt(SALT_BYTES);
 
@@ -252,7 +252,7 @@ namespace PrintManager.Crypt
 
         internal Boolean VerifyXMLSignature(Byte[] releventBytes, String storedhash, String salt, PMP_SIGN_TYPE type)
         {
-            if (type == PMP_SIGN_TYPE.PM_XML_1)
+            if (type == PMP_SIGN_TYPE.PM_XML_1 || type == PMP_SIGN_TYPE.Licensed)
             {
                 String preSalt = storedhash.Substring(0, SALT_BYTES);
                 String postSalt = storedhash.Substring(storedhash.Length - SALT_BYTES, SALT_BYTES);
@@ -476,7 +476,8 @@ namespace PrintManager.Crypt
 
         internal enum PMP_SIGN_TYPE
         {
-            PM_XML_1
+            PM_XML_1,
+            Licensed
         }
 
         private Boolean Hasher(Byte[] tobehashed, out String output, HashAlgorithm algorithm)

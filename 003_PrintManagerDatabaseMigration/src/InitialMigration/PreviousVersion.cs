@@ -22,9 +22,9 @@ namespace PrintManager.DatabaseMigration.InitialMigration
         {
             // Without the custom context the read is skipped; with no stats row the stored value
             // is null.
-            if (ApplicationContext is PMMigrationRunner.PMMigrationContext)
+            if (PMMigrationRunner.ApplicationContext is PMMigrationRunner.PMMigrationContext)
             {
-                (ApplicationContext as PMMigrationRunner.PMMigrationContext).PreviousVersion = conn.Query<int?>(
+                (PMMigrationRunner.ApplicationContext as PMMigrationRunner.PMMigrationContext).PreviousVersion = conn.Query<int?>(
                         "Select Top 1 [LastVersion] FROM _DB_STATS ", null, tran)
                     .FirstOrDefault();
             }

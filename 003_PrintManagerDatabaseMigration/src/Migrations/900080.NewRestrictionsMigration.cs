@@ -20,9 +20,9 @@ namespace PrintManager.DatabaseMigration.Migrations
             this.Delete.Column("PrinterInError").FromTable("Jobs");
             // The restrictions are removed after their job columns have already been dropped, the
             // reverse of the order in Up.
-            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.CollatedPagesFromNonPCLJobs);
-            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.PrintTimeFitAvailableTime);
-            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.PrinterErrorState);
+            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.Collate);
+            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.EstimatedTimeToPrint);
+            BuiltInRestrictions.RemoveBuiltInRestriction(this, RestrictionType.PrinterError);
     
         }
 
@@ -42,9 +42,9 @@ namespace PrintManager.DatabaseMigration.Migrations
 
                 // Every restriction is added with the flags true and false and the Pending job
                 // state, together with its default message from the resources.
-                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.CollatedPagesFromNonPCLJobs, PrintManager.DatabaseMigration.Properties.Resources.DB_CollateMessage, true, false, JobState.Pending);
-                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PrintTimeFitAvailableTime, PrintManager.DatabaseMigration.Properties.Resources.DB_ETPMessage, true, false, JobState.Pending);
-                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PrinterErrorState, PrintManager.DatabaseMigration.Properties.Resources.DB_PrinterErrorMessage, true, false, JobState.Pending);
+                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.Collate, PrintManager.DatabaseMigration.Properties.Resources.DB_CollateMessage, true, false, JobState.Pending);
+                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.EstimatedTimeToPrint, PrintManager.DatabaseMigration.Properties.Resources.DB_ETPMessage, true, false, JobState.Pending);
+                BuiltInRestrictions.AddBuiltInRestrictionAndDefaultMessage(conn, tran, RestrictionType.PrinterError, PrintManager.DatabaseMigration.Properties.Resources.DB_PrinterErrorMessage, true, false, JobState.Pending);
 
             });
             // Only one table per session can have identity insert on, so it is switched off again

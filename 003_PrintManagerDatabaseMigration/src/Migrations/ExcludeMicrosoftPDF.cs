@@ -21,7 +21,7 @@ namespace PrintManager.DatabaseMigration.Migrations
 		/// </summary>
 		void CreateMSPDFPrinterExclusion( IDbConnection conn, IDbTransaction tran )
 		{
-			PrinterExclusions.AddPrinterExclusion( conn, tran, "Microsoft Print to PDF", PrinterExclusionMethod.Exclude);
+			PrinterExclusions.AddPrinterExclusion( conn, tran, "Microsoft Print to PDF", PrinterExclusionMethod.ExcludeByDisplayName);
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace PrintManager.DatabaseMigration.Migrations
         public override void Down()
         {
             //Add the OU Type
-            Alter.Table("GroupOUs").AddColumn("Type").AsInt32().NotNullable().WithDefaultValue((int)GroupType.ADSecurityGroup);
+            Alter.Table("GroupOUs").AddColumn("Type").AsInt32().NotNullable().WithDefaultValue((int)GroupType.ADGroup);
 
             //Update the Group Type to the correct type.
             Execute.WithConnection((IDbConnection conn, IDbTransaction tran) =>
@@ -26,11 +26,11 @@ Update GroupOUs SET GroupOUs.[Type] = @ADGroup FROM GroupOUs INNER JOIN Domains 
                 conn.Execute(sql, new
                 {
                     ADOU = (int)GroupType.ADOU,
-                    Local = (int)GroupType.LocalGroup,
-                    ADGroup = (int)GroupType.ADSecurityGroup,
-                    BuiltIn = (int)DomainTypes.BuiltIn,
-                    ActiveDirectory = (int)DomainTypes.ActiveDirectory,
-                    LDAP = (int)DomainTypes.LDAP,
+                    Local = (int)GroupType.Local,
+                    ADGroup = (int)GroupType.ADGroup,
+                    BuiltIn = (int)Domain.Types.BuiltIn,
+                    ActiveDirectory = (int)Domain.Types.ActiveDirectory,
+                    LDAP = (int)Domain.Types.LDAP,
                 }, tran);
             
             });

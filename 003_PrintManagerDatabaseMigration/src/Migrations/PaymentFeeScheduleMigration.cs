@@ -43,7 +43,7 @@ namespace PrintManager.DatabaseMigration.Migrations
             var commonRepo = new PMPCommonRepository();
             // Read through the repository before any table is created, so the stored
             // TransactionFee setting must be readable at this point.
-            feeValue = commonRepo.GetConfiguration<double>("TransactionFee");
+            feeValue = commonRepo.GetConfiguration<double>("TransactionFee", ConfigCategories.None);
 
             Create.Table("PaymentFeeTypes")
                 .WithColumn("PaymentFeeTypeId").AsInt32().PrimaryKey().Identity()
