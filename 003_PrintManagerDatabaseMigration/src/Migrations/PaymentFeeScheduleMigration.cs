@@ -1,4 +1,5 @@
 using System;
+using Dapper;
 using FluentMigrator;
 using FluentMigrator.Runner.Extensions;
 using PrintManager.Common;
@@ -36,15 +37,6 @@ namespace PrintManager.DatabaseMigration.Migrations
 
         public override void Up()
         {
-            // Stays zero unless the configuration returns a value, and zero or below means no fee
-            // row is seeded.
-            var feeValue = 0.0;
-
-            var commonRepo = new PMPCommonRepository();
-            // Read through the repository before any table is created, so the stored
-            // TransactionFee setting must be readable at this point.
-            feeValue = commonRepo.GetConfiguration<double>("TransactionFee", ConfigCategories.None);
-
             Create.Table("PaymentFeeTypes")
                 .WithColumn("PaymentFeeTypeId").AsInt32().PrimaryKey().Identity()
                 .WithColumn("Description").AsString(20).NotNullable();
@@ -68,19 +60,18 @@ namespace PrintManager.DatabaseMigration.Migrations
                 .WithColumn("IsDeleted").AsBoolean().NotNullable().WithDefaultValue(false);
 
             // Only a positive configured fee gets a row; with none configured, PaymentFees starts
-            // empty.
-            if (feeValue > 0)
+            // empty. The setting is read on the migration's own connection when it runs.
+            Execute.WithConnection((conn, tran) =>
             {
-                // Type id 1 is written as a literal and must match a PaymentFeeTypes value seeded
-                // above, or the foreign key rejects the row.
-                Insert.IntoTable("PaymentFees").Row(new
+                var feeValue = this.GetConfigurationAsDouble(conn, tran, "TransactionFee", 0.0);
+                if (feeValue > 0)
                 {
-                    PaymentFeeTypeId = 1,
-                    Name = "Transaction Fee",
-                    Abbreviation = "TF",
-                    Rate = feeValue
-                });
-            }
+                    // Type id 1 is written as a literal and must match a PaymentFeeTypes value seeded
+                    // above, or the foreign key rejects the row.
+                    conn.Execute("INSERT INTO [PaymentFees] ([PaymentFeeTypeId],[Name],[Abbreviation],[Rate]) VALUES (1, @Name, @Abbreviation, @Rate)",
+                        new { Name = "Transaction Fee", Abbreviation = "TF", Rate = feeValue }, tran);
+                }
+            });
 
             Create.Table("PaymentVendors")
                 .WithColumn("PaymentVendorId").AsInt32().PrimaryKey().Identity()
