@@ -92,11 +92,11 @@ namespace PrintManagerPrintingService
             }
             catch (TimeoutException)
             {
-                result = new WebPrintResult() { Error = PrintError.PrintingServiceTimeout };
+                result = new WebPrintResult() { Error = PrintError.ServiceTimeout };
             }
             catch (CommunicationException)
             {
-                result = new WebPrintResult() { Error = PrintError.PrintingServiceUnavailable };
+                result = new WebPrintResult() { Error = PrintError.PrintServiceUnreachable };
             }
 
             return result;
