@@ -121,7 +121,7 @@ namespace PrintManager.Net35.Services
 
 
 			// Manipulate the document
-			if (!string.IsNullOrEmpty(Document.PDFPassword) || !string.IsNullOrEmpty(PageSets) || Nup != PrintJobOptions.NupSettings.NUP_1)
+			if (!string.IsNullOrEmpty(Document.PDFPassword) || !string.IsNullOrEmpty(PageSets) || Nup != PrintJobOptions.NupSettings.None)
 			{
 				using (var qpdf = new DisposableQPDF(Document.PDFDocumentBytes, Document.PDFPassword))
 				{
@@ -161,8 +161,8 @@ namespace PrintManager.Net35.Services
 			{
 				// Only release sets project, comments and billing; hold and cancel always send 0,
 				// an empty comment and Billable.
-				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.WebAccepted, ProjectId, Comments,
-					Billable ? Common.BillableOption.Billable : Common.BillableOption.NotBillable);
+				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.Printed, ProjectId, Comments,
+					Billable ? Common.BillableOption.Billable : Common.BillableOption.NonBillable);
 
 			}
 
@@ -172,7 +172,7 @@ namespace PrintManager.Net35.Services
 		{
 			using (var proxy = new JobPrinting(Server))
 			{
-				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.WebHold,
+				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.HoldForWebRelease,
 					0, string.Empty, Common.BillableOption.Billable);
 			}
 		}
@@ -181,7 +181,7 @@ namespace PrintManager.Net35.Services
 		{
 			using (var proxy = new JobPrinting(Server))
 			{
-				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.WebCancelled,
+				return proxy.Proxy.CommitWebPrint(JobId, Common.JobState.Deleted,
 					0, string.Empty, Common.BillableOption.Billable);
 			}
 		}
