@@ -17,6 +17,7 @@ namespace PrintManager.Crypt
         private const String PMHLegacy_PREFIX = "{PMH_L}";
         private const String PMH_1_PREFIX = "{PMH_1}";
         private const String PMH_1_DBE_PREFIX = "{PMH_1_DBE}";
+        private const String SHA512_v1_PREFIX = "{PMH_512_1}";
         private const String PME_1_PREFIX = "{PME_B_1}";
         private const String PME_1_DT_PREFIX = "{PME_DT_1}";
         private const String PME_1_DBE_PREFIX = "{PME_DBE_1}";
@@ -62,6 +63,14 @@ namespace PrintManager.Crypt
                     hash = hash.Replace(PMH_1_DBE_PREFIX, "");
                 }
             }
+            else if (hash.StartsWith(SHA512_v1_PREFIX))
+            {
+                type = PMP_HASH_TYPE.SHA512_v1;
+                if (stripPrefix)
+                {
+                    hash = hash.Replace(SHA512_v1_PREFIX, "");
+                }
+            }
 
             return type;
         }
@@ -75,6 +84,8 @@ namespace PrintManager.Crypt
                     return PMHLegacy_PREFIX;
                 case PMP_HASH_TYPE.PMH_1_DBE:
                     return PMH_1_DBE_PREFIX;
+                case PMP_HASH_TYPE.SHA512_v1:
+                    return SHA512_v1_PREFIX;
             }
             return null;
         }
@@ -339,6 +350,25 @@ namespace PrintManager.Crypt
                         }
                         break;
                     }
+                case PMP_HASH_TYPE.SHA512_v1:
+                    {
+                        String rand = GenerateSalt(SALT_BYTES);
+
+                        String preSalt = rand.Substring(0, SALT_BYTES);
+                        String postSalt = rand.Substring(SALT_BYTES);
+                        String assignStr = String.Format("{0}{1}{2}", preSalt, password, postSalt);
+
+                        using (var sha512 = new SHA512Managed())
+                        {
+                            if (Hasher(Encoding.Unicode.GetBytes(assignStr), out output, sha512))
+                            {
+                                output = String.Format("{0}{1}{2}{3}", GetHashTypeString(type), preSalt, output,
+                                    postSalt);
+                                return true;
+                            }
+                        }
+                        break;
+                    }
             }
 
             return false;
@@ -409,6 +439,28 @@ namespace PrintManager.Crypt
 
                         break;
                     }
+                case PMP_HASH_TYPE.SHA512_v1:
+                    {
+                        String preSalt = storedhash.Substring(0, SALT_BYTES);
+                        String postSalt = storedhash.Substring(storedhash.Length - SALT_BYTES, SALT_BYTES);
+
+                        storedhash = storedhash.Substring(SALT_BYTES, storedhash.Length - SALT_BYTES - SALT_BYTES);
+
+                        String recalAssign = String.Format("{0}{1}{2}", preSalt, password, postSalt);
+
+                        String recalculatedHash;
+                        using (var sha512 = new SHA512Managed())
+                        {
+                            if (Hasher(Encoding.Unicode.GetBytes(recalAssign), out recalculatedHash, sha512))
+                            {
+                                if (storedhash.ToLower() == recalculatedHash.ToLower())
+                                {
+                                    return true;
+                                }
+                            }
+                        }
+                        break;
+                    }
             }
 
             return false;
@@ -471,7 +523,8 @@ namespace PrintManager.Crypt
         {
             PMH_L,
             PMH_1,
-            PMH_1_DBE
+            PMH_1_DBE,
+            SHA512_v1
         }
 
         internal enum PMP_SIGN_TYPE

@@ -1,7 +1,6 @@
-using PrintManager.Common.Models;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using PrintManager.Crypt.PMPSecurity;
+using static PrintManager.Crypt.PMPSecurity;
 using PrintManager.Net35;
 using PrintManager.Common;
 

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using PrintManager.Common;
-using PrintManager.Common.Models;
-using PrintManager.Crypt.PMPSecurity;
+using static PrintManager.Crypt.PMPSecurity;
 using PrintManager.Net35;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -98,7 +97,7 @@ namespace PrintManager.Api.Models {
         /// </summary>
         public string GetPassword() {
             switch(PasswordOption) {
-                case PasswordOption.Unsecured:
+                case PasswordOption.None:
                     Password = null;
                     break;
                 default:

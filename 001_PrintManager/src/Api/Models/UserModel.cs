@@ -23,7 +23,7 @@ namespace PrintManager.Api.Models
         public UserImport ImportedUser { get; set; }
     }
 
-    public class ADUserFieldModel
+    public class UserModelDB
     {
         public int UserID { get; set; }
         public string ADUserField01 { get; set; }

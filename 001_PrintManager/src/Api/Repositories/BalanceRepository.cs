@@ -1,7 +1,6 @@
 using System.Linq;
 using PrintManager.Api.Models;
 using PrintManager.Common;
-using PrintManager.Models;
 using PrintManager.Repositories;
 
 using Dapper;

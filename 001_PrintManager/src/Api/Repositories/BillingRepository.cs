@@ -159,7 +159,7 @@ order by Name, ParentName;
             {
                 return connection.Query<BillingModel>(sql, new
                 {
-                    Removed = ActiveState.Deleted
+                    Removed = ActiveState.Removed
                 }).ToList();
             }
         }
@@ -488,9 +488,9 @@ Select @BillingID
                 throw new ArgumentNullException("project");
             }
 
-            // Only projects set to PasswordOption.password are checked; every other option accepts
+            // Only projects set to PasswordOption.Prompt are checked; every other option accepts
             // any password, null included.
-            if (project.PasswordOption == PasswordOption.password)
+            if (project.PasswordOption == PasswordOption.Prompt)
             {
                 // The stored hash comes from the parent when the parent has a password, and from
                 // the project itself otherwise.
@@ -661,9 +661,8 @@ Select @BillingID AS BillingID
 
             using (var connection = GetConnection())
             {
-                // Execute returns the rows affected, not the selected BillingID, so callers
-                // receive 1 after an insert and 0 when a duplicate was skipped.
-                return connection.Execute(sql, new
+                // The batch selects the new BillingID, or the existing one for a duplicate.
+                return connection.QuerySingle<int>(sql, new
                                {
                                    ParentID = (project.ParentID > 0) ? project.ParentID : null,
                                    Name = project.Name,

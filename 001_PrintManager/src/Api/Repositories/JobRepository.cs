@@ -282,13 +282,13 @@ WHERE JobID = @jobID AND (
             //Open a database connection
             using (IDbConnection connection = GetConnection())
             {
-                // redactUsers is true only when the privacy option is Redact, so the procedure can
+                // redactUsers is true only when the privacy option is NoStore, so the procedure can
                 // hide user details when retracting.
                 var p = new
                 {
                     jobID,
                     jobState,
-                    redactUsers = UserPrivacy == UserPrivacyOption.Redact
+                    redactUsers = UserPrivacy == UserPrivacyOption.NoStore
                 };
                 // The procedure is expected to return at least one row; First throws if it returns
                 // none. No user rights are checked here, so callers must check access first.

@@ -5,9 +5,6 @@ using Dapper;
 using System.Data.SqlClient;
 using PrintManager.Common;
 using PrintManager.Repositories;
-using PrintManager.Data;
-using PrintManager.Repositories.Jobs;
-using PrintManager.Common.Models;
 using PrintManager.Api.Models;
 
 namespace PrintManager.Api.Repositories {
