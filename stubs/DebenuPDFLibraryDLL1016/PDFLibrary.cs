@@ -66,6 +66,7 @@ namespace DebenuPDFLibraryDLL1016
             public int Width;
             public int Height;
             public int HorizontalResolution;
+            public int VerticalResolution;
         }
 
         private readonly Dictionary<int, Document> documents = new Dictionary<int, Document>();
@@ -604,7 +605,9 @@ namespace DebenuPDFLibraryDLL1016
                     }
                     data.Width = image.Width;
                     data.Height = image.Height;
-                    data.HorizontalResolution = (image.Flags & (int)ImageFlags.HasRealDpi) != 0 ? (int)Math.Round(image.HorizontalResolution) : 0;
+                    bool hasDpi = (image.Flags & (int)ImageFlags.HasRealDpi) != 0;
+                    data.HorizontalResolution = hasDpi ? (int)Math.Round(image.HorizontalResolution) : 0;
+                    data.VerticalResolution = hasDpi ? (int)Math.Round(image.VerticalResolution) : 0;
                     using (var bitmap = new Bitmap(image))
                     using (var png = new MemoryStream())
                     {
@@ -641,6 +644,15 @@ namespace DebenuPDFLibraryDLL1016
         {
             ImageData image;
             return images.TryGetValue(selectedImage, out image) ? image.HorizontalResolution : 0;
+        }
+
+        /// <summary>
+        /// As ImageHorizontalResolution, down the image.
+        /// </summary>
+        public int ImageVerticalResolution()
+        {
+            ImageData image;
+            return images.TryGetValue(selectedImage, out image) ? image.VerticalResolution : 0;
         }
 
         /// <summary>

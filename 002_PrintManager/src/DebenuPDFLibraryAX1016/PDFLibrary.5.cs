@@ -20,6 +20,11 @@ namespace DebenuPDFLibraryAX1016
             return (int)this.comType.InvokeMember("ImageHorizontalResolution",
                 BindingFlags.InvokeMethod, null, comObject, new object[] { });
         }
+        public int ImageVerticalResolution()
+        {
+            return (int)this.comType.InvokeMember("ImageVerticalResolution",
+                BindingFlags.InvokeMethod, null, comObject, new object[] { });
+        }
         public int ImageWidth()
         {
             return (int)this.comType.InvokeMember("ImageWidth",

@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 namespace PrintManager.PDF
 {
 	public static class BitmapExtensions {
-		public static Bitmap GetGrayscaleVersion(Bitmap bitmap) {
+		public static Bitmap GetGrayscaleVersion(this Bitmap bitmap) {
 			// Returns a new bitmap the caller must dispose; the source is left untouched.
 			Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height);
 			Graphics g = Graphics.FromImage(temp);

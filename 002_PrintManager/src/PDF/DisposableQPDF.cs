@@ -10,8 +10,6 @@ using DebenuPDFLibraryAX1016;
 using DebenuPDFLibraryDLL1016;
 using NLog;
 using PrintManager.Printing;
-using PrintManager.SystemApi;
-using PrintManager.PMApi;
 using PrintManager.RegistryNative;
 
 namespace PrintManager.PDF
@@ -90,10 +88,10 @@ namespace PrintManager.PDF
         private DisposableQPDF(DisposableQPDF original, QPDFCoverSheetOptions coverSheetOptions)
         {
             Initialize(original.UsingActiveX, original.UsingDLL);
+            LoadedDocument = QuickPdf.SelectedDocument();
 
-            // Create standard PDF Page
+            // Size the new document's one blank page like the original's
             var originalDimensions = original.GetDimensions();
-            QuickPdf.InsertPages(1, 1);
             QuickPdf.SetPageDimensions(originalDimensions.Width, originalDimensions.Height);
             QuickPdf.SelectPage(1);
             // Top-left origin, so y grows downward: 54 and 72 sit near the top edge and Height -
@@ -348,10 +346,11 @@ namespace PrintManager.PDF
                     margin = 0;
 
                     int horizResolution = QuickPdf.ImageHorizontalResolution();
-                    if (horizResolution != 0)
+                    int vertResolution = QuickPdf.ImageVerticalResolution();
+                    if (horizResolution != 0 && vertResolution != 0)
                     {
                         double imageWidthInch = (double)QuickPdf.ImageWidth() / horizResolution;
-                        double imageHeigtInch = (double)QuickPdf.ImageHeight() / horizResolution;
+                        double imageHeigtInch = (double)QuickPdf.ImageHeight() / vertResolution;
                         QuickPdf.SetPageDimensions((int)(imageWidthInch * 72), (int)(imageHeigtInch * 72));
                     }
                 }
@@ -860,7 +859,7 @@ namespace PrintManager.PDF
                     ranges.IndexOf(RangeSets.even.ToString(), StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     RangeSets rangeset;
-                    if (Enum.TryParse(ranges, out rangeset))
+                    if (ranges.IndexOf(',') < 0 && Enum.TryParse(ranges, out rangeset))
                     {
                         // "even" on a single-page document would select nothing.
                         if (PageCount < 2 && rangeset == RangeSets.even)

@@ -55,6 +55,7 @@ namespace PrintManager.PDF
         double GetTextWidth(string Text);
         int AddImageFromFile(string FileName, int Options);
         int ImageHorizontalResolution();
+        int ImageVerticalResolution();
         int ImageWidth();
         int ImageHeight();
         int FitImage(double Left, double Top, double Width, double Height, int HAlign, int VAlign, int Rotate);
