@@ -88,7 +88,7 @@ namespace PrintManager.Common
 			// null.
 			try
 			{
-				var regRoot = Registry.LocalMachine.OpenSubKey(path, false);
+				var regRoot = root.OpenSubKey(path, false);
 				return regRoot.GetValue(value);
 			}
 			catch
