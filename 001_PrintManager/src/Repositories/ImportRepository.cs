@@ -1,7 +1,6 @@
 using Dapper;
 using NLog;
 using PrintManager.Common;
-using PrintManager.Database;
 using PrintManager.Net35.PMP8Import;
 using System;
 using System.Collections.Generic;
@@ -71,7 +70,7 @@ namespace PrintManager.Repositories
 						   SET @DOMAINID = SCOPE_IDENTITY() END 
        
 					 Select @DOMAINID; 
-",new { dom = dom, ActiveDirectory = Domain.Types.ActiveDirectory, Active = ActiveState.Enabled }, CurrentTransaction)
+",new { dom = dom, ActiveDirectory = Domain.Types.ActiveDirectory, Active = ActiveState.Active }, CurrentTransaction)
                     .FirstOrDefault();
             }
         }
@@ -115,7 +114,7 @@ Select @ServiceID As ServiceID;
         {
             using (var conn = GetConnection())
             {
-                conn.Execute("Update Services Set Active=@Active WHERE ServiceID=@ServiceID", new { ServiceID = ServiceID, Active = ActiveState.Enabled }, CurrentTransaction);
+                conn.Execute("Update Services Set Active=@Active WHERE ServiceID=@ServiceID", new { ServiceID = ServiceID, Active = ActiveState.Active }, CurrentTransaction);
             }
         }
 
@@ -147,7 +146,7 @@ Select @ServiceID As ServiceID;
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(PageSizeID, new { Name = Name, Width = Width, Height = Height, Active = ActiveState.Enabled }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(PageSizeID, new { Name = Name, Width = Width, Height = Height, Active = ActiveState.Active }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -197,11 +196,11 @@ Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Prin
                     {
                         InPrintersTab = printer.InPrintersTab,
                         Removed = ActiveState.Disabled,
-                        Type = printer.IsJetmobileTrackedMFP ? (int)PrinterType.Jetmobile_TrackedMFP : (int)PrinterType.Standard, //for now, these are all tracked as these are jetmobile mfps being imported from a legacy site
+                        Type = printer.IsJetmobileTrackedMFP ? (int)PrinterType.Device : (int)PrinterType.WindowsQueue, //for now, these are all tracked as these are jetmobile mfps being imported from a legacy site
                         PrinterName = printer.PrinterName,
                         ShareName = printer.ShareName,
                         ServiceID = printer.Service.ServiceID,
-                        Active = printer.InPrintersTab || printer.IsJetmobileTrackedMFP ? ActiveState.Enabled : ActiveState.Disabled,
+                        Active = printer.InPrintersTab || printer.IsJetmobileTrackedMFP ? ActiveState.Active : ActiveState.Disabled,
                         DriverType = printer.DriverType,
                         Serial = printer.Serial
                     }, CurrentTransaction).FirstOrDefault();
@@ -219,7 +218,7 @@ Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Prin
                          ServiceID = ServiceID != 0 ? (int?)ServiceID : (int?)null,
                          Type = Type,
                          Name = Name,
-                         Active = ActiveState.Enabled
+                         Active = ActiveState.Active
                      }, CurrentTransaction).FirstOrDefault();
             }
         }
@@ -273,7 +272,7 @@ Select @PrinterGroupID As PrinterGroupID;
                          DomainID = DomainID,
                          GroupName = GroupName,
                          IsOU = IsOU,
-                         Active = IsOrphaned ? ActiveState.Removed : ActiveState.Enabled
+                         Active = IsOrphaned ? ActiveState.Removed : ActiveState.Active
                      }, CurrentTransaction).FirstOrDefault();
             }
         }
@@ -410,7 +409,7 @@ Select @BillingID
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, ProjectName = ProjectName, ActiveState = Active ? ActiveState.Enabled : ActiveState.Disabled }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, ProjectName = ProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -433,7 +432,7 @@ Select @BillingID
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, SubProjectName = SubProjectName, ActiveState = Active ? ActiveState.Enabled : ActiveState.Disabled, ParentID = ParentID }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, SubProjectName = SubProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled, ParentID = ParentID }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -535,10 +534,10 @@ END
         public void EnableXMLImport(DateTime start, DateTime end)
         {
             // Anytime import is turned off so the start and end values below take effect.
-            this.SetConfiguration(ConfigCategories.JobImportMethods, "XML_IMPORT_ANYTIME", BoolEnum.FALSE);
+            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_ANYTIME", BoolEnum.False);
             // Written as year-month-day with a 24-hour clock.
-            this.SetConfiguration(ConfigCategories.JobImportMethods, "XML_IMPORT_START", start.ToString("yyyy-MM-dd HH:mm:ss"));
-            this.SetConfiguration(ConfigCategories.JobImportMethods, "XML_IMPORT_END", end.ToString("yyyy-MM-dd HH:mm:ss"));
+            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_START", start.ToString("yyyy-MM-dd HH:mm:ss"));
+            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_END", end.ToString("yyyy-MM-dd HH:mm:ss"));
         }
 
         public void SetNoClientState(JobState State, int Timer)
@@ -1044,7 +1043,7 @@ restrictedObject.RestrictionsTableName,restrictedObject.DatabaseIdentifierName);
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.Pages,
+                    Type = (int)RestrictionType.PageCount,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = restrictedObject.DenyPagesCount,
                     StringVal = (string)null,
@@ -1066,7 +1065,7 @@ restrictedObject.RestrictionsTableName, restrictedObject.DatabaseIdentifierName)
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.FileSize,
+                    Type = (int)RestrictionType.JobSize,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = restrictedObject.DenySizeBytes,
                     StringVal = (string)null,
@@ -1088,7 +1087,7 @@ restrictedObject.RestrictionsTableName, restrictedObject.DatabaseIdentifierName)
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DuplicateCheck,
+                    Type = (int)RestrictionType.Duplicate,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = restrictedObject.DenyDuplicateTime,
                     StringVal = (string)null,
@@ -1110,7 +1109,7 @@ restrictedObject.RestrictionsTableName, restrictedObject.DatabaseIdentifierName)
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DenyColor,
+                    Type = (int)RestrictionType.Color,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = 0,
                     StringVal = (string)null,
@@ -1132,7 +1131,7 @@ VALUES  (@DatabaseID,@Type,1,1,@LongVal,@StringVal,@FloatVal) ",
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DenyGreyScale,
+                    Type = (int)RestrictionType.BlackAndWhite,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = 0,
                     StringVal = (string)null,
@@ -1155,7 +1154,7 @@ restrictedObject.RestrictionsTableName, restrictedObject.DatabaseIdentifierName)
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DayTime,
+                    Type = (int)RestrictionType.DayTimes,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = 0,
                     StringVal = restrictedObject.DenyDayTimeTimes,
@@ -1178,7 +1177,7 @@ VALUES  (@DatabaseID,@Type,1,1,@LongVal,@StringVal,@FloatVal) ",
                 // Counts below 1 are raised to 1. For example, 0 or -3 is stored as 1.
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DenyCopies,
+                    Type = (int)RestrictionType.Copies,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = Math.Max(1, restrictedObject.DenyCopiesCount),
                     StringVal = (string)null,
@@ -1191,7 +1190,7 @@ VALUES  (@DatabaseID,@Type,1,1,@LongVal,@StringVal,@FloatVal) ",
             #region duplexsetting
 
             // The duplex mode is stored as its integer value.
-            if (restrictedObject.DenyDuplexSetting != PM80User.DuplexRestrictions.Disabled)
+            if (restrictedObject.DenyDuplexSetting != DuplexRestriction.Disabled)
             {
                 string query = string.Format(@"INSERT INTO {0}
 ({1},[RestrictionTypeID],[Priority],[BoolVal],[LongVal],[StringVal],[FloatVal]) 
@@ -1201,7 +1200,7 @@ VALUES  (@DatabaseID,@Type,1,1,@LongVal,@StringVal,@FloatVal) ",
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DenyDuplex,
+                    Type = (int)RestrictionType.Duplex,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = (int)restrictedObject.DenyDuplexSetting,
                     StringVal = (string)null,
@@ -1225,7 +1224,7 @@ VALUES  (@DatabaseID,@Type,1,1,@LongVal,@StringVal,@FloatVal) ",
 
                 conn.Execute(query, new
                 {
-                    Type = (int)RestrictionType.DenyJobCost,
+                    Type = (int)RestrictionType.JobCost,
                     DatabaseID = restrictedObject.DatabaseID,
                     LongVal = 0,
                     StringVal = (string)null,

@@ -36,5 +36,13 @@ namespace PrintManager.Common
         NotApplicable = 11,
         [XmlEnum("12")]
         ChargeQueued = 12,
+        /// <summary>
+        /// Legacy import actions: Removed is legacy action 1; UserConfirmation is the default
+        /// action for a printer whose user has no client running.
+        /// </summary>
+        [XmlEnum("13")]
+        Removed = 13,
+        [XmlEnum("14")]
+        UserConfirmation = 14,
     }
 }

@@ -8,5 +8,10 @@ namespace PrintManager.Common
         UseProfile,
         Basic,
         Advanced,
+        /// <summary>
+        /// Legacy import: Area for plotters, SheetRanges for other printers with their own costs.
+        /// </summary>
+        Area,
+        SheetRanges,
     }
 }

@@ -21,6 +21,7 @@ namespace PrintManager.Crypt
         private const String PME_1_DT_PREFIX = "{PME_DT_1}";
         private const String PME_1_DBE_PREFIX = "{PME_DBE_1}";
         private const String PM_XML_1_STRING = "PM_XML_1";
+        private const String PMH_MD5_PREFIX = "{PMH_MD5}";
 
         public const Int32 SALT_BYTES = 8;
         private const Int32 DB_SIGN_SIZE = 4;
@@ -38,7 +39,15 @@ namespace PrintManager.Crypt
         internal static PMP_HASH_TYPE GetHashType(ref String hash, Boolean stripPrefix = false)
         {
             var type = PMP_HASH_TYPE.PMH_L;
-            if (hash.StartsWith(PMHLegacy_PREFIX))
+            if (hash.StartsWith(PMH_MD5_PREFIX))
+            {
+                type = PMP_HASH_TYPE.MD5;
+                if (stripPrefix)
+                {
+                    hash = hash.Replace(PMH_MD5_PREFIX, "");
+                }
+            }
+            else if (hash.StartsWith(PMHLegacy_PREFIX))
             {
                 type = PMP_HASH_TYPE.PMH_L;
                 if (stripPrefix)
@@ -69,6 +78,8 @@ namespace PrintManager.Crypt
         {
             switch (type)
             {
+                case PMP_HASH_TYPE.MD5:
+                    return PMH_MD5_PREFIX;
                 case PMP_HASH_TYPE.PMH_1:
                     return PMH_1_PREFIX;
                 case PMP_HASH_TYPE.PMH_L:
@@ -290,6 +301,26 @@ namespace PrintManager.Crypt
 
             switch (type)
             {
+                case PMP_HASH_TYPE.MD5:
+                    {
+                        // Salted like PMH_1, hashed with MD5.
+                        String rand = GenerateSalt(SALT_BYTES);
+
+                        String preSalt = rand.Substring(0, SALT_BYTES);
+                        String postSalt = rand.Substring(SALT_BYTES);
+                        String assignStr = String.Format("{0}{1}{2}", preSalt, password, postSalt);
+
+                        using (var md5 = new MD5CryptoServiceProvider())
+                        {
+                            if (Hasher(Encoding.Unicode.GetBytes(assignStr), out output, md5))
+                            {
+                                output = String.Format("{0}{1}{2}{3}", GetHashTypeString(type), preSalt, output,
+                                    postSalt);
+                                return true;
+                            }
+                        }
+                        break;
+                    }
                 case PMP_HASH_TYPE.PMH_L:
                     {
                         if (user != null)
@@ -350,6 +381,28 @@ namespace PrintManager.Crypt
             var type = GetHashType(ref storedhash, true);
             switch (type)
             {
+                case PMP_HASH_TYPE.MD5:
+                    {
+                        String preSalt = storedhash.Substring(0, SALT_BYTES);
+                        String postSalt = storedhash.Substring(storedhash.Length - SALT_BYTES, SALT_BYTES);
+
+                        storedhash = storedhash.Substring(SALT_BYTES, storedhash.Length - SALT_BYTES - SALT_BYTES);
+
+                        String recalAssign = String.Format("{0}{1}{2}", preSalt, password, postSalt);
+
+                        String recalculatedHash;
+                        using (var md5 = new MD5CryptoServiceProvider())
+                        {
+                            if (Hasher(Encoding.Unicode.GetBytes(recalAssign), out recalculatedHash, md5))
+                            {
+                                if (storedhash.ToLower() == recalculatedHash.ToLower())
+                                {
+                                    return true;
+                                }
+                            }
+                        }
+                        break;
+                    }
                 case PMP_HASH_TYPE.PMH_L:
                     {
                         if (username != null)
@@ -471,7 +524,8 @@ namespace PrintManager.Crypt
         {
             PMH_L,
             PMH_1,
-            PMH_1_DBE
+            PMH_1_DBE,
+            MD5
         }
 
         internal enum PMP_SIGN_TYPE

@@ -38,12 +38,12 @@ namespace PrintManager.Net35.PMP8Import
 			}
 			else if (printer.IsDefaultCostProfile)
 			{
-				printer.PrinterID = Repository.GetDefaultForPrinterType(PrintManager.Common.PrinterType.PullPrintQueue);
+				printer.PrinterID = Repository.GetDefaultForPrinterType(PrintManager.Common.PrinterType.PullPrint);
 			}
 			else
 			{
 				// Named profiles resolve as installed pull-print queues with server ID 0.
-				printer.PrinterID = Repository.GetInstalledPrinterID(0, printer.PrinterName, PrintManager.Common.PrinterType.PullPrintQueue);
+				printer.PrinterID = Repository.GetInstalledPrinterID(0, printer.PrinterName, PrintManager.Common.PrinterType.PullPrint);
 			}
 			return printer;
 		}

@@ -9,7 +9,7 @@ namespace PrintManager.Net35.PMP8Import {
 		protected override PM80Server LookupItem(PM80Server server) {
 			// Fills ServiceID from the repository by Identifier; PM80Server.DatabaseID returns
 			// this value.
-			server.ServiceID = Repository.GetServerID(server.Identifier);
+			server.ServiceID = Repository.GetServerID(server.Identifier, ActiveState.Disabled);
 
 			return server;
 		}

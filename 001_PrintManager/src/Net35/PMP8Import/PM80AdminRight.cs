@@ -22,7 +22,7 @@ namespace PrintManager.Net35.PMP8Import
         /// Every imported admin right gets the same fixed level and all flag bits except the sign
         /// bit, regardless of the legacy entry.
         /// </summary>
-        public AdminLevel AdminLevel { get { return AdminLevel.User; } }
+        public AdminLevel AdminLevel { get { return AdminLevel.Manager; } }
         public UserPermissions AdminRightsFlags { get { return (UserPermissions)(0x7fffffff); } }
         /// <summary>
         /// A restriction applies only when its filter flag is set and its list text is non-empty;

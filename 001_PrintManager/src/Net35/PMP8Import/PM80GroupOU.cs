@@ -1,6 +1,5 @@
 using System;
 using PrintManager.Crypt;
-using PrintManager.Db;
 
 namespace PrintManager.Net35.PMP8Import
 {

@@ -4,7 +4,6 @@ using System.DirectoryServices.ActiveDirectory;
 using System.Linq;
 using NLog;
 using PrintManager.Common;
-using PrintManager.Core;
 using PrintManager.Repositories;
 using PrintManager.Net35.PMP8Import;
 
@@ -146,7 +145,7 @@ namespace PrintManager.Net35.PMP8Import
             // workgroup setup.
             try
             {
-                Domain domain = Domain.GetComputerDomain();
+                System.DirectoryServices.ActiveDirectory.Domain domain = System.DirectoryServices.ActiveDirectory.Domain.GetComputerDomain();
                 if (domain != null)
                 {
                     localDomain = domain.Name;
@@ -351,7 +350,7 @@ namespace PrintManager.Net35.PMP8Import
             {
                 // The exclusion, job-title masking, XML import and poll timer settings are
                 // migrated only for the OEM variant.
-                if (Settings.IsJetmobileOEM)
+                if (Settings.IsLorrobexOEM)
                 {
                     string exclusions = LegacyRepository.GetConfigAsString("sGlobalExclude");
                     if (!string.IsNullOrEmpty(exclusions))
@@ -360,7 +359,7 @@ namespace PrintManager.Net35.PMP8Import
                         ImportRepository.SetPrinterExclusions(exclusionNames);
                     }
 
-                    ImportRepository.SetConfiguration(ConfigCategories.Notifications, "PRIVACY_MASK_TITLES", LegacyRepository.GetConfigAsBool("bMaskJobTitles"));
+                    ImportRepository.SetConfiguration(ConfigCategories.Privacy, "PRIVACY_MASK_TITLES", LegacyRepository.GetConfigAsBool("bMaskJobTitles"));
 
                     var importConsole = LegacyRepository.GetConfigAsBool("nXMLImportTimerOption", 0);
                     if ( importConsole == BoolEnum.True )
@@ -371,7 +370,7 @@ namespace PrintManager.Net35.PMP8Import
                         DateTime end = LegacyRepository.GetConfigAsTime("sXMLImportTimerEnd", new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 2, 0, 0));
                         ImportRepository.EnableXMLImport( start, end);
                     }
-                    ImportRepository.SetConfiguration(ConfigCategories.IntegratedPrinters, "XML_DESIGN_JET_POLL_TIMER", LegacyRepository.GetConfigAsInt("nDesignJetPollInterval", 60));
+                    ImportRepository.SetConfiguration(ConfigCategories.Service, "XML_DESIGN_JET_POLL_TIMER", LegacyRepository.GetConfigAsInt("nDesignJetPollInterval", 60));
                 }
 
                 if (LegacyRepository.GetConfigAsBool("bAllowNegativeBalance") == BoolEnum.True)
@@ -382,15 +381,15 @@ namespace PrintManager.Net35.PMP8Import
                 // Must be set before SetNoClientState and before printers are imported, since both
                 // read this default timer.
                 PM80PrintQueue.DefaultMessagingTimer = LegacyRepository.GetConfigAsInt("nClientModuleTimeout", 900);
-                // Legacy action 2, the default, maps to Spooled.
+                // Legacy action 2, the default, maps to Pending.
                 var noClientState = TranslateActionState( LegacyRepository.GetConfigAsInt( "nAuthenticationDefaultAction", 2));
                 ImportRepository.SetNoClientState( noClientState, PM80PrintQueue.DefaultMessagingTimer);
 
                 string userQuotaField = LegacyRepository.GetConfigAsString("sUserQuotas.ADUserField01");
                 if( !string.IsNullOrEmpty( userQuotaField ) )
                 {
-                    ImportRepository.SetConfiguration(ConfigCategories.ADAttributes, "AD_FIELD_01", userQuotaField);
-                    ImportRepository.SetConfiguration(ConfigCategories.ADAttributeNames, "AD_FIELD_NAME_01", userQuotaField);
+                    ImportRepository.SetConfiguration(ConfigCategories.CustomUserFields, "AD_FIELD_01", userQuotaField);
+                    ImportRepository.SetConfiguration(ConfigCategories.CustomUserFieldNames, "AD_FIELD_NAME_01", userQuotaField);
                 }
             }
             catch (Exception e)
@@ -403,14 +402,14 @@ namespace PrintManager.Net35.PMP8Import
             // any failure sets the general error flag.
             try
             {
-                MigrateRestrictionAction(RestrictionType.DocumentPages, "nDenyPagesAction", "sDenyPagesPopupText");
-                MigrateRestrictionAction(RestrictionType.DocumentFileSize, "nFileSizeAction", "sFileSizePopupText");
-                MigrateRestrictionAction(RestrictionType.FileNames, "nFileNameAction", "sFileNamePopupText");
+                MigrateRestrictionAction(RestrictionType.PageCount, "nDenyPagesAction", "sDenyPagesPopupText");
+                MigrateRestrictionAction(RestrictionType.JobSize, "nFileSizeAction", "sFileSizePopupText");
+                MigrateRestrictionAction(RestrictionType.Title, "nFileNameAction", "sFileNamePopupText");
                 MigrateRestrictionAction(RestrictionType.Color, "nDenyColorAction", "sDenyColorPopupText");
                 // The black-and-white action takes its popup text from the copies attribute.
-                MigrateRestrictionAction(RestrictionType.BlackWhite, "nDenyBlackWhiteAction", "sDenyCopiesPopupText");
-                MigrateRestrictionAction(RestrictionType.Duplicates, "nDenyDuplicateAction", "sDenyDuplicatePopupText");
-                MigrateRestrictionAction(RestrictionType.Time, "nDenyDayTimeAction", "sDenyDayTimePopupText");
+                MigrateRestrictionAction(RestrictionType.BlackAndWhite, "nDenyBlackWhiteAction", "sDenyCopiesPopupText");
+                MigrateRestrictionAction(RestrictionType.Duplicate, "nDenyDuplicateAction", "sDenyDuplicatePopupText");
+                MigrateRestrictionAction(RestrictionType.DayTimes, "nDenyDayTimeAction", "sDenyDayTimePopupText");
                 MigrateRestrictionAction(RestrictionType.Duplex, "nDenyDuplexAction", "sDenyDuplexPopupText");
                 MigrateRestrictionAction(RestrictionType.JobCost, "nDenyJobCostAction", "sDenyJobCostPopupText");
                 MigrateBalanceActions();
@@ -474,37 +473,37 @@ namespace PrintManager.Net35.PMP8Import
         }
 
         /// <summary>
-        /// Unlisted legacy states map to def, which is Purged unless the caller gives another.
+        /// Unlisted legacy states map to def, which is Deleted unless the caller gives another.
         /// </summary>
-        public JobState TranslateLegacyState( PM80JobLogEntry.JobStates state, JobState def = JobState.Purged )
+        public JobState TranslateLegacyState( PM80JobLogEntry.JobStates state, JobState def = JobState.Deleted )
         {
             switch (state)
             {
                 case PM80JobLogEntry.JobStates.Print: return JobState.Printed;
                 case PM80JobLogEntry.JobStates.Pending:
-                case PM80JobLogEntry.JobStates.VerifyPending: return JobState.Spooled;
-                case PM80JobLogEntry.JobStates.Delete: return JobState.Purged;
+                case PM80JobLogEntry.JobStates.VerifyPending: return JobState.Pending;
+                case PM80JobLogEntry.JobStates.Delete: return JobState.Deleted;
                 case PM80JobLogEntry.JobStates.Expired: return JobState.Expired;
-                case PM80JobLogEntry.JobStates.HeldForWebRelease: return JobState.CachedForMobile;
+                case PM80JobLogEntry.JobStates.HeldForWebRelease: return JobState.HoldForWebRelease;
                 case PM80JobLogEntry.JobStates.UserDelete: return JobState.Deleted;
                 default: return def;
             }
         }
 
         /// <summary>
-        /// Legacy action codes 0 to 3; any other value maps to Purged, the same as 0.
+        /// Legacy action codes 0 to 3; any other value maps to Deleted, the same as 0.
         /// </summary>
         public JobState TranslateActionState( int state)
         {
             switch (state)
             {
-                case 0: return JobState.Purged;
+                case 0: return JobState.Deleted;
                 case 1: return JobState.Removed;
-                case 2: return JobState.Spooled;
+                case 2: return JobState.Pending;
                 case 3: return JobState.Printed;
                 default: break;
             }
-            return JobState.Purged;
+            return JobState.Deleted;
         }
 
         public int ImportPrinters(Func<Progress,bool> progress)

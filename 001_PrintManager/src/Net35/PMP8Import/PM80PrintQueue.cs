@@ -21,7 +21,7 @@ namespace PrintManager.Net35.PMP8Import
 		public static string DefaultBillingMessage = "";
 
 		public static JobState NoClientAction = JobState.UserConfirmation;
-		public static JobState ClientTimeoutAction = JobState.Hold;
+		public static JobState ClientTimeoutAction = JobState.Paused;
 
 		#region static values
 
@@ -324,8 +324,8 @@ namespace PrintManager.Net35.PMP8Import
 		public bool AllowBatchPrinting { get; set; }
 
 		/// <summary>
-		/// Any project-based client action maps to Projects and PincodeOnly maps to PinCode; None,
-		/// Verify and the user password modes all fall back to Accounts.
+		/// Any project-based client action maps to PromptForSelection and PincodeOnly maps to Pincode; None,
+		/// Verify and the user password modes all fall back to None.
 		/// </summary>
 		public PrintManager.Common.BillingLevel BillingLevel
 		{
@@ -334,16 +334,16 @@ namespace PrintManager.Net35.PMP8Import
 				switch (ClientBillingAction)
 				{
 					case LegacyClientAction.PincodeOnly:
-						return PrintManager.Common.BillingLevel.PinCode;
+						return PrintManager.Common.BillingLevel.Pincode;
 
 					case LegacyClientAction.ProjectSelection:
 					case LegacyClientAction.ProjectSelectionWithPassword:
 					case LegacyClientAction.ProjectWithUserPassword:
 					case LegacyClientAction.ProjectAndUserNamePassord:
-						return PrintManager.Common.BillingLevel.Projects;
+						return PrintManager.Common.BillingLevel.PromptForSelection;
 
 					default:
-						return PrintManager.Common.BillingLevel.Accounts;
+						return PrintManager.Common.BillingLevel.None;
 				}
 			}
 		}
@@ -363,18 +363,18 @@ namespace PrintManager.Net35.PMP8Import
 				switch (ClientBillingAction)
 				{
 					case LegacyClientAction.Verify:
-						return PrintManager.Common.ConfirmationLevel.Yes;
+						return PrintManager.Common.ConfirmationLevel.Verification;
 
 					case LegacyClientAction.UserNameAndPassword:
 					case LegacyClientAction.ProjectAndUserNamePassord:
-						return PrintManager.Common.ConfirmationLevel.NameAndPassword;
+						return PrintManager.Common.ConfirmationLevel.FullAuthentication;
 
 					case LegacyClientAction.UserPassWord:
 					case LegacyClientAction.ProjectWithUserPassword:
-						return PrintManager.Common.ConfirmationLevel.Password;
+						return PrintManager.Common.ConfirmationLevel.PasswordVerification;
 
 					default:
-						return PrintManager.Common.ConfirmationLevel.No;
+						return PrintManager.Common.ConfirmationLevel.None;
 				}
 			}
 		}
@@ -451,21 +451,21 @@ namespace PrintManager.Net35.PMP8Import
 		{
 			get
 			{
-				// CostPerInk has no case of its own and gets Normal here; ink costs are signalled
+				// CostPerInk has no case of its own and gets PerPage here; ink costs are signalled
 				// separately by UseDesignJetCosts.
 				switch (this.CostSetting)
 				{
 					case LegacyCostSettings.UseDefaultCostProfile:
 					case LegacyCostSettings.CostPerPage:
-						return PrintManager.Common.PrinterCostSettings.Normal;
+						return PrintManager.Common.PrinterCostSettings.PerPage;
 					case LegacyCostSettings.CostPerPageSize:
-						return PrintManager.Common.PrinterCostSettings.Variable;
+						return PrintManager.Common.PrinterCostSettings.PageSize;
 					case LegacyCostSettings.CostPerLength:
-						return PrintManager.Common.PrinterCostSettings.Perimeter;
+						return PrintManager.Common.PrinterCostSettings.Length;
 					case LegacyCostSettings.CostPerArea:
 						return PrintManager.Common.PrinterCostSettings.Area;
 					default:
-						return PrintManager.Common.PrinterCostSettings.Normal;
+						return PrintManager.Common.PrinterCostSettings.PerPage;
 				}
 			}
 		}
@@ -475,10 +475,10 @@ namespace PrintManager.Net35.PMP8Import
 			get
 			{
 				// The default-profile check comes before the plotter check, so a plotter on the
-				// default profile still gets Normal.
+				// default profile still gets UseProfile.
 				if (this.CostSetting == LegacyCostSettings.UseDefaultCostProfile)
 				{
-					return PrintManager.Common.PrinterCostModel.Normal;
+					return PrintManager.Common.PrinterCostModel.UseProfile;
 				}
 				else if (this.IsPlotter)
 				{
@@ -501,18 +501,18 @@ namespace PrintManager.Net35.PMP8Import
 				{
 					if (ColorOverride == LegacyColorOverride.TrackAllAsBW)
 					{
-						return PrintManager.Common.TrackingMode.StandardizeToBlack;
+						return PrintManager.Common.TrackingMode.AllMono;
 					}
 					else if (ColorOverride == LegacyColorOverride.TrackAllAsColor)
 					{
-						return PrintManager.Common.TrackingMode.StandardizeToColor;
+						return PrintManager.Common.TrackingMode.AllColor;
 					}
 					else
 					{
-						return PrintManager.Common.TrackingMode.PerformAdvancedCounting;
+						return PrintManager.Common.TrackingMode.DeepColor;
 					}
 				}
-				return PrintManager.Common.TrackingMode.TrackByIPP;
+				return PrintManager.Common.TrackingMode.WindowsCount;
 			}
 		}
 
@@ -520,19 +520,19 @@ namespace PrintManager.Net35.PMP8Import
 		{
 			get
 			{
-				// Queues not in the printers tab are NotShown whatever Watch says.
+				// Queues not in the printers tab are Disabled whatever Watch says.
 				if (this.InPrintersTab)
 				{
 					if (!this.Watch)
 					{
-						return ActiveState.Inactive;
+						return ActiveState.Disabled;
 					}
 					else
 					{
 						return ActiveState.Active;
 					}
 				}
-				return ActiveState.NotShown;
+				return ActiveState.Disabled;
 			}
 		}
 

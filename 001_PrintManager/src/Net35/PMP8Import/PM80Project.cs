@@ -34,7 +34,7 @@ namespace PrintManager.Net35.PMP8Import
 		{
 			get
 			{
-				return Status == LegacyStatus.Active ? PrintManager.Common.ActiveState.Active : PrintManager.Common.ActiveState.Inactive;
+				return Status == LegacyStatus.Active ? PrintManager.Common.ActiveState.Active : PrintManager.Common.ActiveState.Disabled;
 			}
 		}
 		public LegacyBillableOption LegacyBillable { get; set; }
@@ -60,7 +60,7 @@ namespace PrintManager.Net35.PMP8Import
 		
 		public PrintManager.Common.PasswordOption PasswordOption 
 		{
-			get { return string.IsNullOrEmpty(ProjectPassword) ? PrintManager.Common.PasswordOption.None : PrintManager.Common.PasswordOption.Required; }
+			get { return string.IsNullOrEmpty(ProjectPassword) ? PrintManager.Common.PasswordOption.None : PrintManager.Common.PasswordOption.Prompt; }
 		}
 
 		private string _EncryptedPassword;
@@ -68,7 +68,7 @@ namespace PrintManager.Net35.PMP8Import
 		{
 			get
 			{
-				if (PasswordOption == PrintManager.Common.PasswordOption.Required
+				if (PasswordOption == PrintManager.Common.PasswordOption.Prompt
 						&& _EncryptedPassword == null
 						&& new PMPSecurityV2().GeneratePasswordHash(ProjectPassword, out _EncryptedPassword, PMPSecurity.PMP_HASH_TYPE.MD5))
 					return _EncryptedPassword;

@@ -114,7 +114,7 @@ namespace PrintManager.Net35.PMP8Import
 		{
 			if (UseCustomPassword == 1
 					&& _EncryptedPassword == null
-					&& new PMPSecurityV2().GeneratePasswordHash(Password, out _EncryptedPassword, PMPSecurity.PMP_HASH_TYPE.SHA1, null, entropy))
+					&& new PMPSecurityV2().GeneratePasswordHash(Password, out _EncryptedPassword, entropy == null ? PMPSecurity.PMP_HASH_TYPE.PMH_1 : PMPSecurity.PMP_HASH_TYPE.PMH_1_DBE, null, entropy))
 				return _EncryptedPassword;
 			return null;
 		}

@@ -69,7 +69,7 @@ namespace PrintManager.Net35.PMP8Import {
 					this.JobType = PrintManager.Common.JobType.Copy;
 					break;
 				case PM80JobLogEntry.JobTypes.Digital:
-					this.JobType = PrintManager.Common.JobType.Digital;
+					this.JobType = PrintManager.Common.JobType.DigitalSend;
 					break;
 				case PM80JobLogEntry.JobTypes.OutgoingFax:
 					this.JobType = PrintManager.Common.JobType.OutgoingFax;
@@ -107,7 +107,7 @@ namespace PrintManager.Net35.PMP8Import {
 			//Job States
 			switch(source.PMPJobState) {
 				case PM80JobLogEntry.JobStates.Print:
-					this.State = JobState.Print;
+					this.State = JobState.Printed;
 					break;
 				
 				case PM80JobLogEntry.JobStates.Delete:
@@ -122,16 +122,16 @@ namespace PrintManager.Net35.PMP8Import {
 					break;
 
 				case PM80JobLogEntry.JobStates.HeldForWebRelease:
-					this.State = JobState.HeldForWebRelease;
+					this.State = JobState.HoldForWebRelease;
 					break;
-				// A user delete maps to DeletedBySystem here.
+				// A user delete maps to Deleted here.
 				case PM80JobLogEntry.JobStates.UserDelete:
-					this.State = JobState.DeletedBySystem;
+					this.State = JobState.Deleted;
 					break;
 				// A walk-up copy is recorded as printed and also overrides the JobType set by the
 				// type switch above.
 				case PM80JobLogEntry.JobStates.WalkupCopy:
-					this.State = JobState.Print;
+					this.State = JobState.Printed;
 
 					//But modify the type!
 					this.JobType = JobType.Copy;
@@ -139,7 +139,7 @@ namespace PrintManager.Net35.PMP8Import {
 
 				case PM80JobLogEntry.JobStates.Error:
 				default:
-					this.State = JobState.None;
+					this.State = JobState.Unknown;
 					break;
 			}
 		}
@@ -293,11 +293,11 @@ namespace PrintManager.Net35.PMP8Import {
 					case PM80JobLogEntry.ChargeMethods.PerPage:
 						return PrinterCostSettings.PerPage;
 					case PM80JobLogEntry.ChargeMethods.PerLength:
-						return PrinterCostSettings.PerFeet;
+						return PrinterCostSettings.Length;
 					case PM80JobLogEntry.ChargeMethods.PerArea:
-						return PrinterCostSettings.PerSquareFoot;
+						return PrinterCostSettings.Area;
 					case PM80JobLogEntry.ChargeMethods.DesignJet:
-						return PrinterCostSettings.Fractional;
+						return PrinterCostSettings.InkUsage;
 					default:
 						return PrinterCostSettings.PerPage;
 				}
@@ -311,7 +311,7 @@ namespace PrintManager.Net35.PMP8Import {
 		public int? BillingID { get { return (Project != null && Project.DatabaseID != 0) ? Project.DatabaseID : (int?)null; } }
 
 		[InsertToJobs]
-		public BillableJob Billable { get { return SourceJob.Billable != PM80Project.LegacyBillableOption.Billable ? BillableJob.NotBillable : BillableJob.Billable; } }
+		public BillableJob Billable { get { return SourceJob.Billable != PM80Project.LegacyBillableOption.Billable ? BillableJob.NonBillable : BillableJob.Billable; } }
 
 		[InsertToJobs]
 		public double Markup { get { return SourceJob.Markup; } }
