@@ -12,7 +12,7 @@ namespace PrintManager.DatabaseMigration.Migrations
         public override void Down()
         {
             // The foreign key has to go before the column it constrains.
-            Delete.ForeignKey("FK_Domains_AliasID_DomainID");
+            Delete.ForeignKey("FK_Domains_AliasID_DomainID").OnTable("Domains");
             Delete.Column("AliasID").FromTable("Domains");
 
         }

@@ -9,6 +9,7 @@ namespace PrintManager.DatabaseMigration.Migrations
     {
         public override void Down()
         {
+            Delete.ForeignKey("FK_Services_DomainID_Domains_DomainID").OnTable("Services");
             Delete.Column("DomainID").Column("FQName").FromTable("Services");
         }
 
@@ -16,7 +17,7 @@ namespace PrintManager.DatabaseMigration.Migrations
         {
             // Both columns are nullable so existing service rows need no value; DomainID must
             // match a Domains row when set.
-            Alter.Table("Services").AddColumn("DomainID").AsInt32().ForeignKey("Domains", "DomainID").Nullable()
+            Alter.Table("Services").AddColumn("DomainID").AsInt32().ForeignKey("FK_Services_DomainID_Domains_DomainID", "Domains", "DomainID").Nullable()
                     .AddColumn("FQName").AsString(20).Nullable();
         }
     }

@@ -27,8 +27,14 @@ namespace PrintManager.DatabaseMigration.Migrations
             // other migrations.
             foreach (EmailAuthentication email in Common.EnumExtensions.GetValues<EmailAuthentication>().Where(t => t == EmailAuthentication.TLSSSL10 || t == EmailAuthentication.TLSSSL11))
             {
-                // Identity insert keeps each type's id equal to its enum value.
-                Insert.IntoTable("EmailAuthenticationType").WithIdentityInsert().Row(new { EmailAuthenticationTypeId = (int)email, Description = email });
+                // Identity insert keeps each type's id equal to its enum value; rows 900032 already
+                // inserted are skipped.
+                Execute.WithConnection((conn, tran) => Dapper.SqlMapper.Execute(conn, @"
+if not exists(select NULL from EmailAuthenticationType where EmailAuthenticationTypeID = @Id) begin
+SET IDENTITY_INSERT EmailAuthenticationType ON;
+insert into EmailAuthenticationType (EmailAuthenticationTypeID, Description) values (@Id, @Description)
+SET IDENTITY_INSERT EmailAuthenticationType OFF;
+end", new { Id = (int)email, Description = email.ToString() }, tran));
             }
       
 

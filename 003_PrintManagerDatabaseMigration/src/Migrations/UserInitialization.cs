@@ -18,8 +18,8 @@ public class UserInitialization : Migration
         this.RemoveProcedure("OEM_GetUser");
         this.RemoveProcedure("OEM_GetDomain");
         this.RemoveProcedure("OEM_GetDevice");
-        this.RemoveProcedure("OEM_GetPageSizeByDimensions.sql");
-        this.RemoveProcedure("OEM_InsertJob.sql");
+        this.RemoveProcedure("OEM_GetPageSizeByDimensions");
+        this.RemoveProcedure("OEM_InsertJob");
 
         // Both columns default to false and are not nullable, so dropping them loses only the flag
         // values.

@@ -8,7 +8,7 @@ namespace PrintManager.DatabaseMigration.Migrations
 	{
 		public override void Down( )
 		{
-			Delete.ForeignKey( "FK_WebSessions_WebSessionType" );
+			Delete.ForeignKey( "FK_WebSessions_WebSessionType" ).OnTable( "WebSessions" );
 			Delete.Table( "WebSessionType" );
 		}
 

@@ -1,0 +1,35 @@
+-- PrinterInfoView as it stands at 900000 (Devices table, Printers.DeviceID, Services.DeviceCount).
+-- Run by 900001 Down after the Devices columns are restored.
+CREATE OR ALTER VIEW [dbo].[PrinterInfoView]
+AS
+SELECT
+    Printers.PrinterID,
+    Printers.PrinterName,
+    Printers.ShareName,
+    Printers.ServiceID,
+    Services.NetBIOSName AS ServerName,
+    Services.DeviceCount,
+    Printers.[Type],
+    Printers.Active,
+    Printers.IsDefault,
+    Printers.DeviceID,
+    Devices.Signature AS DeviceSignature,
+    Printers.CostModel,
+    Printers.CostMethod,
+    Printers.MonoCostPerUnit,
+    Printers.ColorCostPerUnit,
+    Printers.BalanceID,
+    Balances.Name AS BalanceName,
+    Balances.UsePages,
+    Balances.IsPaid,
+    PrinterWebOptions.AllowWebPrint,
+    PrinterWebOptions.HoldAllJobs
+FROM Printers
+    LEFT JOIN Services ON Services.ServiceID = Printers.ServiceID
+    LEFT JOIN Devices ON Devices.DeviceID = Printers.DeviceID
+    LEFT JOIN Balances ON Balances.BalanceID = Printers.BalanceID
+    LEFT JOIN PrinterWebOptions ON PrinterWebOptions.PrinterWebOptionID =
+        (SELECT TOP 1 PrinterWebOptionID FROM PrinterWebOptions
+         WHERE PrinterOverrideID = Printers.PrinterID OR PrinterOverrideID IS NULL
+         ORDER BY ISNULL(PrinterOverrideID, 0) DESC);
+GO

@@ -1,0 +1,49 @@
+-- SuperReportView_PrinterGroups: printed jobs once per printer group of the job's printer.
+-- Memberships are made distinct so a duplicate membership row does not list a job twice.
+CREATE OR ALTER VIEW [dbo].[SuperReportView_PrinterGroups]
+AS
+SELECT
+    Jobs.JobID,
+    Jobs.TimeSubmittedUTC,
+    Jobs.[State],
+    Jobs.DocumentName,
+    Jobs.SourceHost,
+    Jobs.UserID,
+    Users.UserName,
+    Users.FullName,
+    Users.DomainID,
+    Domains.DomainName,
+    Jobs.PrimaryGroupID,
+    Jobs.OrganizationalUnitID,
+    Jobs.DepartmentID,
+    Departments.DepartmentName,
+    Jobs.PrinterID,
+    Printers.PrinterName,
+    Printers.ServiceID,
+    Services.NetBIOSName AS ServerName,
+    Jobs.PageSizeID,
+    PageSizes.Name AS PageSizeName,
+    Jobs.BillingID,
+    Jobs.Billable,
+    Jobs.ColorPages,
+    Jobs.MonoPages,
+    Jobs.Pages,
+    Jobs.Copies,
+    Jobs.TotalPages,
+    Jobs.Duplex,
+    Jobs.TotalCost,
+    Jobs.CostMethod,
+    PrinterGroups.PrinterGroupID,
+    PrinterGroups.GroupName AS PrinterGroupName
+FROM Jobs
+    LEFT JOIN Users ON Users.UserID = Jobs.UserID
+    LEFT JOIN Domains ON Domains.DomainID = Users.DomainID
+    LEFT JOIN Departments ON Departments.DepartmentID = Jobs.DepartmentID
+    LEFT JOIN Printers ON Printers.PrinterID = Jobs.PrinterID
+    LEFT JOIN Services ON Services.ServiceID = Printers.ServiceID
+    LEFT JOIN PageSizes ON PageSizes.PageSizeID = Jobs.PageSizeID
+    INNER JOIN (SELECT DISTINCT PrinterGroupID, PrinterID FROM PrinterGroupMemberships) AS PrinterGroupMembers
+        ON PrinterGroupMembers.PrinterID = Jobs.PrinterID
+    INNER JOIN PrinterGroups ON PrinterGroups.PrinterGroupID = PrinterGroupMembers.PrinterGroupID
+WHERE Jobs.[State] = 1;
+GO

@@ -1,0 +1,46 @@
+-- SuperReportView: printed jobs (State 1) with user, domain, department, printer, server and page size names,
+-- job type and economode.
+CREATE OR ALTER VIEW [dbo].[SuperReportView]
+AS
+SELECT
+    Jobs.JobID,
+    Jobs.TimeSubmittedUTC,
+    Jobs.[State],
+    Jobs.DocumentName,
+    Jobs.SourceHost,
+    Jobs.UserID,
+    Users.UserName,
+    Users.FullName,
+    Users.DomainID,
+    Domains.DomainName,
+    Jobs.PrimaryGroupID,
+    Jobs.OrganizationalUnitID,
+    Jobs.DepartmentID,
+    Departments.DepartmentName,
+    Jobs.PrinterID,
+    Printers.PrinterName,
+    Printers.ServiceID,
+    Services.NetBIOSName AS ServerName,
+    Jobs.PageSizeID,
+    PageSizes.Name AS PageSizeName,
+    Jobs.BillingID,
+    Jobs.Billable,
+    Jobs.ColorPages,
+    Jobs.MonoPages,
+    Jobs.Pages,
+    Jobs.Copies,
+    Jobs.TotalPages,
+    Jobs.Duplex,
+    Jobs.TotalCost,
+    Jobs.CostMethod,
+    Jobs.JobType,
+    Jobs.Economode
+FROM Jobs
+    LEFT JOIN Users ON Users.UserID = Jobs.UserID
+    LEFT JOIN Domains ON Domains.DomainID = Users.DomainID
+    LEFT JOIN Departments ON Departments.DepartmentID = Jobs.DepartmentID
+    LEFT JOIN Printers ON Printers.PrinterID = Jobs.PrinterID
+    LEFT JOIN Services ON Services.ServiceID = Printers.ServiceID
+    LEFT JOIN PageSizes ON PageSizes.PageSizeID = Jobs.PageSizeID
+WHERE Jobs.[State] = 1;
+GO

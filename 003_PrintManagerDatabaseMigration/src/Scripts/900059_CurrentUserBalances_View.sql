@@ -1,0 +1,28 @@
+-- CurrentUserBalances after 900059: adds the balance's UseSeparateColorQuota and the user's colour page quota
+-- (UserBalances.PagesColorSplit).
+CREATE OR ALTER VIEW [dbo].[CurrentUserBalances]
+AS
+SELECT
+    UserBalances.UserID,
+    Users.UserName,
+    Users.DomainID,
+    UserBalances.BalanceID,
+    Balances.Name AS BalanceName,
+    Balances.Active AS BalanceActive,
+    Balances.IsDefault,
+    Balances.IsPaid,
+    Balances.UsePages,
+    Balances.UseSeparateColorQuota,
+    UserBalances.Currency,
+    UserBalances.Pages,
+    UserBalances.PagesColorSplit,
+    UserBalances.Unlimited,
+    LastTransaction.TransactionTimeUTC AS LastTransactionTimeUTC
+FROM UserBalances
+    INNER JOIN Users ON Users.UserID = UserBalances.UserID
+    INNER JOIN Balances ON Balances.BalanceID = UserBalances.BalanceID
+    OUTER APPLY (SELECT MAX(BalanceTransactions.TransactionTimeUTC) AS TransactionTimeUTC
+                 FROM BalanceTransactions
+                 WHERE BalanceTransactions.UserID = UserBalances.UserID
+                     AND BalanceTransactions.BalanceID = UserBalances.BalanceID) AS LastTransaction;
+GO

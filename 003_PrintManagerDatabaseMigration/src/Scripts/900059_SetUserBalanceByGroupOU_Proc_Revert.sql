@@ -1,0 +1,26 @@
+-- SetUserBalanceByGroupOU as it stood before 900059 (the form of 0001_DatabaseCreate.sql).
+CREATE OR ALTER PROCEDURE [dbo].[SetUserBalanceByGroupOU]
+    @GroupOUID int,
+    @BalanceID int,
+    @TransactionType int,
+    @CurrencyAmount float = 0,
+    @PagesAmount int = 0,
+    @TransactionUserID int = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @change TABLE (UserID int, PreviousBalance float, NewBalance float, PreviousPages int, NewPages int);
+
+    UPDATE UserBalances
+    SET Currency = ROUND(ISNULL(@CurrencyAmount, 0), 5), Pages = ISNULL(@PagesAmount, 0)
+    OUTPUT INSERTED.UserID, DELETED.Currency, INSERTED.Currency, DELETED.Pages, INSERTED.Pages INTO @change
+    WHERE BalanceID = @BalanceID
+      AND UserID IN (SELECT UserID FROM UserGroupMemberships WHERE GroupOUID = @GroupOUID);
+
+    INSERT INTO BalanceTransactions (UserID, BalanceID, [Type], TransactionUserID,
+        CurrencyAmount, CurrencyResult, PagesAmount, PagesResult, TransactionTimeUTC)
+    SELECT UserID, @BalanceID, @TransactionType, @TransactionUserID,
+        NewBalance - PreviousBalance, NewBalance, NewPages - PreviousPages, NewPages, GETUTCDATE()
+    FROM @change;
+END
+GO

@@ -1,0 +1,23 @@
+-- UserQuotaUpdates as it stood before 900059 (the form of 900002_QuotaFix.sql).
+CREATE OR ALTER VIEW [dbo].[UserQuotaUpdates]
+AS
+SELECT
+    UserBalanceUpdates.UserID,
+    BalanceUpdates.BalanceUpdateID,
+    BalanceUpdates.BalanceID,
+    BalanceUpdates.UpdateMethod,
+    BalanceUpdates.Schedule,
+    BalanceUpdates.Currency,
+    BalanceUpdates.Pages,
+    BalanceUpdates.NextUpdate,
+    BalanceUpdates.LastUpdate,
+    UserBalances.Currency AS CurrentCurrency,
+    UserBalances.Pages AS CurrentPages
+FROM UserBalanceUpdates
+    INNER JOIN BalanceUpdates ON BalanceUpdates.BalanceUpdateID = UserBalanceUpdates.BalanceUpdateID
+    INNER JOIN Users ON Users.UserID = UserBalanceUpdates.UserID
+    INNER JOIN Balances ON Balances.BalanceID = BalanceUpdates.BalanceID
+    INNER JOIN UserBalances ON UserBalances.UserID = UserBalanceUpdates.UserID
+        AND UserBalances.BalanceID = BalanceUpdates.BalanceID
+WHERE Users.Active = 1 AND Balances.Active = 1 AND UserBalances.Unlimited = 0;
+GO

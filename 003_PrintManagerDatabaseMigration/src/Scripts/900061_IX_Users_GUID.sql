@@ -1,0 +1,5 @@
+-- IX_Users_GUID: users by directory GUID.
+-- Guarded, because 900061 Down drops only IX_Printers_Serial_OEM and a later Up runs this script again.
+IF NOT EXISTS (SELECT NULL FROM sys.indexes WHERE object_id = OBJECT_ID(N'[dbo].[Users]') AND name = N'IX_Users_GUID')
+    CREATE INDEX [IX_Users_GUID] ON [dbo].[Users] ([GUID]);
+GO

@@ -1,0 +1,38 @@
+-- DesignJetReportView as it stood before 900062 (the form of 900044_DesignJetReportView_CREATE.sql).
+-- DesignJetReportView_UserGroups did not exist before 900062 and reads Jobs.MediaID, which 900062 Down drops.
+DROP VIEW IF EXISTS [dbo].[DesignJetReportView_UserGroups];
+GO
+
+CREATE OR ALTER VIEW [dbo].[DesignJetReportView]
+AS
+SELECT
+    Jobs.JobID,
+    Jobs.TimeSubmittedUTC,
+    Jobs.[State],
+    Jobs.DocumentName,
+    Jobs.UserID,
+    Users.UserName,
+    Users.FullName,
+    Domains.DomainName,
+    Jobs.PrinterID,
+    Printers.PrinterName,
+    Services.NetBIOSName AS ServerName,
+    Jobs.PageSizeID,
+    PageSizes.Name AS PageSizeName,
+    PageSizes.Width,
+    PageSizes.Height,
+    Jobs.ColorPages,
+    Jobs.MonoPages,
+    Jobs.Copies,
+    Jobs.TotalPages,
+    PageSizes.Width * PageSizes.Height * Jobs.TotalPages AS Area,
+    Jobs.TotalCost
+FROM Jobs
+    LEFT JOIN Users ON Users.UserID = Jobs.UserID
+    LEFT JOIN Domains ON Domains.DomainID = Users.DomainID
+    LEFT JOIN Departments ON Departments.DepartmentID = Jobs.DepartmentID
+    LEFT JOIN Printers ON Printers.PrinterID = Jobs.PrinterID
+    LEFT JOIN Services ON Services.ServiceID = Printers.ServiceID
+    LEFT JOIN PageSizes ON PageSizes.PageSizeID = Jobs.PageSizeID
+WHERE Jobs.[State] = 1 AND Jobs.JobType = 20;
+GO
