@@ -251,6 +251,15 @@ namespace DebenuPDFLibraryDLL1016
             return document == null ? 0 : document.Pdf.PageCount;
         }
 
+        /// <summary>
+        /// Removes the selected document's encryption: 1, or 0 with no document. Loaded documents
+        /// are copied into new, unencrypted ones, so there is nothing more to remove.
+        /// </summary>
+        public int Decrypt()
+        {
+            return Current == null ? 0 : 1;
+        }
+
         public byte[] SaveToString()
         {
             var document = Current;

@@ -21,8 +21,12 @@ namespace PrintManager.PDF
         /// </summary>
         private static string DllPath = Path.Combine(PMRegistryValues.CommonDirectory, IntPtr.Size == 4 ? QuickPDFDllLib : QuickPDFDllLib64);
 
+        /// <summary>
+        /// Removes encryption before saving, so the returned bytes carry no password protection.
+        /// </summary>
         public byte[] AsVariant()
         {
+            this.Decrypt();
             return this.SaveToString();
         }
 
