@@ -312,26 +312,6 @@ namespace PrintManager.Crypt
 
             switch (type)
             {
-                case PMP_HASH_TYPE.MD5:
-                    {
-                        // Salted like PMH_1, hashed with MD5.
-                        String rand = GenerateSalt(SALT_BYTES);
-
-                        String preSalt = rand.Substring(0, SALT_BYTES);
-                        String postSalt = rand.Substring(SALT_BYTES);
-                        String assignStr = String.Format("{0}{1}{2}", preSalt, password, postSalt);
-
-                        using (var md5 = new MD5CryptoServiceProvider())
-                        {
-                            if (Hasher(Encoding.Unicode.GetBytes(assignStr), out output, md5))
-                            {
-                                output = String.Format("{0}{1}{2}{3}", GetHashTypeString(type), preSalt, output,
-                                    postSalt);
-                                return true;
-                            }
-                        }
-                        break;
-                    }
                 case PMP_HASH_TYPE.PMH_L:
                     {
                         if (user != null)
@@ -381,6 +361,7 @@ namespace PrintManager.Crypt
                         }
                         break;
                     }
+                case PMP_HASH_TYPE.MD5:
                 case PMP_HASH_TYPE.SHA512_v1:
                     {
                         String rand = GenerateSalt(SALT_BYTES);
@@ -389,9 +370,9 @@ namespace PrintManager.Crypt
                         String postSalt = rand.Substring(SALT_BYTES);
                         String assignStr = String.Format("{0}{1}{2}", preSalt, password, postSalt);
 
-                        using (var sha512 = new SHA512Managed())
+                        using (HashAlgorithm algorithm = type == PMP_HASH_TYPE.MD5 ? (HashAlgorithm)new MD5CryptoServiceProvider() : new SHA512Managed())
                         {
-                            if (Hasher(Encoding.Unicode.GetBytes(assignStr), out output, sha512))
+                            if (Hasher(Encoding.Unicode.GetBytes(assignStr), out output, algorithm))
                             {
                                 output = String.Format("{0}{1}{2}{3}", GetHashTypeString(type), preSalt, output,
                                     postSalt);
@@ -411,28 +392,6 @@ namespace PrintManager.Crypt
             var type = GetHashType(ref storedhash, true);
             switch (type)
             {
-                case PMP_HASH_TYPE.MD5:
-                    {
-                        String preSalt = storedhash.Substring(0, SALT_BYTES);
-                        String postSalt = storedhash.Substring(storedhash.Length - SALT_BYTES, SALT_BYTES);
-
-                        storedhash = storedhash.Substring(SALT_BYTES, storedhash.Length - SALT_BYTES - SALT_BYTES);
-
-                        String recalAssign = String.Format("{0}{1}{2}", preSalt, password, postSalt);
-
-                        String recalculatedHash;
-                        using (var md5 = new MD5CryptoServiceProvider())
-                        {
-                            if (Hasher(Encoding.Unicode.GetBytes(recalAssign), out recalculatedHash, md5))
-                            {
-                                if (storedhash.ToLower() == recalculatedHash.ToLower())
-                                {
-                                    return true;
-                                }
-                            }
-                        }
-                        break;
-                    }
                 case PMP_HASH_TYPE.PMH_L:
                     {
                         if (username != null)
@@ -492,6 +451,7 @@ namespace PrintManager.Crypt
 
                         break;
                     }
+                case PMP_HASH_TYPE.MD5:
                 case PMP_HASH_TYPE.SHA512_v1:
                     {
                         String preSalt = storedhash.Substring(0, SALT_BYTES);
@@ -502,9 +462,9 @@ namespace PrintManager.Crypt
                         String recalAssign = String.Format("{0}{1}{2}", preSalt, password, postSalt);
 
                         String recalculatedHash;
-                        using (var sha512 = new SHA512Managed())
+                        using (HashAlgorithm algorithm = type == PMP_HASH_TYPE.MD5 ? (HashAlgorithm)new MD5CryptoServiceProvider() : new SHA512Managed())
                         {
-                            if (Hasher(Encoding.Unicode.GetBytes(recalAssign), out recalculatedHash, sha512))
+                            if (Hasher(Encoding.Unicode.GetBytes(recalAssign), out recalculatedHash, algorithm))
                             {
                                 if (storedhash.ToLower() == recalculatedHash.ToLower())
                                 {
