@@ -25,18 +25,18 @@ namespace PMInstall
             {
                 string error;
                 PMMigrationRunner runner = new PMMigrationRunner();
-                // Upgrade runs only when Create reports Current, so a failed create is never
+                // Upgrade runs only when Create reports Success, so a failed create is never
                 // followed by an upgrade attempt. Any other result goes straight to the failure
                 // branch below.
                 PMMigrationRunner.DatabaseUpgradeResult result = runner.Create(out error);
-                if (result == PMMigrationRunner.DatabaseUpgradeResult.Current)
+                if (result == PMMigrationRunner.DatabaseUpgradeResult.Success)
                 {
                     result = runner.Upgrade(out error);
                 }
                 // The numeric result is stored before the success check, so later installer logic
                 // can read it on failure as well as on success.
                 session["PM_CREATE_AND_UPGRADE_RESULT"] = ((int)result).ToString();
-                if (result != PMMigrationRunner.DatabaseUpgradeResult.Current)
+                if (result != PMMigrationRunner.DatabaseUpgradeResult.Success)
                 {
                     session.Log("{0} result creating or upgrading database with exception: {1}", result, error);
                     return ActionResult.Failure;
@@ -55,10 +55,11 @@ namespace PMInstall
             try
             {
                 int priorVersion, newVersion;
-                // Both versions must parse and be positive before anything is touched. A missing
-                // or unparsable property is only logged, and the action still returns Success, so
-                // rollback itself never fails on bad input.
-                if (Int32.TryParse(session["PM_OriginalDatabaseVersion"], out priorVersion) && priorVersion > 0 && Int32.TryParse(session["PM_DatabaseVersion"], out newVersion) && newVersion > 0)
+                // Both versions must parse, and the prior one must be at least the base version
+                // 900000 (the migrations below it are forward-only), before anything is touched. A
+                // missing or unparsable property is only logged, and the action still returns
+                // Success, so rollback itself never fails on bad input.
+                if (Int32.TryParse(session["PM_OriginalDatabaseVersion"], out priorVersion) && priorVersion >= 900000 && Int32.TryParse(session["PM_DatabaseVersion"], out newVersion) && newVersion > 0)
                 {
                     session.Log("Analyzing rollback downgrade options Old Version: {0} - New Version: {1}", session["PM_OriginalDatabaseVersion"], session["PM_DatabaseVersion"]);
                     // A downgrade happens only when the install moved the database forward. Equal
@@ -69,12 +70,10 @@ namespace PMInstall
                         PMMigrationRunner runner = new PMMigrationRunner();
                         Exception error = null;
                         PMMigrationRunner.DatabaseUpgradeResult result = runner.RevertTo(priorVersion, out error);
-                        if (result != PMMigrationRunner.DatabaseUpgradeResult.Current)
+                        if (result != PMMigrationRunner.DatabaseUpgradeResult.Success)
                         {
-                            // This dereferences error.Message, so RevertTo must supply an
-                            // exception on every non-Current result. A null here is caught by the
-                            // outer handler and logged as an unknown result.
-                            session.Log("{0} result downgrading database with exception: {1}", result, error.Message);
+                            // RevertTo gives no exception for NoDatabaseConnection.
+                            session.Log("{0} result downgrading database with exception: {1}", result, error?.Message);
                             return ActionResult.Failure;
                         }
                     } else
@@ -104,7 +103,7 @@ namespace PMInstall
                 // As in CheckAndInstallDatabase, the result is published before the check so the
                 // installer sees it either way.
                 session["PM_CREATE_AND_UPGRADE_RESULT"] = ((int)result).ToString();
-                if (result != PMMigrationRunner.DatabaseUpgradeResult.Current)
+                if (result != PMMigrationRunner.DatabaseUpgradeResult.Success)
                 {
                     session.Log("{0} result overwriting database with exception: {1}", result, error);
                     return ActionResult.Failure;
@@ -231,7 +230,7 @@ namespace PMInstall
 
                 string updateUNCPath;
                 // updateUNCPath is null when the folder copy fails. The database save then stores
-                // DBNull for the UNC column.
+                // an empty UNC path (the column is NOT NULL).
                 mediaSavedToFolder = Helpers.SaveMediaToUpdatesFolder(session, setupEXEPath, productVersion, out updateUNCPath);
 
                 mediaSavedToDatabase = Helpers.SaveMediaAndURLToDatabase(session, setupEXEPath, updateUNCPath, productVersion);

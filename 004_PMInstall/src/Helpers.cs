@@ -164,10 +164,9 @@ namespace PMInstall
             try
             {
                 string downloadPath = string.Format(@"{0}\{1}", updateFolder, ProductVersion);
-                // The file is copied under the bare version string as its name. File.Copy does not
-                // overwrite, so rerunning for the same version throws, is logged, and returns
-                // false.
-                System.IO.File.Copy(sourceMedia, downloadPath);
+                // The file is copied under the bare version string as its name. A rerun for the
+                // same version overwrites it.
+                System.IO.File.Copy(sourceMedia, downloadPath, true);
                 if (System.IO.File.Exists(downloadPath))
                 {
                     // The returned UNC path assumes the updates folder is shared as PMUpdates$ on
@@ -258,7 +257,7 @@ Update [Updates] Set [Media] = null WHERE [VersionString] <> @versionString;
                         // return.
                         command.Parameters.Add("@versionString", System.Data.SqlDbType.NVarChar, ProductVersion.Length).Value = ProductVersion;
                         command.Parameters.Add("@UpdateURL", System.Data.SqlDbType.NVarChar, url.Length).Value = url;
-                        command.Parameters.Add("@UpdateUNC", System.Data.SqlDbType.NVarChar).Value = string.IsNullOrEmpty(uncPath) ? System.DBNull.Value : (object)uncPath;
+                        command.Parameters.Add("@UpdateUNC", System.Data.SqlDbType.NVarChar).Value = uncPath ?? "";
                         command.Parameters.Add("@databaseVersion", System.Data.SqlDbType.Int).Value = curDBVerNum;
                         // A size of -1 means varbinary(max) when there is no data. Zero-length
                         // data is sent as an empty array, not as null.
