@@ -70,6 +70,7 @@ namespace PMInstall
                         PMMigrationRunner runner = new PMMigrationRunner();
                         Exception error = null;
                         PMMigrationRunner.DatabaseUpgradeResult result = runner.RevertTo(priorVersion, out error);
+                        session["PM_CREATE_AND_UPGRADE_RESULT"] = ((int)result).ToString();
                         if (result != PMMigrationRunner.DatabaseUpgradeResult.Success)
                         {
                             // RevertTo gives no exception for NoDatabaseConnection.

@@ -254,6 +254,8 @@ namespace PrintManager.Tests
                 "PM_OriginalDatabaseVersion=" + prior, "PM_DatabaseVersion=" + current);
             Assert.Equal(expectedCode, code);
             Assert.Contains(lines, l => Regex.IsMatch(l, expectedLine));
+            // A tried downgrade stores its result's number, as the other database actions do.
+            Assert.Equal(expectedCode == 1, Property(lines, "PM_CREATE_AND_UPGRADE_RESULT") is string stored && stored != "0");
         }
 
         /// <summary>
