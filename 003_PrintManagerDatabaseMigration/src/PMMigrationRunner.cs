@@ -143,7 +143,7 @@ namespace PrintManager.DatabaseMigration
                                 if (GetDefaultDatabasePath(connectionString, out string dataDir, out string logDir))
                                 {
                                     string prevDBFile = $"{dataDir}\\\\{appContext.Connection.Catalog}.mdf";
-                                    string prevLogFile = $"{dataDir}\\\\{appContext.Connection.Catalog}_log.ldf";
+                                    string prevLogFile = $"{logDir}\\\\{appContext.Connection.Catalog}_log.ldf";
                                     
                                     // A timestamp suffix such as ".2024-05-01_9-05-30_bak" keeps
                                     // each rename unique, so repeated attempts do not collide with

@@ -28,7 +28,7 @@ namespace PrintManager.Tests
                 .Distinct().ToList();
             var embedded = MigrationAssembly.GetManifestResourceNames();
             Assert.NotEmpty(named);
-            Assert.Empty(named.Where(n => !embedded.Any(r => r.EndsWith("." + n))));
+            Assert.Equal(new string[0], named.Where(n => !embedded.Any(r => r.EndsWith("." + n))).ToArray());
         }
 
         [Theory]

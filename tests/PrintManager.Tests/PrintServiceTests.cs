@@ -93,12 +93,18 @@ namespace PrintManager.Tests
             Assert.Equal(document.PDFDocumentBytes, job.Document.PDFDocumentBytes);
         }
 
-        [Fact]
-        public void SubmitWebPrintRewritesAProtectedPdfToItsPageRange()
+        /// <summary>
+        /// The range names pages of the document as sent; N-up then puts them on sheets.
+        /// </summary>
+        [Theory]
+        [InlineData(2, "2", PrintJobOptions.NupSettings.None, 1)]
+        [InlineData(4, "1-2", PrintJobOptions.NupSettings.TwoPagePerSheet, 1)]
+        [InlineData(4, "", PrintJobOptions.NupSettings.TwoPagePerSheet, 2)]
+        public void SubmitWebPrintRewritesAProtectedPdfToItsPagesAndSheets(int pages, string range, PrintJobOptions.NupSettings nup, int sheets)
         {
             var pdf = new PdfSharp.Pdf.PdfDocument();
-            pdf.AddPage();
-            pdf.AddPage();
+            for (var page = 0; page < pages; page++)
+                pdf.AddPage();
             pdf.SecuritySettings.UserPassword = "open";
             var stream = new System.IO.MemoryStream();
             pdf.Save(stream);
@@ -108,16 +114,16 @@ namespace PrintManager.Tests
             {
                 var document = new PrintDocument { PDFDocumentBytes = stream.ToArray(), PDFPassword = "open" };
                 JobPrinting.SubmitWebPrint(12, "Ann Smith", printer, CoverSheetFlags.None, 1,
-                    PrintJobOptions.ColorSetting.Color, PrintJobOptions.DuplexSetting.Simplex, -1, "2", PrintJobOptions.NupSettings.None, document);
+                    PrintJobOptions.ColorSetting.Color, PrintJobOptions.DuplexSetting.Simplex, -1, range, nup, document);
             }
             finally
             {
                 DebenuPDFLibraryDLL1016.PDFLibrary.SetUnlockedForTests(false);
             }
 
-            // One page, no password: the service gets the rewritten document without its password.
+            // The service gets the rewritten document, which opens without its password.
             var sent = PdfSharp.Pdf.IO.PdfReader.Open(new System.IO.MemoryStream(service.Submitted.Document.PDFDocumentBytes), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
-            Assert.Equal(1, sent.PageCount);
+            Assert.Equal(sheets, sent.PageCount);
             Assert.Null(service.Submitted.Document.PDFPassword);
         }
     }

@@ -125,8 +125,9 @@ namespace PrintManager.Net35.Services
 			{
 				using (var qpdf = new DisposableQPDF(Document.PDFDocumentBytes, Document.PDFPassword))
 				{
-					qpdf.NUPDocument(Nup);
+					// The ranges name pages of the document as sent, so they are kept before N-up.
 					qpdf.SetPageRanges(PageSets);
+					qpdf.NUPDocument(Nup);
 
 					// Document is modified in place, so the caller's object also holds the
 					// rewritten bytes afterwards.
