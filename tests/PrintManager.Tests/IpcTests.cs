@@ -93,8 +93,7 @@ namespace PrintManager.Tests
         [InlineData("DeleteHeldPrintJob", "CouldNotReachService")]
         // Pipes to another machine are Windows-only: under mono this fails before any connection.
         [InlineData("DeleteHeldPrintJob on another machine", "CouldNotReachService")]
-        // The fallback is a default WebPrintResult, whose Error reads as Success.
-        [InlineData("ProcessWebPrint", "Success")]
+        [InlineData("ProcessWebPrint", "PrintServiceUnreachable")]
         [InlineData("CommitWebPrint", "CouldNotReachService")]
         [InlineData("SendReciept", "CouldNotContactService null")]
         public void WithNoServiceEachCallReturnsItsFallback(string call, string fallback)

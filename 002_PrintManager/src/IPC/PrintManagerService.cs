@@ -66,9 +66,8 @@ namespace PrintManager.IPC
         }
 
         /// <summary>
-        /// Always targets the local service ("."). When the send fails, a default WebPrintResult is
-        /// returned rather than null, so callers cannot tell failure apart from whatever that
-        /// default means.
+        /// Always targets the local service ("."). When the send fails, the result says the service
+        /// could not be reached, rather than null.
         /// </summary>
         public WebPrintResult ProcessWebPrint(int WinJobID, int UserID, CoverSheetFlags coverSheet = CoverSheetFlags.None, int CoverSheetWinJobID = 0)
         {
@@ -89,7 +88,7 @@ namespace PrintManager.IPC
             }
             else
             {
-                Result = new WebPrintResult();
+                Result = new WebPrintResult() { Error = PrintError.PrintServiceUnreachable };
             }
 
             return Result;
