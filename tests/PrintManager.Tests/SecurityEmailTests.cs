@@ -41,52 +41,26 @@ namespace PrintManager.Tests
             return builder.ToString();
         }
 
-        private static string SignedLicenceXml()
-        {
-            Assert.True(PMPXMLSign.SignXMLDocument(LicenceXml(), "LicenseID", out var signed));
-            return signed;
-        }
-
         [Fact]
-        public void ASignedLicenceLoads()
+        public void NoLicenceIsSignedAndOneUnsignedIsRefused()
         {
-            var license = PMPLicense.LoadLicense(SignedLicenceXml());
-
-            Assert.NotNull(license);
-            Assert.Equal("Example Company", license.Customer.Company);
-            Assert.Equal(25, license.Product.Devices.Count);
-            Assert.Equal("2031-12-31", license.RunsUntil);
-        }
-
-        [Fact]
-        public void AnUnsignedLicenceIsRefused()
-        {
+            Assert.False(PMPXMLSign.SignXMLDocument(LicenceXml(), "LicenseID", out var signed));
+            Assert.Null(signed);
             Assert.Null(PMPLicense.LoadLicense(LicenceXml()));
         }
 
-        [Theory]
-        [InlineData("<Company>Example Company</Company>", "<Company>Example Companz</Company>")]
-        [InlineData(">25</Devices>", ">250</Devices>")]
-        [InlineData("<RunsUntil>2031-12-31</RunsUntil>", "<RunsUntil>2041-12-31</RunsUntil>")]
-        [InlineData("<LicenseID>", "<LicenseID>0")]
-        public void ALicenceChangedAfterSigningIsRefused(string signedText, string changedText)
-        {
-            var signed = SignedLicenceXml();
-            Assert.Contains(signedText, signed);
-
-            Assert.Null(PMPLicense.LoadLicense(signed.Replace(signedText, changedText)));
-        }
-
+        /// <summary>
+        /// A salted hash made the PM_XML_1 way (no secret) is no Licensed signature.
+        /// </summary>
         [Fact]
-        public void ALicenceWithAChangedSignatureIsRefused()
+        public void ALicenceSignedThePmXml1WayIsRefused()
         {
             var doc = new XmlDocument();
-            doc.LoadXml(SignedLicenceXml());
-            var signature = doc.DocumentElement.GetAttribute("Licensed");
-            // Flip one hex digit in the middle of the hash (outside the two salts).
-            var i = PMPSecurity.SALT_BYTES * 2 + 4;
-            doc.DocumentElement.SetAttribute("Licensed",
-                signature.Substring(0, i) + (signature[i] == '0' ? '1' : '0') + signature.Substring(i + 1));
+            doc.LoadXml(LicenceXml());
+            doc.DocumentElement.RemoveAllAttributes();
+            var relevantBytes = Encoding.UTF8.GetBytes(doc.DocumentElement.OuterXml).Where(b => b < 128 && char.IsLetterOrDigit((char)b)).ToArray();
+            Assert.True(new PMPSecurity().GenerateXMLSignature(relevantBytes, doc.DocumentElement["LicenseID"].InnerText, PMPSecurity.PMP_SIGN_TYPE.PM_XML_1, out var signature));
+            doc.DocumentElement.SetAttribute("Licensed", signature);
 
             Assert.Null(PMPLicense.LoadLicense(doc.OuterXml));
         }

@@ -247,7 +247,7 @@ namespace PrintManager.Crypt
         internal Boolean GenerateXMLSignature(Byte[] releventBytes, String salt, PMP_SIGN_TYPE type,
             out String signature)
         {
-            if (type == PMP_SIGN_TYPE.PM_XML_1 || type == PMP_SIGN_TYPE.Licensed)
+            if (type == PMP_SIGN_TYPE.PM_XML_1)
             {
                 String rand = GenerateSalt(SALT_BYTES);
 
@@ -274,7 +274,7 @@ namespace PrintManager.Crypt
 
         internal Boolean VerifyXMLSignature(Byte[] releventBytes, String storedhash, String salt, PMP_SIGN_TYPE type)
         {
-            if (type == PMP_SIGN_TYPE.PM_XML_1 || type == PMP_SIGN_TYPE.Licensed)
+            if (type == PMP_SIGN_TYPE.PM_XML_1)
             {
                 String preSalt = storedhash.Substring(0, SALT_BYTES);
                 String postSalt = storedhash.Substring(storedhash.Length - SALT_BYTES, SALT_BYTES);
