@@ -24,7 +24,7 @@ namespace PrintManager.Tests
         {
             var source = Path.Combine(Path.GetDirectoryName(typeof(MigrationScriptTests).Assembly.Location), "..", "..", "..", "..", "..", "003_PrintManagerDatabaseMigration", "src");
             var named = Directory.GetFiles(source, "*.cs", SearchOption.AllDirectories)
-                .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"EmbeddedScript\(""([^""]+)""\)").Cast<Match>().Select(m => m.Groups[1].Value))
+                .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"EmbeddedScript\(\s*""([^""]+)""\s*\)").Cast<Match>().Select(m => m.Groups[1].Value))
                 .Distinct().ToList();
             var embedded = MigrationAssembly.GetManifestResourceNames();
             Assert.NotEmpty(named);
@@ -48,18 +48,32 @@ namespace PrintManager.Tests
             }
         }
 
-        [Fact]
-        public void ConnectionlessRunBuildsMigrationsOneToNine()
+        /// <summary>
+        /// A runner for one edition: the OEM flag stays on the runner's context for all its runs.
+        /// </summary>
+        private static PMMigrationRunner Runner(bool oem)
         {
             var runner = new PMMigrationRunner();
+            runner.Migrate(r => ((PMMigrationRunner.PMMigrationContext)PMMigrationRunner.ApplicationContext).OEM.IsJMOEM = oem, null);
+            return runner;
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ConnectionlessRunBuildsMigrationsOneToNine(bool oem)
+        {
+            var runner = Runner(oem);
             runner.Migrate(r => r.MigrateUp(0), null, "Helpers");
             runner.Migrate(r => r.MigrateUp(9), null);
         }
 
-        [Fact]
-        public void ConnectionlessRunBuildsEveryMigrationUpAndBackDownTo900000()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ConnectionlessRunBuildsEveryMigrationUpAndBackDownTo900000(bool oem)
         {
-            var runner = new PMMigrationRunner();
+            var runner = Runner(oem);
             runner.Migrate(r => r.MigrateUp(), null);
             runner.Migrate(r => r.MigrateUp(0), null, "MajorVersion");
 
