@@ -57,9 +57,11 @@ namespace PrintManagerServiceStandIn
                     pipe.Dispose();
                     return;
                 }
+                // The next instance listens before this one is served: under mono a connection
+                // made while no instance listens is reset.
                 var connected = pipe;
-                ThreadPool.QueueUserWorkItem(_ => Serve(connected));
                 pipe = NewPipe();
+                ThreadPool.QueueUserWorkItem(_ => Serve(connected));
             }
         }
 

@@ -36,6 +36,7 @@ namespace PrintManager.Tests
         [InlineData("Marketing", null, "12345", "1234", 15.0, null, BillingImport.ImportValidation.PasswordTooShort)]
         [InlineData("Marketing", null, "secret1", "123", 15.0, null, BillingImport.ImportValidation.PincodeTooShort)]
         [InlineData("Marketing", null, "secret1", "1234", -5.0, null, BillingImport.ImportValidation.MarkupOutOfRange)]
+        [InlineData("Marketing", null, "secret1", "1234", 250.0, null, BillingImport.ImportValidation.MarkupOutOfRange)]
         [InlineData("Marketing", null, "secret1", "1234", 15.0, "billing@", BillingImport.ImportValidation.EmailInvalid)]
         public void BillingImportValidateRecordsTheFirstFailingField(string name, string parent, string password, string pincode,
             double? markup, string email, BillingImport.ImportValidation expected)

@@ -72,15 +72,18 @@ namespace PrintManager.Tests
         }
 
         [Fact]
-        public void AuthenticateUserReturnsWhatTheServiceAnswered()
+        public void AuthenticateUserReturnsWhatTheServiceAnsweredForEachCallInARow()
         {
             StartService();
 
-            var result = new PrintManagerService().AuthenticateUser("CORP", "alice", "secret");
+            for (var i = 0; i < 500; i++)
+            {
+                var result = new PrintManagerService().AuthenticateUser("CORP", "alice", "secret");
 
-            // The stand-in accepts any password and gives the sum of the name's character codes as the id.
-            Assert.Equal(PrintManagerService.AuthenticationResult.LoginResult.Success, result.Result);
-            Assert.Equal(510, result.UserID);
+                // The stand-in accepts any password and gives the sum of the name's character codes as the id.
+                Assert.Equal(PrintManagerService.AuthenticationResult.LoginResult.Success, result.Result);
+                Assert.Equal(510, result.UserID);
+            }
         }
 
         [Theory]

@@ -534,10 +534,10 @@ END
         public void EnableXMLImport(DateTime start, DateTime end)
         {
             // Anytime import is turned off so the start and end values below take effect.
-            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_ANYTIME", BoolEnum.False);
+            this.SetConfiguration(ConfigCategories.Service, "XML_IMPORT_ANYTIME", BoolEnum.False);
             // Written as year-month-day with a 24-hour clock.
-            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_START", start.ToString("yyyy-MM-dd HH:mm:ss"));
-            this.SetConfiguration(ConfigCategories.XMLImport, "XML_IMPORT_END", end.ToString("yyyy-MM-dd HH:mm:ss"));
+            this.SetConfiguration(ConfigCategories.Service, "XML_IMPORT_START", start.ToString("yyyy-MM-dd HH:mm:ss"));
+            this.SetConfiguration(ConfigCategories.Service, "XML_IMPORT_END", end.ToString("yyyy-MM-dd HH:mm:ss"));
         }
 
         public void SetNoClientState(JobState State, int Timer)

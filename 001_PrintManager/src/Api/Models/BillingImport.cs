@@ -62,8 +62,7 @@ namespace PrintManager.Api.Models {
         private double _markup;
         /// <summary>
         /// Input is a percentage stored as a fraction, so 15 is kept as 0.15. The getter returns
-        /// that fraction, never null, which makes Validate compare the fraction against the 0 to
-        /// 100 range.
+        /// that fraction, never null.
         /// </summary>
         public double? Markup { get { return _markup; } set { if(value.HasValue) { _markup = value.Value / 100d; } else { _markup = 0; } } }
         /// <summary>
@@ -126,7 +125,7 @@ namespace PrintManager.Api.Models {
                 Valid = ImportValidation.PasswordTooShort;
             } else if(!Pincode.MeetsMinLength(MinimumPincodeLength, true)) {
                 Valid = ImportValidation.PincodeTooShort;
-            } else if(Markup < 0 || Markup > 100) {
+            } else if(Markup < 0 || Markup > 1) {
                 Valid = ImportValidation.MarkupOutOfRange;
             } else if(!BillingEmail.IsEmptyOrValidEmail()) {
                 Valid = ImportValidation.EmailInvalid;
