@@ -290,5 +290,30 @@ namespace PrintManager.Tests
             Assert.Equal(1, code);
             Assert.Contains("SaveMediaToUpdatesFolder failed because updates folder path was unknown", lines);
         }
+
+        /// <summary>
+        /// The library's MSIHelpers sets one property of an .msi file (made and read back with msitools);
+        /// a name that isn't in the Property table gives false and leaves the file as it was.
+        /// </summary>
+        [Fact]
+        public void SetMSIPropertyChangesOnlyTheNamedPropertyInTheFile()
+        {
+            var folder = NewFolder("pm-msi");
+            var msi = Path.Combine(folder, "setup.msi");
+            File.WriteAllText(Path.Combine(folder, "Property.idt"), "Property\tValue\r\ns72\tl0\r\nProperty\tProperty\r\nPM_URL\thttp://localhost/\r\nPM_PRINTER_NAME\tOffice\r\n");
+            Process.Start("msibuild", "\"" + msi + "\" -i \"" + Path.Combine(folder, "Property.idt") + "\"").WaitForExit();
+
+            Assert.True(MSI.MSIHelpers.SetMSIProperty(msi, MSI.MSIHelpers.MSI_PROPERTY_WEB_URL, "https://localhost:8443/pm"));
+            var export = new ProcessStartInfo("msiinfo", "export \"" + msi + "\" Property") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var process = Process.Start(export))
+            {
+                var rows = process.StandardOutput.ReadToEnd().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Skip(3);
+                Assert.Equal(new[] { "PM_URL\thttps://localhost:8443/pm", "PM_PRINTER_NAME\tOffice" }, rows);
+            }
+
+            var before = File.ReadAllBytes(msi);
+            Assert.False(MSI.MSIHelpers.SetMSIProperty(msi, "PM_NOT_THERE", "x"));
+            Assert.Equal(before, File.ReadAllBytes(msi));
+        }
     }
 }
