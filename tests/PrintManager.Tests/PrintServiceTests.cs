@@ -1,58 +1,33 @@
 using System;
-using System.Collections.Generic;
-using System.ServiceModel;
+using System.Linq;
 using PrintManager.Api.Models;
-using PrintManager.Common;
 using PrintManager.Net35.Services;
 using PrintManager.Printing;
 using PrintManagerPrintingService;
+using PrintServiceStandIn;
 using Xunit;
 
 namespace PrintManager.Tests
 {
     /// <summary>
-    /// The print-service client against a WCF service hosted by the test on this machine's
-    /// print-service port.
+    /// The print-service client against the stand-in print service (stubs/PrintService), run in this
+    /// process on this machine's print-service port.
     /// </summary>
     [Collection("PrintServicePort")]
     public class PrintServiceTests : IDisposable
     {
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-        private class RecordingService : IPMPPrintServices
-        {
-            public readonly List<object[]> Commits = new List<object[]>();
-            public PrintJob Submitted;
-
-            public PMPPrintService.ServiceAvailibity Hello() => PMPPrintService.ServiceAvailibity.Running;
-            public PrinterInformation GetPrinterInformation(string queueName) => throw new NotSupportedException();
-
-            public WebPrintResult SubmitPrintJob(PrintJob job)
-            {
-                Submitted = job;
-                return new WebPrintResult { Error = PrintError.SuccessWithWarnings };
-            }
-
-            public WebCommitResult CommitWebPrint(int JobLogID, JobState State, int ProjectID, string Comments, BillableOption option)
-            {
-                Commits.Add(new object[] { JobLogID, State, ProjectID, Comments, option });
-                return WebCommitResult.Success;
-            }
-        }
-
-        private readonly RecordingService service = new RecordingService();
-        private readonly ServiceHost host;
+        private readonly StandInPrintService service = StandInPrintService.Start();
         private readonly PrinterModel printer = new PrinterModel { PrinterName = "Office", ServerName = "localhost" };
-
-        public PrintServiceTests()
-        {
-            host = new ServiceHost(service);
-            host.AddServiceEndpoint(typeof(IPMPPrintServices), new NetTcpBinding(), $"net.tcp://localhost:{PMPPrintService.PRINTING_PORT}/PMPPrint");
-            host.Open();
-        }
 
         public void Dispose()
         {
-            host.Close();
+            service.Dispose();
+        }
+
+        private WebPrintResult Submit(int userId, byte[] pdf)
+        {
+            return JobPrinting.SubmitWebPrint(userId, "Ann Smith", printer, CoverSheetFlags.None, 1, PrintJobOptions.ColorSetting.Color,
+                PrintJobOptions.DuplexSetting.Simplex, -1, null, PrintJobOptions.NupSettings.None, new PrintDocument { PDFDocumentBytes = pdf });
         }
 
         [Fact]
@@ -60,21 +35,35 @@ namespace PrintManager.Tests
         {
             var client = new PMPPrintServicesClient("localhost");
             Assert.Equal(PMPPrintService.ServiceAvailibity.Running, client.Hello());
-            var result = client.SubmitPrintJob(new PrintJob { PrinterName = "Office", Document = new PrintDocument { PDFDocumentBytes = new byte[] { 1, 2, 3 } } });
-            Assert.Equal(PrintError.SuccessWithWarnings, result.Error);
+            var result = client.SubmitPrintJob(new PrintJob { UserID = 12, PrinterName = "Office", Document = new PrintDocument { PDFDocumentBytes = new byte[] { 1, 2, 3 } } });
+            Assert.Equal(PrintError.Success, result.Error);
             client.Close();
         }
 
         [Fact]
-        public void ReleaseHoldAndCancelCommitTheHeldJob()
+        public void ReleaseHoldAndCancelCommitTheHeldJobs()
         {
-            Assert.Equal(WebCommitResult.Success, JobPrinting.ReleaseWebPrint(printer, 7, 3, true, "for the board"));
-            JobPrinting.HoldWebPrint(printer, 8);
-            JobPrinting.CancelWebPrint(printer, 9);
+            Submit(12, new byte[] { 1 });
+            Submit(12, new byte[] { 2 });
 
-            Assert.Equal(new object[] { 7, JobState.Printed, 3, "for the board", BillableOption.Billable }, service.Commits[0]);
-            Assert.Equal(new object[] { 8, JobState.HoldForWebRelease, 0, "", BillableOption.Billable }, service.Commits[1]);
-            Assert.Equal(new object[] { 9, JobState.Deleted, 0, "", BillableOption.Billable }, service.Commits[2]);
+            Assert.Equal(WebCommitResult.Success, JobPrinting.HoldWebPrint(printer, 1));
+            Assert.Equal(WebCommitResult.Success, JobPrinting.ReleaseWebPrint(printer, 1, 3, false, "for the board"));
+            Assert.Equal(WebCommitResult.Success, JobPrinting.CancelWebPrint(printer, 2));
+
+            Assert.Equal(new[] { "CommitWebPrint 1 HoldForWebRelease project 0 Billable \"\"",
+                "CommitWebPrint 1 Printed project 3 NonBillable \"for the board\"",
+                "CommitWebPrint 2 Deleted project 0 Billable \"\"" }, service.Received.Skip(2));
+        }
+
+        /// <summary>
+        /// A job without a user or without a document is refused and gets no job id.
+        /// </summary>
+        [Fact]
+        public void JobsWithoutUserOrDocumentAreRefusedAndNotFoundLater()
+        {
+            Assert.Equal(PrintError.MissingOrUnknownUserID, Submit(0, new byte[] { 1 }).Error);
+            Assert.Equal(PrintError.PrintingEngineError, Submit(12, null).Error);
+            Assert.Equal(WebCommitResult.JobNotFound, JobPrinting.ReleaseWebPrint(printer, 1));
         }
 
         [Fact]
@@ -84,8 +73,8 @@ namespace PrintManager.Tests
             var result = JobPrinting.SubmitWebPrint(12, "Ann Smith", printer, CoverSheetFlags.CoverSheet, 2,
                 PrintJobOptions.ColorSetting.Grayscale, PrintJobOptions.DuplexSetting.HorizontalBinding, 4, null, PrintJobOptions.NupSettings.None, document);
 
-            Assert.Equal(PrintError.SuccessWithWarnings, result.Error);
-            var job = service.Submitted;
+            Assert.Equal(PrintError.Success, result.Error);
+            var job = service.Jobs[0];
             Assert.Equal(new object[] { 12, "Ann Smith", "Office", CoverSheetFlags.CoverSheet },
                 new object[] { job.UserID, job.DisplayUserName, job.PrinterName, job.CoverSheet });
             Assert.Equal(new object[] { 2, PrintJobOptions.ColorSetting.Grayscale, PrintJobOptions.DuplexSetting.HorizontalBinding, 4 },
@@ -122,9 +111,9 @@ namespace PrintManager.Tests
             }
 
             // The service gets the rewritten document, which opens without its password.
-            var sent = PdfSharp.Pdf.IO.PdfReader.Open(new System.IO.MemoryStream(service.Submitted.Document.PDFDocumentBytes), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+            var sent = PdfSharp.Pdf.IO.PdfReader.Open(new System.IO.MemoryStream(service.Jobs[0].Document.PDFDocumentBytes), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
             Assert.Equal(sheets, sent.PageCount);
-            Assert.Null(service.Submitted.Document.PDFPassword);
+            Assert.Null(service.Jobs[0].Document.PDFPassword);
         }
     }
 }
