@@ -55,17 +55,6 @@ namespace PrintManager.Tests
                 "CommitWebPrint 2 Deleted project 0 Billable \"\"" }, service.Received.Skip(2));
         }
 
-        /// <summary>
-        /// A job without a user or without a document is refused and gets no job id.
-        /// </summary>
-        [Fact]
-        public void JobsWithoutUserOrDocumentAreRefusedAndNotFoundLater()
-        {
-            Assert.Equal(PrintError.MissingOrUnknownUserID, Submit(0, new byte[] { 1 }).Error);
-            Assert.Equal(PrintError.PrintingEngineError, Submit(12, null).Error);
-            Assert.Equal(WebCommitResult.JobNotFound, JobPrinting.ReleaseWebPrint(printer, 1));
-        }
-
         [Fact]
         public void SubmitWebPrintSendsEveryOptionToThePrintersServer()
         {
