@@ -6,7 +6,9 @@
 // 0 meaning none. LastErrorCode is 404 after a missing or wrong password and 400 after any other failure
 // to read a PDF.
 // Plain stand-ins: rendering to a device context only paints the page's area white (there is no PDF
-// renderer here), and printing (the Windows spooler) always fails with 0 or "".
+// renderer here), and printing (there is no spooler) writes the printed pages as a PDF, with the printer's
+// settings beside it in a text file, into the folder named by the environment variable PM_PRINT_FOLDER
+// (default: pm-printed in the temp folder).
 // The licence check stays in force: UnlockKey refuses every key and Unlocked() stays 0. Only a test's own
 // call, SetUnlockedForTests(true) (internal, visible to the assembly PrintManager.Tests), unlocks.
 using System;
@@ -836,31 +838,95 @@ namespace DebenuPDFLibraryDLL1016
             }
         }
 
-        // ---- Printing: plain stand-in, no spooler here; every call fails ----
+        // ---- Printing: plain stand-in, no spooler here; a printer is a folder ----
 
+        // The settings of SetupCustomPrinter, by their numbers 1 to 11.
+        private static readonly string[] PrinterSettingNames =
+        {
+            "PaperSize", "PaperLength", "PaperWidth", "Copies", "PrintQuality", "Color", "Duplex", "Collate", "DefaultSource", "MediaType", "Orientation",
+        };
+
+        private readonly Dictionary<string, SortedDictionary<int, int>> customPrinters = new Dictionary<string, SortedDictionary<int, int>>();
+        private readonly List<string> printTitles = new List<string>();
+
+        /// <summary>
+        /// A custom printer of the given name, with no settings yet; "" for no name.
+        /// </summary>
         public string NewCustomPrinter(string OriginalPrinterName)
         {
-            return "";
+            if (string.IsNullOrEmpty(OriginalPrinterName))
+            {
+                return "";
+            }
+            customPrinters[OriginalPrinterName] = new SortedDictionary<int, int>();
+            return OriginalPrinterName;
         }
 
         public int SetupCustomPrinter(string CustomPrinterName, int Setting, int NewValue)
         {
-            return 0;
+            SortedDictionary<int, int> settings;
+            if (!customPrinters.TryGetValue(CustomPrinterName ?? "", out settings) || Setting < 1 || Setting > PrinterSettingNames.Length)
+            {
+                return 0;
+            }
+            settings[Setting] = NewValue;
+            return 1;
         }
 
+        /// <summary>
+        /// There is no printer to watch: every status request succeeds.
+        /// </summary>
         public int RequestPrinterStatus(int StatusCommand)
         {
-            return 0;
+            return 1;
         }
 
+        /// <summary>
+        /// Returns the options' number (from 1) for PrintDocument; only the title is kept.
+        /// </summary>
         public int PrintOptions(int PageScaling, int AutoRotateCenter, string Title)
         {
-            return 0;
+            printTitles.Add(Title ?? "");
+            return printTitles.Count;
         }
 
+        /// <summary>
+        /// Writes pages StartPage..EndPage of the selected document as <c>printN.pdf</c> into the print folder,
+        /// and the printer's name, the title and the settings as <c>printN.txt</c> beside it; 1, or 0 when the
+        /// printer, the options or the pages are not there.
+        /// </summary>
         public int PrintDocument(string PrinterName, int StartPage, int EndPage, int Options)
         {
-            return 0;
+            var document = Current;
+            SortedDictionary<int, int> settings;
+            if (document == null || !customPrinters.TryGetValue(PrinterName ?? "", out settings) || Options < 1 || Options > printTitles.Count
+                || StartPage < 1 || EndPage < StartPage || EndPage > document.Pdf.PageCount)
+            {
+                return 0;
+            }
+            var source = Snapshot(document);
+            var printed = new PdfDocument();
+            for (int page = StartPage; page <= EndPage; page++)
+            {
+                printed.AddPage(source.Pages[page - 1]);
+            }
+
+            var folder = Environment.GetEnvironmentVariable("PM_PRINT_FOLDER");
+            folder = string.IsNullOrEmpty(folder) ? Path.Combine(Path.GetTempPath(), "pm-printed") : folder;
+            Directory.CreateDirectory(folder);
+            int n = 1;
+            while (File.Exists(Path.Combine(folder, "print" + n + ".pdf")))
+            {
+                n++;
+            }
+            printed.Save(Path.Combine(folder, "print" + n + ".pdf"));
+            var text = new List<string> { "Printer=" + PrinterName, "Title=" + printTitles[Options - 1] };
+            foreach (var setting in settings)
+            {
+                text.Add(PrinterSettingNames[setting.Key - 1] + "=" + setting.Value);
+            }
+            File.WriteAllLines(Path.Combine(folder, "print" + n + ".txt"), text);
+            return 1;
         }
 
         // ---- Helpers ----

@@ -146,7 +146,43 @@ namespace PrintManager.Tests
             using (var file = new DisposableQPDF(Write("three.pdf", bytes)))
             {
                 Assert.Equal(3, file.PageCount);
+                AssertSize(file, 842, 595);
             }
+        }
+
+        /// <summary>
+        /// The printer's stand-in writes the printed pages and the printer's settings into PM_PRINT_FOLDER;
+        /// the paper's length and width are in tenths of a millimetre.
+        /// </summary>
+        [Fact]
+        public void PrintSendsTheChosenPagesWithThePaperOfTheDocument()
+        {
+            var landscape = new PdfDocument();
+            foreach (var width in new[] { 842, 843, 844 })
+            {
+                var page = landscape.AddPage();
+                page.Width = XUnit.FromPoint(width);
+                page.Height = XUnit.FromPoint(595);
+            }
+            landscape.Save(Path.Combine(folder, "landscape.pdf"));
+            var printer = Path.Combine(folder, "printer");
+            Environment.SetEnvironmentVariable("PM_PRINT_FOLDER", printer);
+            try
+            {
+                using (var file = new DisposableQPDF(Path.Combine(folder, "landscape.pdf")))
+                {
+                    Assert.Equal(1, file.Print("Office", 4, true, "Report", PrintJobOptions.DuplexSetting.HorizontalBinding, 2, 2, 3));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PM_PRINT_FOLDER", null);
+            }
+
+            var printed = PdfSharp.Pdf.IO.PdfReader.Open(Path.Combine(printer, "print1.pdf"), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+            Assert.Equal(new[] { 843.0, 844.0 }, new[] { printed.Pages[0].Width.Point, printed.Pages[1].Width.Point });
+            Assert.Equal(new[] { "Printer=Office", "Title=Report", "PaperLength=2970", "PaperWidth=2099", "Copies=2", "Color=1", "Duplex=3", "DefaultSource=4", "Orientation=2" },
+                File.ReadAllLines(Path.Combine(printer, "print1.txt")));
         }
 
         [Theory]

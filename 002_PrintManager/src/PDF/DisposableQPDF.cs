@@ -368,10 +368,11 @@ namespace PrintManager.PDF
         }
 
         /// <summary>
-        /// Reads the currently selected page, in points.
+        /// Reads the currently selected page, in points, opening the document first if it is not open yet.
         /// </summary>
         public Dimensions GetDimensions()
         {
+            LoadDocument(false);
             var dimensions = new Dimensions();
             dimensions.Width = QuickPdf.GetPageBox(2, 2);
             dimensions.Height = QuickPdf.GetPageBox(2, 3);
