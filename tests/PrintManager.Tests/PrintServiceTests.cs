@@ -24,9 +24,9 @@ namespace PrintManager.Tests
             service.Dispose();
         }
 
-        private WebPrintResult Submit(int userId, byte[] pdf)
+        private WebPrintResult Submit(byte[] pdf)
         {
-            return JobPrinting.SubmitWebPrint(userId, "Ann Smith", printer, CoverSheetFlags.None, 1, PrintJobOptions.ColorSetting.Color,
+            return JobPrinting.SubmitWebPrint(12, "Ann Smith", printer, CoverSheetFlags.None, 1, PrintJobOptions.ColorSetting.Color,
                 PrintJobOptions.DuplexSetting.Simplex, -1, null, PrintJobOptions.NupSettings.None, new PrintDocument { PDFDocumentBytes = pdf });
         }
 
@@ -43,8 +43,8 @@ namespace PrintManager.Tests
         [Fact]
         public void ReleaseHoldAndCancelCommitTheHeldJobs()
         {
-            Submit(12, new byte[] { 1 });
-            Submit(12, new byte[] { 2 });
+            Submit(new byte[] { 1 });
+            Submit(new byte[] { 2 });
 
             Assert.Equal(WebCommitResult.Success, JobPrinting.HoldWebPrint(printer, 1));
             Assert.Equal(WebCommitResult.Success, JobPrinting.ReleaseWebPrint(printer, 1, 3, false, "for the board"));
