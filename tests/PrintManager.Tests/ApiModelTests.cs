@@ -85,11 +85,11 @@ namespace PrintManager.Tests
         }
 
         [Fact]
-        public void UserImportPasswordIsASaltedSha1HashThatOnlyTheRightPasswordMatches()
+        public void UserImportPasswordIsASaltedSha512HashThatOnlyTheRightPasswordMatches()
         {
             var hash = new UserImport { Password = "abcd" }.GetEncryptedPassword();
 
-            Assert.StartsWith("{PMH_1}", hash);
+            Assert.StartsWith("{PMH_512_1}", hash);
             Assert.True(new PMPSecurityV2().VerifyPassword(hash, "abcd"));
             Assert.False(new PMPSecurityV2().VerifyPassword(hash, "abce"));
         }
