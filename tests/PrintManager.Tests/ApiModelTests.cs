@@ -9,18 +9,19 @@ namespace PrintManager.Tests
     public class ApiModelTests
     {
         [Theory]
-        [InlineData("Jane Doe", null, null, UserImport.ImportValidation.Valid, false)]
-        [InlineData("Jane Doe", "abcd", "jane@example.com", UserImport.ImportValidation.Valid, false)]
-        [InlineData("Jo", "abcd", null, UserImport.ImportValidation.MissingName, true)]
+        [InlineData("jdoe", null, null, UserImport.ImportValidation.Valid, false)]
+        [InlineData("jdoe", "abcd", "jane@example.com", UserImport.ImportValidation.Valid, false)]
+        [InlineData("jo", "abcd", null, UserImport.ImportValidation.MissingName, true)]
         [InlineData(null, null, null, UserImport.ImportValidation.MissingName, true)]
-        [InlineData("Jane Doe", "abc", null, UserImport.ImportValidation.PasswordTooShort, true)]
-        [InlineData("Jane Doe", "abcd", "jane@", UserImport.ImportValidation.EmailInvalid, false)]
+        [InlineData("jdoe", "abc", null, UserImport.ImportValidation.PasswordTooShort, true)]
+        [InlineData("jdoe", "abcd", "jane@", UserImport.ImportValidation.EmailInvalid, false)]
         // Only the first failing check is kept.
-        [InlineData("Jo", "abc", "jane@", UserImport.ImportValidation.MissingName, true)]
-        public void UserImportValidateRecordsTheFirstFailingField(string fullName, string password, string email,
+        [InlineData("jo", "abc", "jane@", UserImport.ImportValidation.MissingName, true)]
+        public void UserImportValidateRecordsTheFirstFailingField(string userName, string password, string email,
             UserImport.ImportValidation expected, bool blocksImport)
         {
-            var row = new UserImport { UserName = "jdoe", FullName = fullName, Password = password, Email = email }.Validate();
+            // The user name is the name a row needs; the full name may be left out.
+            var row = new UserImport { UserName = userName, Password = password, Email = email }.Validate();
 
             Assert.Equal(expected, row.Valid);
             Assert.Equal(blocksImport, row.HasError());

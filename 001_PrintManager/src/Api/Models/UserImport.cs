@@ -71,7 +71,7 @@ namespace PrintManager.Api.Models
 
         public UserImport Validate()
         {
-            if (!this.FullName.MeetsMinLength(3))
+            if (!this.UserName.MeetsMinLength(3))
             {
                 this.Valid = ImportValidation.MissingName;
             }
