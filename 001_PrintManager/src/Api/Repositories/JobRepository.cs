@@ -165,17 +165,16 @@ WHERE State = @JobState AND
 );
 ";
 
-            // These are passed through as given, so startDate and endDate are compared against
-            // TimeSubmittedUTC without conversion, unlike GetJobSummary. BETWEEN includes both
-            // ends.
+            // As in GetJobSummary, startDate and endDate are converted to UTC before they are
+            // compared against TimeSubmittedUTC. BETWEEN includes both ends.
             DynamicParameters parameters = new DynamicParameters();
             parameters.Add("UserID", user.UserID);
             parameters.Add("UserLevel", (int)user.UserLevel);
             parameters.Add("FilterByPrinter", user.FilterByPrinter);
             parameters.Add("FilterByServer", user.FilterByServer);
             parameters.Add("JobState", (int)jobState);
-            parameters.Add("StartDate", startDate);
-            parameters.Add("EndDate", endDate);
+            parameters.Add("StartDate", startDate.ToUniversalTime());
+            parameters.Add("EndDate", endDate.ToUniversalTime());
 
             //Open a database connection
             using (IDbConnection connection = GetConnection())
