@@ -65,9 +65,9 @@ LEFT JOIN Jobs j on j.JobID = u.LastJobID
 WHERE
 	( 
 		(UserName LIKE @searchTerm + '%'
-		OR FullName LIKE '% ' + @searchTerm + '%'))
+		OR FullName LIKE '% ' + @searchTerm + '%')
 		and
-		(@activeOnly = 0 or (u.Active = 1 and (u.DomainID is null or d.Active = 1)) 	--Active only
+		(@activeOnly = 0 or (u.Active = 1 and (u.DomainID is null or d.Active = 1))) 	--Active only
 		AND 
 		(@domainID is null or u.DomainID = @domainID)
 	)
