@@ -66,8 +66,8 @@ SELECT
 FROM UserBalances
 	INNER JOIN Balances ON UserBalances.BalanceID = Balances.BalanceID
 	LEFT OUTER JOIN (SELECT UserID, BalanceID, MAX(TransactionTimeUTC) AS TransactionTimeUTC FROM BalanceTransactions GROUP BY UserID, BalanceID) AS BT ON UserBalances.UserID = BT.UserID AND UserBalances.BalanceID = BT.BalanceID
-	LEFT OUTER JOIN UserBalanceUpdates ON UserBalances.UserID = UserBalanceUpdates.UserID 
-	LEFT OUTER JOIN BalanceUpdates ON UserBalanceUpdates.BalanceUpdateID = BalanceUpdates.BalanceUpdateID AND BalanceUpdates.BalanceID=UserBalances.BalanceID
+	LEFT OUTER JOIN (UserBalanceUpdates
+	INNER JOIN BalanceUpdates ON UserBalanceUpdates.BalanceUpdateID = BalanceUpdates.BalanceUpdateID) ON UserBalances.UserID = UserBalanceUpdates.UserID AND BalanceUpdates.BalanceID=UserBalances.BalanceID
 WHERE UserBalances.UserID = @userID AND Balances.Active = @Active;
 ";
             using (var connection = GetConnection())
