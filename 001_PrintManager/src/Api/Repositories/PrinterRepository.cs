@@ -157,7 +157,7 @@ where
     )
     and (
         (@FilterByServer = 0 OR p.ServiceID IN (SELECT ServiceID FROM UserRightsByService WHERE UserID = @UserID)) AND
-        (@FilterByPrinter = 0 OR j.PrinterID IN (SELECT PrinterID FROM UserRightsByPrinter WHERE UserID = @UserID))
+        (@FilterByPrinter = 0 OR p.PrinterID IN (SELECT PrinterID FROM UserRightsByPrinter WHERE UserID = @UserID))
     )
 order by PrinterName, NetBIOSName;
 ";
@@ -394,7 +394,7 @@ WHERE TimeSubmittedUTC BETWEEN @StartDate AND @EndDate AND
 
         (@FilterByDomain = 0 OR DomainID IN (SELECT DomainID FROM UserRightsByDomain WHERE UserID = @UserID)) AND
         (@FilterByOU = 0 OR  OUID IN (SELECT GroupOUID FROM UserRightsByGroupOU WHERE UserID = @UserID)) AND
-        (@FilterByGroup = 0 OR (exists (SELECT GroupOUID FROM UserRightsByGroupOU WHERE UserID=@UserID INTERSECT SELECT GroupOUID FROM UserGroupMemberships WHERE UserID = @UserID))) AND
+        (@FilterByGroup = 0 OR (exists (SELECT GroupOUID FROM UserRightsByGroupOU WHERE UserID=@UserID INTERSECT SELECT GroupOUID FROM UserGroupMemberships WHERE UserID = Users.UserID))) AND
         (@FilterByServer = 0 OR Printers.ServiceID IN (SELECT ServiceID FROM UserRightsByService WHERE UserID = @UserID)) AND
         (@FilterByPrinter = 0 OR Jobs.PrinterID IN (SELECT PrinterID FROM UserRightsByPrinter WHERE UserID = @UserID))
     )
