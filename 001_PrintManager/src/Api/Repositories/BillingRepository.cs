@@ -275,6 +275,11 @@ order by Name, ParentName;
 declare @isDuplicate bit
 declare @BillingID int SET @BillingID = null
 
+if(@ParentID = 0) BEGIN
+	Select @BillingID AS BillingID, cast(0 as bit) as Duplicate
+	RETURN
+END
+
 SET @BillingID = (select Top 1 BillingID FROM Billings WHERE [Name] = @BillingName AND Active > 0 AND 
 isnull(@ParentID,0) = isnull([ParentID],0))
 
@@ -384,7 +389,8 @@ Select @BillingID AS BillingID, @isDuplicate as Duplicate
 
                     // The query always selects one row, even when nothing was written, so a result
                     // is expected here; with importDuplicate false a duplicate comes back with its
-                    // existing BillingID and Duplicate set to 1.
+                    // existing BillingID and Duplicate set to 1. A row whose parent was not found
+                    // (GetParentID gives 0) is not written and comes back without a BillingID.
                     result.ImportedAccount = im;
                     results.Add(result);
                     if (statusCallback != null)
@@ -444,7 +450,7 @@ Select @BillingID
 
             if (string.IsNullOrEmpty(parentName))
             {
-                throw new ArgumentNullException(parentName);
+                throw new ArgumentNullException(nameof(parentName));
             }
 
             if (parents != null)
