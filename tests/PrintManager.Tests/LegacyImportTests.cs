@@ -194,6 +194,7 @@ namespace PrintManager.Tests
 
             string hash = project.Password;
 
+            Assert.Equal(hash, project.Password);
             Assert.StartsWith("{PMH_MD5}", hash);
             Assert.DoesNotContain("s3cret", hash);
             Assert.True(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "s3cret"));
@@ -210,6 +211,7 @@ namespace PrintManager.Tests
 
             string hash = user.GetEncryptedPassword(entropy);
 
+            Assert.Equal(hash, user.GetEncryptedPassword(entropy));
             Assert.StartsWith(prefix, hash);
             Assert.True(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55", null, entropy));
             Assert.False(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55x", null, entropy));

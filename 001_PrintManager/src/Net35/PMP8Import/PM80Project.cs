@@ -69,8 +69,8 @@ namespace PrintManager.Net35.PMP8Import
 			get
 			{
 				if (PasswordOption == PrintManager.Common.PasswordOption.Prompt
-						&& _EncryptedPassword == null
-						&& new PMPSecurityV2().GeneratePasswordHash(ProjectPassword, out _EncryptedPassword, PMPSecurity.PMP_HASH_TYPE.MD5))
+						&& (_EncryptedPassword != null
+						|| new PMPSecurityV2().GeneratePasswordHash(ProjectPassword, out _EncryptedPassword, PMPSecurity.PMP_HASH_TYPE.MD5)))
 					return _EncryptedPassword;
 				return null;
 			}

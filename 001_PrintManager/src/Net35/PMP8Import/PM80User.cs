@@ -113,8 +113,8 @@ namespace PrintManager.Net35.PMP8Import
 		public string GetEncryptedPassword(string entropy)
 		{
 			if (UseCustomPassword == 1
-					&& _EncryptedPassword == null
-					&& new PMPSecurityV2().GeneratePasswordHash(Password, out _EncryptedPassword, entropy == null ? PMPSecurity.PMP_HASH_TYPE.PMH_1 : PMPSecurity.PMP_HASH_TYPE.PMH_1_DBE, null, entropy))
+					&& (_EncryptedPassword != null
+					|| new PMPSecurityV2().GeneratePasswordHash(Password, out _EncryptedPassword, entropy == null ? PMPSecurity.PMP_HASH_TYPE.PMH_1 : PMPSecurity.PMP_HASH_TYPE.PMH_1_DBE, null, entropy)))
 				return _EncryptedPassword;
 			return null;
 		}
