@@ -45,6 +45,14 @@ namespace PrintManager.Tests
             }
         }
 
+        /// <summary>A domain whose identifier is empty, as an item may have where empty keys are allowed.</summary>
+        class Unnamed : PM80Domain
+        {
+            public Unnamed(string fqdn) : base(fqdn) { }
+
+            public override string Identifier => "";
+        }
+
         [Fact]
         public void ACachedItemIsLookedUpOnceWhateverTheCaseOfItsKey()
         {
@@ -107,6 +115,17 @@ namespace PrintManager.Tests
             Assert.Equal(new[] { "corp.example.com" }, domains.ADDomains.Select(d => d.FQDN));
 
             Assert.Throws<ArgumentException>(() => new Servers().GetByKey(key));
+        }
+
+        [Fact]
+        public void ASecondItemWithAnEmptyIdentifierFindsTheFirst()
+        {
+            var domains = new Domains();
+            var first = domains.InsertGetItem(new Unnamed("a.example.com"));
+
+            Assert.Same(first, domains.InsertGetItem(new Unnamed("b.example.com")));
+            Assert.Same(first, domains.GetByKey(""));
+            Assert.Single(domains.Lookups);
         }
 
         [Fact]

@@ -62,7 +62,7 @@ namespace PrintManager.Net35.PMP8Import
 
 				// Add throws if the key already exists; the secondary keys below overwrite
 				// silently, so the last item to claim a key wins.
-				this.ItemsByKey.Add(item.Identifier.ToLower(), item);
+				this.ItemsByKey.Add(item.Identifier.Length == 0 ? DefaultKey.ToLower() : item.Identifier.ToLower(), item);
 
 				// index the item for secondary lookups,
 				// findng properties that are index-tagged, that are not null, in the item:
