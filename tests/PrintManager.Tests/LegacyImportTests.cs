@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PrintManager.Common;
 using PrintManager.Net35.PMP8Import;
@@ -234,6 +235,32 @@ namespace PrintManager.Tests
             Assert.StartsWith(prefix, hash);
             Assert.True(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55", null, entropy));
             Assert.False(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55x", null, entropy));
+        }
+
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void PageCostOverridesAreReadWithADecimalPointWhateverTheCulture(string culture)
+        {
+            var saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                var queue = new PM80PrintQueue
+                {
+                    CostSettings = (int)PM80PrintQueue.LegacyCostSettings.CostPerPageSize,
+                    PaperCostOverride = "A4=0.10,0.50"
+                };
+
+                var a4 = Assert.Single(queue.PageCostOverrides);
+                Assert.Equal("A4", a4.Name);
+                Assert.Equal(0.10, a4.GreyscaleCost);
+                Assert.Equal(0.50, a4.ColorCost);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Theory]

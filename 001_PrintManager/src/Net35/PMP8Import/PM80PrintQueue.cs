@@ -1,5 +1,6 @@
 using PrintManager.Common;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrintManager.Net35.PMP8Import
 {
@@ -282,13 +283,12 @@ namespace PrintManager.Net35.PMP8Import
 							// so are entries with unparsable numbers, without any log.
 							if (vals.Length == 3)
 							{
-								// double.Parse uses the current culture, so the decimal separator
-								// must match it.
+								// The costs are written with a decimal point, whatever the culture.
 								try {
 									var ps = new PM80PageSize() {
 										Name = vals[0],
-										GreyscaleCost = double.Parse(vals[1]),
-										ColorCost = double.Parse(vals[2])
+										GreyscaleCost = double.Parse(vals[1], CultureInfo.InvariantCulture),
+										ColorCost = double.Parse(vals[2], CultureInfo.InvariantCulture)
 									};
 									_pageCostOverrides.Add(ps);
 								} catch {
