@@ -308,11 +308,13 @@ DomainRestrictionEnabled=@DomainRestrictionEnabled,
 OURestrictionEnabled = @OURestrictionEnabled,
 GroupRestrictionEnabled=@GroupRestrictionEnabled, 
 ServerRestrictionEnabled=@ServerRestrictionEnabled
-WHERE AdminLevel <= @AdminLevel
+WHERE AdminLevel <= @AdminLevel AND UserID = @UserID
 ";
             using (var conn = GetConnection())
             {
-                conn.Execute(BaseUpdate, AR, CurrentTransaction);
+                var parameters = new DynamicParameters(AR);
+                parameters.Add("UserID", UserID);
+                conn.Execute(BaseUpdate, parameters, CurrentTransaction);
 
                 if (AR.DomainRestrictionEnabled)
                 {
