@@ -288,7 +288,7 @@ Select @PrinterGroupID As PrinterGroupID;
                 if (!existsInUserQuotas)
                 {
                     //deactivate the unit and enable the user query to recalcualte group balances
-                    conn.Execute("Update Users Set Active=@Removed WHERE UserID=@UserID", new { UserID = UserID, Removed = ActiveState.Disabled });
+                    conn.Execute("Update Users Set Active=@Removed WHERE UserID=@UserID", new { UserID = UserID, Removed = ActiveState.Disabled }, CurrentTransaction);
                 }
 
                 return UserID;
@@ -826,7 +826,7 @@ INSERT INTO [PrinterWebOptions] ([AllowWebPrint],[HoldAllJobs],[AllowEndUserRele
                     HoldForRelease = printer.HoldForRelease,
                     WebPrintEnabled = printer.WebPrintEnabled,
                     AllowEndUserRelease = printer.ReleaseSetting == PM80PrintQueue.LegacyReleaseSecurity.EndUserReleaseAllowed
-                });
+                }, CurrentTransaction);
             }
 
             #endregion
