@@ -81,14 +81,23 @@ namespace PrintManager.Net35.PMP8Import
             if (Settings != null)
             {
                 string databaseVersion = null;
-                using (OleDbConnection connection = new OleDbConnection(Settings.ConnectionString))
+                try
                 {
-                    // OleDb binds parameters by position with "?", so the anonymous member's name
-                    // does not matter. Only its value, "DB_VERSION", fills the placeholder.
-                    databaseVersion = connection.Query<string>("Select Top 1 Data From _DB_STATS Where Attribute=? ", new
+                    using (OleDbConnection connection = new OleDbConnection(Settings.ConnectionString))
                     {
-                        DB_Version = "DB_VERSION"
-                    }).FirstOrDefault();
+                        // OleDb binds parameters by position with "?", so the anonymous member's name
+                        // does not matter. Only its value, "DB_VERSION", fills the placeholder.
+                        databaseVersion = connection.Query<string>("Select Top 1 Data From _DB_STATS Where Attribute=? ", new
+                        {
+                            DB_Version = "DB_VERSION"
+                        }).FirstOrDefault();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // A server that cannot be reached or a file that cannot be opened has no
+                    // readable version.
+                    logger.Error("Unable to read the database version from {0}, with error {1}", Settings.DatabaseLocation, ex.Message);
                 }
                 int dbv;
                 // A database counts as readable only if _DB_STATS returns a version that parses as
