@@ -652,7 +652,7 @@ From
 JobLog
 Left Join UserQuotas ON UserQuotas.UserName=JobLog.UserName
 Left Join Printers ON JobLog.PrintServer = Printers.PrintServer AND JobLog.PrinterName = Printers.Printer
-Left Join GroupQuotas ON (GroupQuotas.DomainName + '\\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,100)
+Left Join GroupQuotas ON (GroupQuotas.DomainName + '\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,100)
 Left Join Project ON
 (JobLog.ProjectName = Project.ProjectName AND JobLog.SubProjectName = Project.SubProjectName) OR
 (JobLog.ProjectName = Project.ProjectName AND JobLog.SubProjectName is null AND Project.SubProjectName is null) 
@@ -665,7 +665,7 @@ Left Join Project ON
 ((((( JobLog
 Left Join UserQuotas ON UserQuotas.UserName=JobLog.UserName )
 Left Join Printers ON JobLog.PrintServer = Printers.PrintServer AND JobLog.PrinterName = Printers.Printer)
-Left Join GroupQuotas ON (GroupQuotas.DomainName + '\\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,255))
+Left Join GroupQuotas ON (GroupQuotas.DomainName + '\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,255))
 Left Join Project ON Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND Left(JobLog.SubProjectName,100) = Left(Project.SubProjectName,100))
 )
 ";
