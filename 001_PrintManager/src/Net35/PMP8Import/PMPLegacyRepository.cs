@@ -666,7 +666,9 @@ Left Join Project ON
 Left Join UserQuotas ON UserQuotas.UserName=JobLog.UserName )
 Left Join Printers ON JobLog.PrintServer = Printers.PrintServer AND JobLog.PrinterName = Printers.Printer)
 Left Join GroupQuotas ON (GroupQuotas.DomainName + '\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,255))
-Left Join Project ON Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND Left(JobLog.SubProjectName,100) = Left(Project.SubProjectName,100))
+Left Join Project ON
+(Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND Left(JobLog.SubProjectName,100) = Left(Project.SubProjectName,100)) OR
+(Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND JobLog.SubProjectName is null AND Project.SubProjectName is null))
 )
 ";
 
