@@ -184,9 +184,8 @@ namespace PrintManager.Net35.PMP8Import {
 		}
 
 		private void ChangeStartMode(ServiceController svc, ServiceStartMode mode) {
-			// Opens the service manager on the local machine (null name), not on the server named
-			// by Identifier.
-			IntPtr scman = OpenSCManager(null, null, SC_MANAGER_ALL_ACCESS);  //lock database during change
+			// Opens the service manager on the machine the service runs on.
+			IntPtr scman = OpenSCManager(svc.MachineName, null, SC_MANAGER_ALL_ACCESS);  //lock database during change
 			if (scman == IntPtr.Zero)
 				throw new ExternalException("Open Service Manager Error");
 
