@@ -192,8 +192,10 @@ namespace PrintManager.Net35.PMP8Import {
 			IntPtr hSvc = OpenService(scman,
 				svc.ServiceName,
 				SERVICE_QUERY_CONFIG | SERVICE_CHANGE_CONFIG);
-			if (hSvc == IntPtr.Zero)
+			if (hSvc == IntPtr.Zero) {
+				CloseServiceHandle(scman);
 				throw new ExternalException("Open Service Error");
+			}
 
 			if (!ChangeServiceConfig(
 				hSvc,
@@ -205,6 +207,8 @@ namespace PrintManager.Net35.PMP8Import {
 				// Read straight after the failed call, before anything else can overwrite the last
 				// error.
 				var err = new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+				CloseServiceHandle(hSvc);
+				CloseServiceHandle(scman);
 				throw new ExternalException("Could not change service start type: " + err.Message);
 			}
 
