@@ -597,9 +597,9 @@ namespace PrintManager.Net35.PMP8Import
 
                 int lowBound = 0;
                 // Scales elapsed time to 100 percent; e.g. 30 s at 10 percent gives 300 s from
-                // now. Seconds are truncated to int before the multiply.
+                // the start. Seconds are truncated to int before the multiply.
                 int estimate = (int)spentSoFar.TotalSeconds * (100 - lowBound)/percentDone;
-                finishEstimate = DateTime.Now.AddSeconds(estimate);
+                finishEstimate = startTime.AddSeconds(estimate);
                 ImportUpdate(new Progress()
                 {
                     ItemCount = jobsToImport,
