@@ -95,9 +95,7 @@ namespace PrintManager.Net35.PMP8Import
 
 		public override bool Equals(PM80PageSize other)
 		{
-			// Equality compares hash codes only, so distinct sizes whose hashes collide would
-			// count as equal.
-			return GetHashCode() == other.GetHashCode();
+			return AdjustedWidth == other.AdjustedWidth && AdjustedHeight == other.AdjustedHeight;
 		}
 
 		public override int GetHashCode()
