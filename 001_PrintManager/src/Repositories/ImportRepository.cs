@@ -133,7 +133,7 @@ Select @ServiceID As ServiceID;
             }
 
             string PageSizeID = @"
-                Declare @ID int  SET @ID=isnull((Select Top 1 PageSizeID From PageSizes Where Width = @Width AND Height = @Height AND Active=@Active AND IsDefault=0),0) 
+                Declare @ID int  SET @ID=isnull((Select Top 1 PageSizeID From PageSizes Where Width = Round(@Width,2) AND Height = @Height AND Active=@Active AND IsDefault=0),0) 
 
 			    if (@ID = 0) BEGIN 
 
