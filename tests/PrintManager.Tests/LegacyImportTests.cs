@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PrintManager.Common;
 using PrintManager.Net35.PMP8Import;
@@ -43,6 +44,14 @@ namespace PrintManager.Tests
                 server.ServiceID = ++LookupCount;
                 return server;
             }
+        }
+
+        /// <summary>A domain whose identifier is empty, as an item may have where empty keys are allowed.</summary>
+        class Unnamed : PM80Domain
+        {
+            public Unnamed(string fqdn) : base(fqdn) { }
+
+            public override string Identifier => "";
         }
 
         [Fact]
@@ -107,6 +116,17 @@ namespace PrintManager.Tests
             Assert.Equal(new[] { "corp.example.com" }, domains.ADDomains.Select(d => d.FQDN));
 
             Assert.Throws<ArgumentException>(() => new Servers().GetByKey(key));
+        }
+
+        [Fact]
+        public void ASecondItemWithAnEmptyIdentifierFindsTheFirst()
+        {
+            var domains = new Domains();
+            var first = domains.InsertGetItem(new Unnamed("a.example.com"));
+
+            Assert.Same(first, domains.InsertGetItem(new Unnamed("b.example.com")));
+            Assert.Same(first, domains.GetByKey(""));
+            Assert.Single(domains.Lookups);
         }
 
         [Fact]
@@ -194,6 +214,7 @@ namespace PrintManager.Tests
 
             string hash = project.Password;
 
+            Assert.Equal(hash, project.Password);
             Assert.StartsWith("{PMH_MD5}", hash);
             Assert.DoesNotContain("s3cret", hash);
             Assert.True(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "s3cret"));
@@ -210,9 +231,36 @@ namespace PrintManager.Tests
 
             string hash = user.GetEncryptedPassword(entropy);
 
+            Assert.Equal(hash, user.GetEncryptedPassword(entropy));
             Assert.StartsWith(prefix, hash);
             Assert.True(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55", null, entropy));
             Assert.False(new PrintManager.Net35.PMPSecurityV2().VerifyPassword(hash, "pa55x", null, entropy));
+        }
+
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void PageCostOverridesAreReadWithADecimalPointWhateverTheCulture(string culture)
+        {
+            var saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                var queue = new PM80PrintQueue
+                {
+                    CostSettings = (int)PM80PrintQueue.LegacyCostSettings.CostPerPageSize,
+                    PaperCostOverride = "A4=0.10,0.50"
+                };
+
+                var a4 = Assert.Single(queue.PageCostOverrides);
+                Assert.Equal("A4", a4.Name);
+                Assert.Equal(0.10, a4.GreyscaleCost);
+                Assert.Equal(0.50, a4.ColorCost);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Theory]

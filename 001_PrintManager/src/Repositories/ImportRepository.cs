@@ -133,7 +133,7 @@ Select @ServiceID As ServiceID;
             }
 
             string PageSizeID = @"
-                Declare @ID int  SET @ID=isnull((Select Top 1 PageSizeID From PageSizes Where Width = @Width AND Height = @Height AND Active=@Active AND IsDefault=0),0) 
+                Declare @ID int  SET @ID=isnull((Select Top 1 PageSizeID From PageSizes Where Width = Round(@Width,2) AND Height = @Height AND Active=@Active AND IsDefault=0),0) 
 
 			    if (@ID = 0) BEGIN 
 
@@ -288,7 +288,7 @@ Select @PrinterGroupID As PrinterGroupID;
                 if (!existsInUserQuotas)
                 {
                     //deactivate the unit and enable the user query to recalcualte group balances
-                    conn.Execute("Update Users Set Active=@Removed WHERE UserID=@UserID", new { UserID = UserID, Removed = ActiveState.Disabled });
+                    conn.Execute("Update Users Set Active=@Removed WHERE UserID=@UserID", new { UserID = UserID, Removed = ActiveState.Disabled }, CurrentTransaction);
                 }
 
                 return UserID;
@@ -308,11 +308,13 @@ DomainRestrictionEnabled=@DomainRestrictionEnabled,
 OURestrictionEnabled = @OURestrictionEnabled,
 GroupRestrictionEnabled=@GroupRestrictionEnabled, 
 ServerRestrictionEnabled=@ServerRestrictionEnabled
-WHERE AdminLevel <= @AdminLevel
+WHERE AdminLevel <= @AdminLevel AND UserID = @UserID
 ";
             using (var conn = GetConnection())
             {
-                conn.Execute(BaseUpdate, AR, CurrentTransaction);
+                var parameters = new DynamicParameters(AR);
+                parameters.Add("UserID", UserID);
+                conn.Execute(BaseUpdate, parameters, CurrentTransaction);
 
                 if (AR.DomainRestrictionEnabled)
                 {
@@ -824,7 +826,7 @@ INSERT INTO [PrinterWebOptions] ([AllowWebPrint],[HoldAllJobs],[AllowEndUserRele
                     HoldForRelease = printer.HoldForRelease,
                     WebPrintEnabled = printer.WebPrintEnabled,
                     AllowEndUserRelease = printer.ReleaseSetting == PM80PrintQueue.LegacyReleaseSecurity.EndUserReleaseAllowed
-                });
+                }, CurrentTransaction);
             }
 
             #endregion

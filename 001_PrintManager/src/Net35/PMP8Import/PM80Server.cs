@@ -184,17 +184,18 @@ namespace PrintManager.Net35.PMP8Import {
 		}
 
 		private void ChangeStartMode(ServiceController svc, ServiceStartMode mode) {
-			// Opens the service manager on the local machine (null name), not on the server named
-			// by Identifier.
-			IntPtr scman = OpenSCManager(null, null, SC_MANAGER_ALL_ACCESS);  //lock database during change
+			// Opens the service manager on the machine the service runs on.
+			IntPtr scman = OpenSCManager(svc.MachineName, null, SC_MANAGER_ALL_ACCESS);  //lock database during change
 			if (scman == IntPtr.Zero)
 				throw new ExternalException("Open Service Manager Error");
 
 			IntPtr hSvc = OpenService(scman,
 				svc.ServiceName,
 				SERVICE_QUERY_CONFIG | SERVICE_CHANGE_CONFIG);
-			if (hSvc == IntPtr.Zero)
+			if (hSvc == IntPtr.Zero) {
+				CloseServiceHandle(scman);
 				throw new ExternalException("Open Service Error");
+			}
 
 			if (!ChangeServiceConfig(
 				hSvc,
@@ -206,6 +207,8 @@ namespace PrintManager.Net35.PMP8Import {
 				// Read straight after the failed call, before anything else can overwrite the last
 				// error.
 				var err = new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+				CloseServiceHandle(hSvc);
+				CloseServiceHandle(scman);
 				throw new ExternalException("Could not change service start type: " + err.Message);
 			}
 

@@ -81,14 +81,23 @@ namespace PrintManager.Net35.PMP8Import
             if (Settings != null)
             {
                 string databaseVersion = null;
-                using (OleDbConnection connection = new OleDbConnection(Settings.ConnectionString))
+                try
                 {
-                    // OleDb binds parameters by position with "?", so the anonymous member's name
-                    // does not matter. Only its value, "DB_VERSION", fills the placeholder.
-                    databaseVersion = connection.Query<string>("Select Top 1 Data From _DB_STATS Where Attribute=? ", new
+                    using (OleDbConnection connection = new OleDbConnection(Settings.ConnectionString))
                     {
-                        DB_Version = "DB_VERSION"
-                    }).FirstOrDefault();
+                        // OleDb binds parameters by position with "?", so the anonymous member's name
+                        // does not matter. Only its value, "DB_VERSION", fills the placeholder.
+                        databaseVersion = connection.Query<string>("Select Top 1 Data From _DB_STATS Where Attribute=? ", new
+                        {
+                            DB_Version = "DB_VERSION"
+                        }).FirstOrDefault();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // A server that cannot be reached or a file that cannot be opened has no
+                    // readable version.
+                    logger.Error("Unable to read the database version from {0}, with error {1}", Settings.DatabaseLocation, ex.Message);
                 }
                 int dbv;
                 // A database counts as readable only if _DB_STATS returns a version that parses as
@@ -643,7 +652,7 @@ From
 JobLog
 Left Join UserQuotas ON UserQuotas.UserName=JobLog.UserName
 Left Join Printers ON JobLog.PrintServer = Printers.PrintServer AND JobLog.PrinterName = Printers.Printer
-Left Join GroupQuotas ON (GroupQuotas.DomainName + '\\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,100)
+Left Join GroupQuotas ON (GroupQuotas.DomainName + '\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,100)
 Left Join Project ON
 (JobLog.ProjectName = Project.ProjectName AND JobLog.SubProjectName = Project.SubProjectName) OR
 (JobLog.ProjectName = Project.ProjectName AND JobLog.SubProjectName is null AND Project.SubProjectName is null) 
@@ -656,8 +665,10 @@ Left Join Project ON
 ((((( JobLog
 Left Join UserQuotas ON UserQuotas.UserName=JobLog.UserName )
 Left Join Printers ON JobLog.PrintServer = Printers.PrintServer AND JobLog.PrinterName = Printers.Printer)
-Left Join GroupQuotas ON (GroupQuotas.DomainName + '\\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,255))
-Left Join Project ON Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND Left(JobLog.SubProjectName,100) = Left(Project.SubProjectName,100))
+Left Join GroupQuotas ON (GroupQuotas.DomainName + '\' + GroupQuotas.GroupName) = left(JobLog.AppliedGroup_OU,255))
+Left Join Project ON
+(Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND Left(JobLog.SubProjectName,100) = Left(Project.SubProjectName,100)) OR
+(Left(JobLog.ProjectName,100) = Left(Project.ProjectName,100) AND JobLog.SubProjectName is null AND Project.SubProjectName is null))
 )
 ";
 
