@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -147,6 +147,11 @@ namespace PrintManager.Tests
             {
                 Assert.Equal(3, file.PageCount);
                 AssertSize(file, 842, 595);
+
+                // The instance takes another file in place of the open one.
+                file.SetDocument(Write("two.pdf", MakePdf(2)));
+                Assert.Equal(2, file.PageCount);
+                AssertSize(file, 612, 792);
             }
         }
 

@@ -1101,6 +1101,7 @@ namespace PrintManager.PDF
             if (LoadedDocument != 0)
             {
                qp.RemoveDocument(LoadedDocument);
+               LoadedDocument = 0;
             }
         }
 
