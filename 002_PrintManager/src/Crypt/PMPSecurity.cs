@@ -803,7 +803,8 @@ namespace PrintManager.Crypt
                 }
             }
 
-            _aesProvider.Clear();
+            // Overwrites the derived key; Clear would dispose the provider that the next call reuses.
+            _aesProvider.GenerateKey();
 
             return BytesToString(bytes);
         }
