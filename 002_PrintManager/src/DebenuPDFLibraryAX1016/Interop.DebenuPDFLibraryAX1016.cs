@@ -325,12 +325,12 @@ namespace DebenuPDFLibraryAX1016
         }
 
         /// <summary>
-        /// This result is unboxed directly as IntPtr. That succeeds only if the boxed value is
-        /// exactly an IntPtr; a boxed int or long would throw InvalidCastException.
+        /// The component returns the handle as a boxed integer (int or long), which is widened to
+        /// long and wrapped in an IntPtr.
         /// </summary>
         public IntPtr GetCanvasDC(int CanvasWidth, int CanvasHeight)
         {
-            return (IntPtr)this.comType.InvokeMember("GetCanvasDC", BindingFlags.InvokeMethod, null, comObject, new object[] { CanvasWidth, CanvasHeight });
+            return new IntPtr(Convert.ToInt64(this.comType.InvokeMember("GetCanvasDC", BindingFlags.InvokeMethod, null, comObject, new object[] { CanvasWidth, CanvasHeight })));
         }
 
         /// <summary>
