@@ -29,6 +29,7 @@ namespace PrintManager.Controls
             cb.DrawToBitmap(bmUnChecked, new Rectangle(0, 0, cb.Width, cb.Height));
             cb.Checked = true;
             cb.DrawToBitmap(bmChecked, new Rectangle(0, 0, cb.Width, cb.Height));
+            cb.Dispose();
             // Keeps the image in step with Checked whenever it changes after construction.
             this.CheckedChanged += new EventHandler(btnToggleButton_CheckedChanged);
             this.Image = Checked ? bmChecked : bmUnChecked;

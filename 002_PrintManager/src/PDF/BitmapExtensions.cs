@@ -34,6 +34,7 @@ namespace PrintManager.PDF
 				attributes);
 
 			g.Dispose();
+			attributes.Dispose();
 
 			return temp;
 		}
