@@ -523,16 +523,20 @@ namespace PrintManager.PDF
                     if (QuickPdf.DARenderPageToDC(DirectAccessDoc, pageNo, dpi, hdc) != QuickPdf_Success)
                     {
                         graphics.ReleaseHdc(hdc);
+                        graphics.Dispose();
+                        bitmap.Dispose();
                         bitmap = null;
                     }
                     else
                     {
                         graphics.ReleaseHdc(hdc);
+                        graphics.Dispose();
                         if (grayscale)
                         {
                             var bitmap2 = bitmap.GetGrayscaleVersion();
                             if (bitmap2 != null)
                             {
+                                bitmap.Dispose();
                                 bitmap = bitmap2;
                             }
                         }
@@ -570,17 +574,21 @@ namespace PrintManager.PDF
                 if (QuickPdf.RenderPageToDC(dpi, page, hdc) != QuickPdf_Success)
                 {
                     graphics.ReleaseHdc(hdc);
+                    graphics.Dispose();
+                    bitmap.Dispose();
                     bitmap = null;
                 }
                 else
                 {
                     graphics.ReleaseHdc(hdc);
+                    graphics.Dispose();
                     // If grayscale conversion returns null, the colour bitmap is kept.
                     if (grayscale)
                     {
                         var bitmap2 = bitmap.GetGrayscaleVersion();
                         if (bitmap2 != null)
                         {
+                            bitmap.Dispose();
                             bitmap = bitmap2;
                         }
                     }
