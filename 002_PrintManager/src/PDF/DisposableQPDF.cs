@@ -103,19 +103,23 @@ namespace PrintManager.PDF
             
             using (var thumb = original.GetThumbnail(thumbCopyCount, true, 1))
             {
-                // The preview's pixel size is drawn as the same number of points, centred on the
-                // page.
-                var x = originalDimensions.Width/ 2 - thumb.Width / 2;
-                var y = originalDimensions.Height / 2d - thumb.Height / 2;
-                using (var s = new MemoryStream())
+                // A page that failed to render leaves the cover sheet without its preview.
+                if (thumb != null)
                 {
-                    thumb.Save(s, ImageFormat.Bmp);
-                    // The bitmap goes in as BMP bytes, and the returned image id is selected
-                    // before it is drawn and framed.
-                    var i = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
-                    QuickPdf.SelectImage(i);
-                    QuickPdf.DrawImage(x,y, thumb.Width, thumb.Height);
-                    QuickPdf.DrawBox(x,y, thumb.Width, thumb.Height, 0);
+                    // The preview's pixel size is drawn as the same number of points, centred on the
+                    // page.
+                    var x = originalDimensions.Width/ 2 - thumb.Width / 2;
+                    var y = originalDimensions.Height / 2d - thumb.Height / 2;
+                    using (var s = new MemoryStream())
+                    {
+                        thumb.Save(s, ImageFormat.Bmp);
+                        // The bitmap goes in as BMP bytes, and the returned image id is selected
+                        // before it is drawn and framed.
+                        var i = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
+                        QuickPdf.SelectImage(i);
+                        QuickPdf.DrawImage(x,y, thumb.Width, thumb.Height);
+                        QuickPdf.DrawBox(x,y, thumb.Width, thumb.Height, 0);
+                    }
                 }
             }
 
