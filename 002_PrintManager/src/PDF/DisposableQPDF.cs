@@ -204,15 +204,17 @@ namespace PrintManager.PDF
         }
 
         /// <summary>
-        /// Later loads use this password. A document that is already open stays open.
+        /// Later loads use this password. A document that is already open stays open. With validate,
+        /// returns whether the password opens the document; otherwise true.
         /// </summary>
-        public void SetPassword(string pass, bool validate = false)
+        public bool SetPassword(string pass, bool validate = false)
         {
             PdfPassword = pass;
             if (validate)
             {
-                validate = PasswordValid;
+                return PasswordValid;
             }
+            return true;
         }
 
         /// <summary>
