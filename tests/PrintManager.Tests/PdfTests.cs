@@ -252,6 +252,13 @@ namespace PrintManager.Tests
                 Assert.Equal(1, pdf.PageCount);
                 AssertSize(pdf, width, height);
             }
+            // The image replaces the document the instance was made from.
+            using (var file = new DisposableQPDF(Write("three.pdf", MakePdf(3, 842, 595))))
+            {
+                file.CreateFromImage(path);
+                Assert.Equal(1, file.PageCount);
+                AssertSize(file, width, height);
+            }
         }
 
         [Fact]

@@ -316,6 +316,9 @@ namespace PrintManager.PDF
             }
 
             SafeClearAllDocuments();
+            // The pages go into the selected document; held as the loaded one, GetDimensions does
+            // not reopen PdfPath.
+            LoadedDocument = QuickPdf.SelectedDocument();
 
             int numberOfPages = qp.GetImagePageCount(imagePath);
             if (numberOfPages == 0)
