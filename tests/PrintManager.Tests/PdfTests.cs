@@ -272,6 +272,17 @@ namespace PrintManager.Tests
             }
         }
 
+        /// <summary>
+        /// A page that failed to render has no thumbnail (null) in the collection.
+        /// </summary>
+        [Fact]
+        public void ThumbnailsWithAFailedPageAreDisposed()
+        {
+            var thumbs = new DisposableBitmapCollection(new[] { new Bitmap(2, 2), null });
+            thumbs.Dispose();
+            Assert.Null(thumbs.Images);
+        }
+
         [Fact]
         public void DocumentAsVariantReopensWithTheSamePages()
         {

@@ -31,7 +31,11 @@ namespace PrintManager.PDF
             {
                 foreach (var image in Images)
                 {
-                    image.Dispose();
+                    // A page that failed to render has no bitmap.
+                    if (image != null)
+                    {
+                        image.Dispose();
+                    }
                 }
                 Images = null;
             }
