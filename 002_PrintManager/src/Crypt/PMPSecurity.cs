@@ -12,7 +12,7 @@ namespace PrintManager.Crypt
     {
         private HashAlgorithm _sha1;
         private HashAlgorithm _sha256;
-        SymmetricAlgorithm _aesProvider;
+        AesCryptoServiceProvider _aesProvider;
 
         private const String PMHLegacy_PREFIX = "{PMH_L}";
         private const String PMH_1_PREFIX = "{PMH_1}";
@@ -34,7 +34,7 @@ namespace PrintManager.Crypt
         {
             _sha1 = custom_sha1 ?? new SHA1CryptoServiceProvider();
             _sha256 = custom_sha256 ?? new SHA256CryptoServiceProvider();
-            _aesProvider = custom_rijndael ?? new AesCryptoServiceProvider();
+            _aesProvider = custom_rijndael as AesCryptoServiceProvider ?? new AesCryptoServiceProvider();
         }
 
         internal static PMP_HASH_TYPE GetHashType(ref String hash, Boolean stripPrefix = false)
