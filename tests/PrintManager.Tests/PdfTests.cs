@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -147,6 +147,11 @@ namespace PrintManager.Tests
             {
                 Assert.Equal(3, file.PageCount);
                 AssertSize(file, 842, 595);
+
+                // The instance takes another file in place of the open one.
+                file.SetDocument(Write("two.pdf", MakePdf(2)));
+                Assert.Equal(2, file.PageCount);
+                AssertSize(file, 612, 792);
             }
         }
 
@@ -247,6 +252,13 @@ namespace PrintManager.Tests
                 Assert.Equal(1, pdf.PageCount);
                 AssertSize(pdf, width, height);
             }
+            // The image replaces the document the instance was made from.
+            using (var file = new DisposableQPDF(Write("three.pdf", MakePdf(3, 842, 595))))
+            {
+                file.CreateFromImage(path);
+                Assert.Equal(1, file.PageCount);
+                AssertSize(file, width, height);
+            }
         }
 
         [Fact]
@@ -258,6 +270,17 @@ namespace PrintManager.Tests
                 Assert.Equal(1, cover.PageCount);
                 AssertSize(cover, 842, 595);
             }
+        }
+
+        /// <summary>
+        /// A page that failed to render has no thumbnail (null) in the collection.
+        /// </summary>
+        [Fact]
+        public void ThumbnailsWithAFailedPageAreDisposed()
+        {
+            var thumbs = new DisposableBitmapCollection(new[] { new Bitmap(2, 2), null });
+            thumbs.Dispose();
+            Assert.Null(thumbs.Images);
         }
 
         [Fact]

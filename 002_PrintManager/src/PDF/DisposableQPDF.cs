@@ -103,19 +103,23 @@ namespace PrintManager.PDF
             
             using (var thumb = original.GetThumbnail(thumbCopyCount, true, 1))
             {
-                // The preview's pixel size is drawn as the same number of points, centred on the
-                // page.
-                var x = originalDimensions.Width/ 2 - thumb.Width / 2;
-                var y = originalDimensions.Height / 2d - thumb.Height / 2;
-                using (var s = new MemoryStream())
+                // A page that failed to render leaves the cover sheet without its preview.
+                if (thumb != null)
                 {
-                    thumb.Save(s, ImageFormat.Bmp);
-                    // The bitmap goes in as BMP bytes, and the returned image id is selected
-                    // before it is drawn and framed.
-                    var i = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
-                    QuickPdf.SelectImage(i);
-                    QuickPdf.DrawImage(x,y, thumb.Width, thumb.Height);
-                    QuickPdf.DrawBox(x,y, thumb.Width, thumb.Height, 0);
+                    // The preview's pixel size is drawn as the same number of points, centred on the
+                    // page.
+                    var x = originalDimensions.Width/ 2 - thumb.Width / 2;
+                    var y = originalDimensions.Height / 2d - thumb.Height / 2;
+                    using (var s = new MemoryStream())
+                    {
+                        thumb.Save(s, ImageFormat.Bmp);
+                        // The bitmap goes in as BMP bytes, and the returned image id is selected
+                        // before it is drawn and framed.
+                        var i = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
+                        QuickPdf.SelectImage(i);
+                        QuickPdf.DrawImage(x,y, thumb.Width, thumb.Height);
+                        QuickPdf.DrawBox(x,y, thumb.Width, thumb.Height, 0);
+                    }
                 }
             }
 
@@ -200,15 +204,17 @@ namespace PrintManager.PDF
         }
 
         /// <summary>
-        /// Later loads use this password. A document that is already open stays open.
+        /// Later loads use this password. A document that is already open stays open. With validate,
+        /// returns whether the password opens the document; otherwise true.
         /// </summary>
-        public void SetPassword(string pass, bool validate = false)
+        public bool SetPassword(string pass, bool validate = false)
         {
             PdfPassword = pass;
             if (validate)
             {
-                validate = PasswordValid;
+                return PasswordValid;
             }
+            return true;
         }
 
         /// <summary>
@@ -310,6 +316,9 @@ namespace PrintManager.PDF
             }
 
             SafeClearAllDocuments();
+            // The pages go into the selected document; held as the loaded one, GetDimensions does
+            // not reopen PdfPath.
+            LoadedDocument = QuickPdf.SelectedDocument();
 
             int numberOfPages = qp.GetImagePageCount(imagePath);
             if (numberOfPages == 0)
@@ -523,16 +532,20 @@ namespace PrintManager.PDF
                     if (QuickPdf.DARenderPageToDC(DirectAccessDoc, pageNo, dpi, hdc) != QuickPdf_Success)
                     {
                         graphics.ReleaseHdc(hdc);
+                        graphics.Dispose();
+                        bitmap.Dispose();
                         bitmap = null;
                     }
                     else
                     {
                         graphics.ReleaseHdc(hdc);
+                        graphics.Dispose();
                         if (grayscale)
                         {
                             var bitmap2 = bitmap.GetGrayscaleVersion();
                             if (bitmap2 != null)
                             {
+                                bitmap.Dispose();
                                 bitmap = bitmap2;
                             }
                         }
@@ -570,17 +583,21 @@ namespace PrintManager.PDF
                 if (QuickPdf.RenderPageToDC(dpi, page, hdc) != QuickPdf_Success)
                 {
                     graphics.ReleaseHdc(hdc);
+                    graphics.Dispose();
+                    bitmap.Dispose();
                     bitmap = null;
                 }
                 else
                 {
                     graphics.ReleaseHdc(hdc);
+                    graphics.Dispose();
                     // If grayscale conversion returns null, the colour bitmap is kept.
                     if (grayscale)
                     {
                         var bitmap2 = bitmap.GetGrayscaleVersion();
                         if (bitmap2 != null)
                         {
+                            bitmap.Dispose();
                             bitmap = bitmap2;
                         }
                     }
@@ -1101,6 +1118,7 @@ namespace PrintManager.PDF
             if (LoadedDocument != 0)
             {
                qp.RemoveDocument(LoadedDocument);
+               LoadedDocument = 0;
             }
         }
 
