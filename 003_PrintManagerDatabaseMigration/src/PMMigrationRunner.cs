@@ -272,7 +272,7 @@ select
 if('{QuoteLiteral(appContext.Connection.Catalog)}' in ('master','model','msdb','tempdb'))
 
 --Forces script to hard fail
-RAISERROR (N'Database is a system database', 20, 2)
+RAISERROR (N'Database is a system database', 20, 2) WITH LOG
 
 
 USE {QuoteName(appContext.Connection.Catalog)}
@@ -283,7 +283,7 @@ IF (NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[_
 AND isnull((SELECT COUNT(*) from information_schema.tables WHERE table_type = 'base table'  ),0) > 0) BEGIN
 
 --Forces script to hard fail
-RAISERROR (N'Database does not appear to be a Print Manager Plus database', 20, 2)
+RAISERROR (N'Database does not appear to be a Print Manager Plus database', 20, 2) WITH LOG
 
 END
 
