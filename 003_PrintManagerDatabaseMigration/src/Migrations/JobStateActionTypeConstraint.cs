@@ -118,7 +118,17 @@ namespace PrintManager.DatabaseMigration.Migrations
                 .AlterColumn("TimeoutAction").AsInt32().NotNullable().WithDefaultValue(2).NotNullable()
                 .ForeignKey("FK_PrinterConfirmationOptions_JobStateActionType_TimeoutAction", "JobStateActionType", "JobStateActionTypeID");
 
-            // No backfill precedes this alter, so any existing null JobAction makes it fail.
+            // Nulls get 0 here, matching the default set on the column below.
+            Update.Table("RestrictionActions")
+                .Set(new
+                {
+                    JobAction = 0
+                })
+                .Where(new
+                {
+                    JobAction = (int?)null
+                });
+
             Alter.Table("RestrictionActions")
                 .AlterColumn("JobAction").AsInt32().NotNullable().WithDefaultValue(0).NotNullable()
                 .ForeignKey("FK_RestrictionActions_JobStateActionType", "JobStateActionType", "JobStateActionTypeID");
