@@ -35,12 +35,12 @@ namespace PrintManager.DatabaseMigration.Migrations
                 });
 
 
-            // Rows with no OverrideType are set to 0, so after this they reference ServiceType 0
+            // Rows with no Type are set to 0, so after this they reference ServiceType 0
             // instead of being NULL.
-            Update.Table("Services").Set(new { OverrideType = 0 }).Where(new { OverrideType = (int?)null });
+            Update.Table("Services").Set(new { Type = 0 }).Where(new { Type = (int?)null });
 
-            // Type becomes non-nullable; an existing NULL Type, or a value with no matching enum
-            // member, will make this step fail.
+            // Type becomes non-nullable; a value with no matching enum member will make this step
+            // fail.
             Alter.Table("Services")
                 .AlterColumn("Type")
                     .AsInt32()
