@@ -9,6 +9,7 @@ namespace PrintManager.DatabaseMigration.Migrations
 		public override void Down( )
 		{
 			Delete.ForeignKey( "FK_WebSessions_WebSessionType" ).OnTable( "WebSessions" );
+			Delete.Column( "Type" ).FromTable( "WebSessions" );
 			Delete.Table( "WebSessionType" );
 		}
 
