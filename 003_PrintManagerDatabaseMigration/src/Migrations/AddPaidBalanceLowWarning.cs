@@ -59,7 +59,7 @@ namespace PrintManager.DatabaseMigration.Migrations
 
 		set @QUOTA_LOW_ACTION_ID = scope_identity()
 
-		update dbo.Balances set BalanceLowActionID = @QUOTA_LOW_ACTION_ID where IsPaid=1
+		update dbo.Balances set BalanceLowActionID = @QUOTA_LOW_ACTION_ID where IsPaid=1 and BalanceLowActionID is null
 
 	end
 ";
