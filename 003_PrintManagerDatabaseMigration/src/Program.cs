@@ -21,6 +21,10 @@ namespace PrintManager.DatabaseMigration
             {
                 Console.WriteLine(@"Target Version of {0}", targetVersion);
             }
+            else
+            {
+                targetVersion = 0;
+            }
 
 
             // With no arguments the default action is upgrade.
