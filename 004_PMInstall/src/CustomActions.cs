@@ -161,7 +161,7 @@ namespace PMInstall
 
                 // Fetching the page once forces the site to start. The response body is never
                 // read, and any exception from an HTTP error status fails the action.
-                WebResponse x = request.GetResponse();
+                using WebResponse x = request.GetResponse();
 
             }
             catch (Exception e)

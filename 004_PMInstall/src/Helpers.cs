@@ -45,7 +45,7 @@ namespace PMInstall
         {
             string results = "";
 
-            System.Diagnostics.Process p = new System.Diagnostics.Process();
+            using System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = commandPath;
             p.StartInfo.Arguments = parameters;
             p.StartInfo.WorkingDirectory = workingdir;
