@@ -265,9 +265,9 @@ select
 
             try
             {
-                // Severity 20 ends the connection, so execution stops at that point and never
-                // reaches the drop. The resulting SqlException surfaces as class 20 and maps to
-                // SQLUnavailable rather than to a distinct result.
+                // Severity 20 WITH LOG ends the connection, so execution stops at that point and
+                // never reaches the drop. The resulting SqlException carries the raised error
+                // (number 50000, class 20).
                 string Sql = $@"
 if('{QuoteLiteral(appContext.Connection.Catalog)}' in ('master','model','msdb','tempdb'))
 
