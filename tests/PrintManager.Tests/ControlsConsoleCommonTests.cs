@@ -219,6 +219,14 @@ namespace PrintManager.Tests
         }
 
         [Fact]
+        public void ACombinedFlagsValueIsTestedByItsBits()
+        {
+            var granted = UserPermissions.EditSettings | UserPermissions.RunReports | UserPermissions.ReleaseJobs;
+            Assert.True(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.RunReports));
+            Assert.False(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.EditBalances));
+        }
+
+        [Fact]
         public void ALocalizedDescriptionWithoutTextShowsItsKey()
         {
             Assert.Equal("No_Such_Key", new LocalizedDescriptionAttribute("No_Such_Key", typeof(Properties.Common)).Description);

@@ -50,7 +50,7 @@ namespace PrintManager.Common
 				throw new ArgumentNullException("value");
 
 			// Not as good as the .NET 4 version of this function, but should be good enough
-			if (!Enum.IsDefined(variable.GetType(), value))
+			if (value.GetType() != variable.GetType())
 			{
 				throw new ArgumentException(string.Format(
 					"Enumeration type mismatch. The flag is of type '{0}', was expecting '{1}'.",
