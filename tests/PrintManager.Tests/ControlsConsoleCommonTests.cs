@@ -219,11 +219,13 @@ namespace PrintManager.Tests
         }
 
         [Fact]
-        public void ACombinedFlagsValueIsTestedByItsBits()
+        public void ACombinedFlagsValueIsTestedByItsBitsAndShownByItsNames()
         {
             var granted = UserPermissions.EditSettings | UserPermissions.RunReports | UserPermissions.ReleaseJobs;
             Assert.True(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.RunReports));
             Assert.False(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.EditBalances));
+            Assert.Equal("EditSettings, RunReports, ReleaseJobs", granted.GetDescription());
+            Assert.Null(EnumExtensions.GetEnumAttribute<System.ComponentModel.DescriptionAttribute>(granted));
         }
 
         [Fact]

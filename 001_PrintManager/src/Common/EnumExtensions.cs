@@ -16,8 +16,8 @@ namespace PrintManager.Common
 		public static string GetDescription(this Enum enumValue)
 		{
 			// GetField returns null for values with no named member, such as combined flags or
-			// undefined numbers, and GetAttribute then throws ArgumentNullException.
-			var attributes = enumValue.GetType().GetField(enumValue.ToString()).GetAttribute<DescriptionAttribute>(false);
+			// undefined numbers; those show their plain string.
+			var attributes = enumValue.GetType().GetField(enumValue.ToString())?.GetAttribute<DescriptionAttribute>(false);
 			string description = null;
 			if (attributes != null)
 			{
@@ -101,7 +101,7 @@ namespace PrintManager.Common
 		{
 			// Searches inherited attributes, unlike GetDescription.
 			return value.GetType().GetField(value.ToString())
-				.GetAttribute<T>(true);
+				?.GetAttribute<T>(true);
 		}
 
 
