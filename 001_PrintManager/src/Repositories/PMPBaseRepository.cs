@@ -33,7 +33,9 @@ namespace PrintManager.Repositories
         /// </summary>
         static PMPBaseRepository()
         {
-            logger.Debug("Using connection string: \"{0}\"", _connectionString);
+            var _logged = new SqlConnectionStringBuilder(_connectionString);
+            _logged.Remove("Password");
+            logger.Debug("Using connection string: \"{0}\"", _logged.ConnectionString);
             using (SqlConnection _connection = new SqlConnection(_connectionString))
             {
                 try
