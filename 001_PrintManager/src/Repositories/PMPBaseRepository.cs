@@ -42,10 +42,9 @@ namespace PrintManager.Repositories
                 {
                     _connection.Open();
 
-                    // With no row in _DB_STATS this stays null rather than falling back to a
-                    // default object.
+                    // With no row in _DB_STATS this falls back to a default object.
                     _settings = _connection.Query<Common.PMPDatabaseSettings>(@"SELECT Top 1 [Signature],[SignatureHash], [Version], [License], [EvaluationMode] FROM [_DB_STATS]")
-                         .FirstOrDefault();
+                         .FirstOrDefault() ?? new Common.PMPDatabaseSettings();
 
                     // If this throws, UserPrivacy keeps its default value and _settings is
                     // replaced by an empty object.
