@@ -157,14 +157,14 @@ namespace PrintManager.Repositories
         }
 
         /// <summary>
-        /// Existence is checked by attribute only, but the update also filters by category. If the
-        /// row exists under another category and a non-zero category is passed, nothing is updated
-        /// and nothing is inserted.
+        /// Existence is checked with the same category filter as the update. If the row exists
+        /// only under another category and a non-zero category is passed, a row is inserted under
+        /// that category.
         /// </summary>
         public static void SetConfiguration<T>(SqlConnection conn, string Attribute, Common.ConfigCategories Category, T Value)
         {
             var _sql = @"
-if not exists (Select NULL From [Configuration] WHERE [Attribute] = @Attribute) BEGIN
+if not exists (Select NULL From [Configuration] WHERE [Attribute] = @Attribute AND (isnull(@Category,0) = 0 OR [Category] = @Category)) BEGIN
 
 INSERT INTO [Configuration]([Category],[Attribute],[Data])
      VALUES ( isnull(@Category,0),@Attribute,@Data)

@@ -875,7 +875,7 @@ CREATE PROCEDURE [dbo].[SetConfiguration]
 AS
 BEGIN
     SET NOCOUNT ON;
-    IF NOT EXISTS (SELECT NULL FROM Configuration WHERE Attribute = @Attribute)
+    IF NOT EXISTS (SELECT NULL FROM Configuration WHERE Attribute = @Attribute AND (ISNULL(@Category, 0) = 0 OR Category = @Category))
         INSERT INTO Configuration (Category, Attribute, Data) VALUES (ISNULL(@Category, 0), @Attribute, @Data);
     ELSE
         UPDATE Configuration SET Data = @Data
