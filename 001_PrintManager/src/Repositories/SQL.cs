@@ -76,8 +76,15 @@ namespace PrintManager.Repositories
             // The connection is opened only after parameter validation, so an ArgumentException
             // never leaves a connection open.
             _connection.Open();
-            int _result = _command.ExecuteNonQuery();
-            _connection.Close();
+            int _result;
+            try
+            {
+                _result = _command.ExecuteNonQuery();
+            }
+            finally
+            {
+                _connection.Close();
+            }
 
             return _result;
         }
