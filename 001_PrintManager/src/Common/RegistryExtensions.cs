@@ -25,8 +25,10 @@ namespace PrintManager.Common
 				using (var srcSubKey = src.OpenSubKey(subKey, false))
 				{
 					// CreateSubKey opens the subkey if it already exists in the destination.
-					var dstSubKey = dst.CreateSubKey(subKey);
-					CopyTo(srcSubKey, dstSubKey);
+					using (var dstSubKey = dst.CreateSubKey(subKey))
+					{
+						CopyTo(srcSubKey, dstSubKey);
+					}
 				}
 			}
 		}
@@ -88,8 +90,10 @@ namespace PrintManager.Common
 			// null.
 			try
 			{
-				var regRoot = root.OpenSubKey(path, false);
-				return regRoot.GetValue(value);
+				using (var regRoot = root.OpenSubKey(path, false))
+				{
+					return regRoot.GetValue(value);
+				}
 			}
 			catch
 			{
