@@ -46,6 +46,9 @@ namespace PrintManagerPrintingService
             }
             catch (EndpointNotFoundException)
             {
+                // The failed call leaves the channel faulted; a new one lets the next call reach the service.
+                ((ICommunicationObject)_proxy).Abort();
+                _proxy = _tcpFactory.CreateChannel();
                 return PMPPrintService.ServiceAvailibity.Unreachable;
             }
         }
