@@ -26,12 +26,11 @@ namespace PrintManager.Common
 			{
 				var output = _value.ToString();
 				// A value with no named field (combined flags such as "A, B", or a non-enum
-				// struct) makes GetField return null, which throws and ends in the empty-string
-				// return.
-				var attributes = typeof(T).GetField(output).GetCustomAttributes(
+				// struct) makes GetField return null; its plain string stays.
+				var attributes = typeof(T).GetField(output)?.GetCustomAttributes(
 					typeof(global::System.ComponentModel.DescriptionAttribute), false);
 				// Only a single Description is used; otherwise the member name stays.
-				if (attributes.Length == 1)
+				if (attributes?.Length == 1)
 				{
 					output = ((global::System.ComponentModel.DescriptionAttribute)attributes[0]).Description;
 				}
