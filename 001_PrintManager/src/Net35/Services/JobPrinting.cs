@@ -194,9 +194,8 @@ namespace PrintManager.Net35.Services
 
 		public JobPrinting(IDynamicServerNames serverNames)
 		{
-			// A null FQDN falls back to ServerName, but an empty FQDN is not replaced by it and
-			// goes straight to this machine's name.
-			var server = serverNames.FullyQualifiedDomainServerName ?? serverNames.ServerName;
+			// A null or empty FQDN falls back to ServerName; with neither, this machine's name is used.
+			var server = string.IsNullOrEmpty(serverNames.FullyQualifiedDomainServerName) ? serverNames.ServerName : serverNames.FullyQualifiedDomainServerName;
 			if(string.IsNullOrEmpty(server))
 			{
 				server = Environment.MachineName;
@@ -212,11 +211,15 @@ namespace PrintManager.Net35.Services
 		{
 			try
 			{
-				// Close is tried only when the factory is not faulted; if Close throws, Abort
-				// tears it down instead.
+				// Close is tried only when the factory is not faulted; a faulted factory, or one
+				// whose Close throws, is torn down by Abort instead.
 				if (Client != null && Client.State != CommunicationState.Faulted)
 				{
 					Client.Close();
+				}
+				else if (Client != null)
+				{
+					Client.Abort();
 				}
 			}
 			catch (Exception)
