@@ -35,7 +35,14 @@ namespace PrintManager.Email
                     }
                     else
                     {
-                        mailMessage.To.Add(new System.Net.Mail.MailAddress(to));
+                        try
+                        {
+                            mailMessage.To.Add(new System.Net.Mail.MailAddress(to));
+                        }
+                        catch (Exception)
+                        {
+                            return false;
+                        }
                     }
                     mailMessage.Subject = subject;
                     mailMessage.Body = body;
