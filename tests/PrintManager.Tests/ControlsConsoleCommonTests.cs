@@ -219,6 +219,16 @@ namespace PrintManager.Tests
         }
 
         [Fact]
+        public void ACombinedFlagsValueIsTestedByItsBitsAndShownByItsNames()
+        {
+            var granted = UserPermissions.EditSettings | UserPermissions.RunReports | UserPermissions.ReleaseJobs;
+            Assert.True(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.RunReports));
+            Assert.False(EnumExtensions.HasFlag(granted, UserPermissions.EditSettings | UserPermissions.EditBalances));
+            Assert.Equal("EditSettings, RunReports, ReleaseJobs", granted.GetDescription());
+            Assert.Null(EnumExtensions.GetEnumAttribute<System.ComponentModel.DescriptionAttribute>(granted));
+        }
+
+        [Fact]
         public void ALocalizedDescriptionWithoutTextShowsItsKey()
         {
             Assert.Equal("No_Such_Key", new LocalizedDescriptionAttribute("No_Such_Key", typeof(Properties.Common)).Description);

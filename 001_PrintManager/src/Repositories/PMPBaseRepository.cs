@@ -33,17 +33,18 @@ namespace PrintManager.Repositories
         /// </summary>
         static PMPBaseRepository()
         {
-            logger.Debug("Using connection string: \"{0}\"", _connectionString);
+            var _logged = new SqlConnectionStringBuilder(_connectionString);
+            _logged.Remove("Password");
+            logger.Debug("Using connection string: \"{0}\"", _logged.ConnectionString);
             using (SqlConnection _connection = new SqlConnection(_connectionString))
             {
                 try
                 {
                     _connection.Open();
 
-                    // With no row in _DB_STATS this stays null rather than falling back to a
-                    // default object.
+                    // With no row in _DB_STATS this falls back to a default object.
                     _settings = _connection.Query<Common.PMPDatabaseSettings>(@"SELECT Top 1 [Signature],[SignatureHash], [Version], [License], [EvaluationMode] FROM [_DB_STATS]")
-                         .FirstOrDefault();
+                         .FirstOrDefault() ?? new Common.PMPDatabaseSettings();
 
                     // If this throws, UserPrivacy keeps its default value and _settings is
                     // replaced by an empty object.
@@ -156,14 +157,14 @@ namespace PrintManager.Repositories
         }
 
         /// <summary>
-        /// Existence is checked by attribute only, but the update also filters by category. If the
-        /// row exists under another category and a non-zero category is passed, nothing is updated
-        /// and nothing is inserted.
+        /// Existence is checked with the same category filter as the update. If the row exists
+        /// only under another category and a non-zero category is passed, a row is inserted under
+        /// that category.
         /// </summary>
         public static void SetConfiguration<T>(SqlConnection conn, string Attribute, Common.ConfigCategories Category, T Value)
         {
             var _sql = @"
-if not exists (Select NULL From [Configuration] WHERE [Attribute] = @Attribute) BEGIN
+if not exists (Select NULL From [Configuration] WHERE [Attribute] = @Attribute AND (isnull(@Category,0) = 0 OR [Category] = @Category)) BEGIN
 
 INSERT INTO [Configuration]([Category],[Attribute],[Data])
      VALUES ( isnull(@Category,0),@Attribute,@Data)
