@@ -129,7 +129,7 @@ namespace DebenuPDFLibraryDLL1016
         // ---- Documents ----
 
         /// <summary>
-        /// Returns the new document's ID (0 on failure) and selects it.
+        /// Returns 1 on success, with the new document selected (SelectedDocument gives its ID), 0 on failure.
         /// </summary>
         public int LoadFromFile(string FileName, string Password)
         {
@@ -143,7 +143,7 @@ namespace DebenuPDFLibraryDLL1016
                 lastError = ErrorUnreadable;
                 return 0;
             }
-            return AddLoadedDocument(source, Password);
+            return AddLoadedDocument(source, Password) == 0 ? 0 : 1;
         }
 
         /// <summary>

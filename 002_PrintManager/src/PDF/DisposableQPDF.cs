@@ -1082,7 +1082,7 @@ namespace PrintManager.PDF
             if (!IsDocumentLoaded || clearOld)
             {
                 ClearLoadedDocument();
-                LoadedDocument = QuickPdf.LoadFromFile(PdfPath, PdfPassword ?? "");
+                LoadedDocument = QuickPdf.LoadFromFile(PdfPath, PdfPassword ?? "") == QuickPdf_Success ? QuickPdf.SelectedDocument() : 0;
             }
             return LoadedDocument != 0;
         }
