@@ -121,14 +121,14 @@ namespace PrintManager.Net35.PMP8Import {
 		public void StopAndDisableService() {
 			//the tracking service on PQQuant servers.
 			try {
-				var pmps = new ServiceController("PMPrinting", Identifier);
+				using var pmps = new ServiceController("PMPrinting", Identifier);
 
 				if (pmps.Status.HasFlag(ServiceControllerStatus.Running)) {
 					pmps.Stop();
 				}
 			} catch { }
 			try {
-				var pms = new ServiceController("PMTracking", Identifier);
+				using var pms = new ServiceController("PMTracking", Identifier);
 
 				if (pms.Status.HasFlag(ServiceControllerStatus.Running)) {
 					//PQ-Server!
@@ -142,7 +142,7 @@ namespace PrintManager.Net35.PMP8Import {
 			}
 
 			try {
-				var pma = new ServiceController("PQService", Identifier);
+				using var pma = new ServiceController("PQService", Identifier);
 
 				if (pma.Status.HasFlag(ServiceControllerStatus.Running)) {
 					//PQ-Server!
@@ -160,7 +160,7 @@ namespace PrintManager.Net35.PMP8Import {
 		/// </summary>
 		public void RestartService() {
 			try {
-				var pmps = new ServiceController("PMPrinting", Identifier);
+				using var pmps = new ServiceController("PMPrinting", Identifier);
 				if (!pmps.Status.HasFlag(ServiceControllerStatus.Running)) {
 					pmps.Start();
 				}
