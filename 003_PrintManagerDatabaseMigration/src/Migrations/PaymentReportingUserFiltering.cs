@@ -1,6 +1,6 @@
 using FluentMigrator;
 
-namespace PrintManager.DatabaseMigration.Migrations._900087___Payment_Reporting_User_Filtering
+namespace PrintManager.DatabaseMigration.Migrations
 {
     [Migration(900087)]
     public class PaymentReportingUserFiltering : Migration
