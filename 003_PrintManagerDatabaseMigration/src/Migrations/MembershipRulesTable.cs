@@ -36,37 +36,37 @@ namespace PrintManager.DatabaseMigration.Migrations
                 .WithColumn("Description").AsString(50).NotNullable();
             // Adding or renumbering an enum member later changes what this migration inserts on a
             // fresh database, but not on one already upgraded.
-            foreach (GroupMembershipPriorityOption os1 in EnumExtensions.GetValues<GroupMembershipPriorityOption>())
+            foreach (GroupMembershipPriorityOption priorityOption in EnumExtensions.GetValues<GroupMembershipPriorityOption>())
             {
                 Insert.IntoTable("MembershipPrimaryGroupType").WithIdentityInsert()
                     .Row(new
                     {
-                        MembershipPrimaryGroupTypeID = (int)os1,
-                        Description = os1,
+                        MembershipPrimaryGroupTypeID = (int)priorityOption,
+                        Description = priorityOption,
                     });
             }
             Create.Table("MembershipBalanceSourceType")
                 .WithColumn("MembershipBalanceSourceTypeID").AsInt32().PrimaryKey().Identity()
                 .WithColumn("Description").AsString(50).NotNullable();
-            foreach (BalanceSource os2 in EnumExtensions.GetValues<BalanceSource>())
+            foreach (BalanceSource balanceSource in EnumExtensions.GetValues<BalanceSource>())
             {
                 Insert.IntoTable("MembershipBalanceSourceType").WithIdentityInsert()
                     .Row(new
                     {
-                        MembershipBalanceSourceTypeID = (int)os2,
-                        Description = os2,
+                        MembershipBalanceSourceTypeID = (int)balanceSource,
+                        Description = balanceSource,
                     });
             }
             Create.Table("MembershipChangeOptionType")
                 .WithColumn("MembershipChangeOptionTypeID").AsInt32().PrimaryKey().Identity()
                 .WithColumn("Description").AsString(50).NotNullable();
-            foreach (MembershipChangeOption os3 in EnumExtensions.GetValues<MembershipChangeOption>())
+            foreach (MembershipChangeOption changeOption in EnumExtensions.GetValues<MembershipChangeOption>())
             {
                 Insert.IntoTable("MembershipChangeOptionType").WithIdentityInsert()
                     .Row(new
                     {
-                        MembershipChangeOptionTypeID = (int)os3,
-                        Description = os3,
+                        MembershipChangeOptionTypeID = (int)changeOption,
+                        Description = changeOption,
                     });
             }
 
