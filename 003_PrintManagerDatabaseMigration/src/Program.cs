@@ -6,12 +6,12 @@ namespace PrintManager.DatabaseMigration
     {
         static void Main(string[] args)
         {
-            var mf = new PMMigrationRunner();
+            var runner = new PMMigrationRunner();
 
             string sMessage;
             // Creation runs before the command is parsed, so any failure code it returns stops
             // both up and down.
-            PMMigrationRunner.DatabaseUpgradeResult ret = mf.Create(out sMessage);
+            PMMigrationRunner.DatabaseUpgradeResult ret = runner.Create(out sMessage);
 
             int targetVersion = 0;
 
@@ -33,7 +33,7 @@ namespace PrintManager.DatabaseMigration
 
                 if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                 {
-                    ret = mf.Upgrade(out sMessage, (targetVersion == 0) ? (int?) null : targetVersion);
+                    ret = runner.Upgrade(out sMessage, (targetVersion == 0) ? (int?) null : targetVersion);
 
                     if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                     {
@@ -55,7 +55,7 @@ namespace PrintManager.DatabaseMigration
                 
                     if (ret == PMMigrationRunner.DatabaseUpgradeResult.Success)
                     {
-                        if ((ret = mf.RevertTo(targetVersion, out ex)) == PMMigrationRunner.DatabaseUpgradeResult.Success)
+                        if ((ret = runner.RevertTo(targetVersion, out ex)) == PMMigrationRunner.DatabaseUpgradeResult.Success)
                         {
                             Console.WriteLine(@"Database Reverted...");
                         }
@@ -80,7 +80,7 @@ namespace PrintManager.DatabaseMigration
                 Console.WriteLine(sMessage);
             }
 
-            // The process exit code is the numeric result code; NoError is also returned for an
+            // The process exit code is the numeric result code; Success is also returned for an
             // unsupported command line when creation succeeded.
             Environment.Exit((int)ret);
         }
