@@ -47,10 +47,10 @@ namespace PrintManager.DatabaseMigration
         /// <summary>
         /// Order matters: the "Helpers" profile runs first so later migrations can call its
         /// functions, and the "MajorVersion" profile runs last so the stored version reflects what
-        /// was actually applied. A revertTo value only migrates up to that version; it never
+        /// was actually applied. A targetVersion value only migrates up to that version; it never
         /// migrates down.
         /// </summary>
-        public DatabaseUpgradeResult Upgrade(out string rawException, int? revertTo = null)
+        public DatabaseUpgradeResult Upgrade(out string rawException, int? targetVersion = null)
         {
             rawException = null;
             // The true argument asks for a connection string to the catalog itself, while Create
@@ -67,8 +67,8 @@ namespace PrintManager.DatabaseMigration
 
                 // Migrate the database to the specified version
 
-                if (revertTo.HasValue)
-                    Migrate(runner => runner.MigrateUp(revertTo.Value), connectionString);
+                if (targetVersion.HasValue)
+                    Migrate(runner => runner.MigrateUp(targetVersion.Value), connectionString);
 
                 // Migrate the datase to the latest version
                 else
