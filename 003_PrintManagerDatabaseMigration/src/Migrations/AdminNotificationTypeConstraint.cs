@@ -5,7 +5,7 @@ namespace PrintManager.DatabaseMigration.Migrations
     using PrintManager.Common;
 
     /// <summary>
-    /// Runs after 900024 and before 900025's domain step, going by migration number.
+    /// Runs after 900024 and before 900026's domain step, going by migration number.
     /// </summary>
     [Migration(900025)]
     public class AdminNotificationTypeConstraint : Migration

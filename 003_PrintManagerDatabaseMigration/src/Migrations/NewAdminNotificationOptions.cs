@@ -17,8 +17,8 @@ namespace PrintManager.DatabaseMigration.Migrations
             this.CopyConfiguration("PRINTER_NOTIFY_ENABLED", "PRINTER_NOTIFY_EMAIL", false);
             this.CopyConfiguration("PRINTER_NOTIFY_ENABLED", "PRINTER_NOTIFY_ADMIN", false);
 
-            // The third argument is false in every call here; its effect depends on
-            // CopyConfiguration, whose code is elsewhere.
+            // The third argument is false in every call here, so each older setting is kept
+            // next to its copy.
             this.CopyConfiguration("SERVER_NO_JOB", "SERVER_NO_JOB_NOTIFY_EMAIL", false);
             this.CopyConfiguration("SERVER_NO_JOB", "SERVER_NO_JOB_NOTIFY_ADMIN", false);
 
