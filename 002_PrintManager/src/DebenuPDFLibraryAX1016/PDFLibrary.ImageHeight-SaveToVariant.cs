@@ -6,7 +6,7 @@ namespace DebenuPDFLibraryAX1016
     public partial class PDFLibrary
     {
         /// <summary>
-        /// The members QuickPDFAX needs from the slice between GetWrappedTextLineCount and
+        /// The members QuickPDFAX needs that fall alphabetically between GetWrappedTextLineCount and
         /// SelectContentStream. Each forwards late-bound through comType.InvokeMember, like the rest
         /// of the wrapper, and casts the boxed result.
         /// </summary>
