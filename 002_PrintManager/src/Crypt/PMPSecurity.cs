@@ -607,18 +607,18 @@ namespace PrintManager.Crypt
                 throw new Exception("Encryption Error");
             }
 
-            var italics = new Byte[data.Length + salt.Length];
-            Buffer.BlockCopy(data, 0, italics, 0, data.Length);
+            var dataAndSalt = new Byte[data.Length + salt.Length];
+            Buffer.BlockCopy(data, 0, dataAndSalt, 0, data.Length);
 
             if (salt != null)
             {
-                Buffer.BlockCopy(salt, 0, italics, data.Length, salt.Length);
+                Buffer.BlockCopy(salt, 0, dataAndSalt, data.Length, salt.Length);
             }
 
             var sha1 = new SHA1CryptoServiceProvider();
             List<Byte[]> hashes = new List<Byte[]>();
-            Byte[] temp = sha1.ComputeHash(italics);
-            hashes.Add(temp);
+            Byte[] firstHash = sha1.ComputeHash(dataAndSalt);
+            hashes.Add(firstHash);
 
             for (int i = 1; i < count; i++)
             {
@@ -632,10 +632,10 @@ namespace PrintManager.Crypt
             {
                 var tobehashed = new List<Byte>(hashes[j - 1]);
 
-                tobehashed.AddRange(italics);
+                tobehashed.AddRange(dataAndSalt);
 
-                Byte[] temp3 = sha1.ComputeHash(tobehashed.ToArray());
-                hashes.Add(temp3);
+                Byte[] nextHash = sha1.ComputeHash(tobehashed.ToArray());
+                hashes.Add(nextHash);
 
                 for (int i = 1; i < count; i++)
                 {
@@ -708,8 +708,8 @@ namespace PrintManager.Crypt
 
                 tobehashed.AddRange(chosen);
 
-                var temp3 = sha1.ComputeHash(tobehashed.ToArray());
-                hashes.Add(temp3);
+                var nextHash = sha1.ComputeHash(tobehashed.ToArray());
+                hashes.Add(nextHash);
 
                 combination = new Byte[hash.Length + data.Length + (salt != null ? salt.Length : 0)];
                 Buffer.BlockCopy(hash, 0, combination, 0, hash.Length);
