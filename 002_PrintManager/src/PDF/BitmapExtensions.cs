@@ -6,8 +6,8 @@ namespace PrintManager.PDF
 	public static class BitmapExtensions {
 		public static Bitmap GetGrayscaleVersion(this Bitmap bitmap) {
 			// Returns a new bitmap the caller must dispose; the source is left untouched.
-			Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height);
-			Graphics g = Graphics.FromImage(temp);
+			Bitmap grayscaleBitmap = new Bitmap(bitmap.Width, bitmap.Height);
+			Graphics g = Graphics.FromImage(grayscaleBitmap);
 			// Rows weight R, G, B by 0.30, 0.59, 0.11 into every output channel, so pure red
 			// becomes gray 0.30; alpha passes unchanged.
 			ColorMatrix grayscaleMatrix = new ColorMatrix(new float[][]
@@ -36,7 +36,7 @@ namespace PrintManager.PDF
 			g.Dispose();
 			attributes.Dispose();
 
-			return temp;
+			return grayscaleBitmap;
 		}
 	}
 }

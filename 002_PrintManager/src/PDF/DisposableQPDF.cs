@@ -99,9 +99,9 @@ namespace PrintManager.PDF
             QuickPdf.SetOrigin(1);
 
             // Get Thumbnail
-            var thumbCopyCount = (originalDimensions.Orientation == Dimensions.PdfOrientation.Landscape ? originalDimensions.Width : originalDimensions.Height) / 1.5;
+            var thumbSize = (originalDimensions.Orientation == Dimensions.PdfOrientation.Landscape ? originalDimensions.Width : originalDimensions.Height) / 1.5;
             
-            using (var thumb = original.GetThumbnail(thumbCopyCount, true, 1))
+            using (var thumb = original.GetThumbnail(thumbSize, true, 1))
             {
                 // A page that failed to render leaves the cover sheet without its preview.
                 if (thumb != null)
@@ -115,8 +115,8 @@ namespace PrintManager.PDF
                         thumb.Save(s, ImageFormat.Bmp);
                         // The bitmap goes in as BMP bytes, and the returned image id is selected
                         // before it is drawn and framed.
-                        var i = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
-                        QuickPdf.SelectImage(i);
+                        var imageID = QuickPdf.AddImageFromVariant(s.ToArray(), 0);
+                        QuickPdf.SelectImage(imageID);
                         QuickPdf.DrawImage(x,y, thumb.Width, thumb.Height);
                         QuickPdf.DrawBox(x,y, thumb.Width, thumb.Height, 0);
                     }
@@ -141,17 +141,17 @@ namespace PrintManager.PDF
             
             QuickPdf.DrawText(36, originalDimensions.Height - 48, "Printed by WebPrint for Print Manager Plus");
             
-            var x2 = string.Format("Total Pages: {0}",original.PageCount);
-            w = QuickPdf.GetTextWidth(x2);
-            QuickPdf.DrawText(originalDimensions.Width - 36 - w, originalDimensions.Height - 48, x2);
+            var footerText = string.Format("Total Pages: {0}",original.PageCount);
+            w = QuickPdf.GetTextWidth(footerText);
+            QuickPdf.DrawText(originalDimensions.Width - 36 - w, originalDimensions.Height - 48, footerText);
 
 
             // The copies line only appears for more than one copy.
             if (coverSheetOptions.CopyCount >1)
             {
-                x2 = string.Format("Copies: {0}", coverSheetOptions.CopyCount);
-                w = QuickPdf.GetTextWidth(x2);
-                QuickPdf.DrawText(originalDimensions.Width - 36 - w, originalDimensions.Height - 36, x2);
+                footerText = string.Format("Copies: {0}", coverSheetOptions.CopyCount);
+                w = QuickPdf.GetTextWidth(footerText);
+                QuickPdf.DrawText(originalDimensions.Width - 36 - w, originalDimensions.Height - 36, footerText);
             }
         }
 
@@ -542,11 +542,11 @@ namespace PrintManager.PDF
                         graphics.Dispose();
                         if (grayscale)
                         {
-                            var bitmap2 = bitmap.GetGrayscaleVersion();
-                            if (bitmap2 != null)
+                            var grayscaleBitmap = bitmap.GetGrayscaleVersion();
+                            if (grayscaleBitmap != null)
                             {
                                 bitmap.Dispose();
-                                bitmap = bitmap2;
+                                bitmap = grayscaleBitmap;
                             }
                         }
                     }
@@ -594,11 +594,11 @@ namespace PrintManager.PDF
                     // If grayscale conversion returns null, the colour bitmap is kept.
                     if (grayscale)
                     {
-                        var bitmap2 = bitmap.GetGrayscaleVersion();
-                        if (bitmap2 != null)
+                        var grayscaleBitmap = bitmap.GetGrayscaleVersion();
+                        if (grayscaleBitmap != null)
                         {
                             bitmap.Dispose();
-                            bitmap = bitmap2;
+                            bitmap = grayscaleBitmap;
                         }
                     }
                 }
