@@ -434,13 +434,13 @@ namespace PrintManager.PDF
                 var dims = GetDemensionsInMM();
                 if (dims.Orientation == Dimensions.PdfOrientation.Landscape)
                 {
-                    QuickPdf.SetupCustomPrinter(printer, 2, (int)dims.Width);
-                    QuickPdf.SetupCustomPrinter(printer, 3, (int)dims.Height);
+                    QuickPdf.SetupCustomPrinter(printer, PAPER_LENGTH, (int)dims.Width);
+                    QuickPdf.SetupCustomPrinter(printer, PAPER_WIDTH, (int)dims.Height);
                 }
                 else
                 {
-                    QuickPdf.SetupCustomPrinter(printer, 2, (int)dims.Height);
-                    QuickPdf.SetupCustomPrinter(printer, 3, (int)dims.Width);
+                    QuickPdf.SetupCustomPrinter(printer, PAPER_LENGTH, (int)dims.Height);
+                    QuickPdf.SetupCustomPrinter(printer, PAPER_WIDTH, (int)dims.Width);
                 }
 
                 // -1 leaves the printer's default tray in place.
@@ -464,7 +464,7 @@ namespace PrintManager.PDF
 
                 if (
                     QuickPdf.PrintDocument(printer, startPage, endPage == -1 ? this.PageCount : endPage,
-                        QuickPdf.PrintOptions(1, 0, title)) != QuickPdf_Success)
+                        QuickPdf.PrintOptions((int)PageScaling.FitToPaper, 0, title)) != QuickPdf_Success)
                 {
                     throw new Exception("QuickPdf.PrintDocument() call failed");
                 }
