@@ -975,19 +975,16 @@ namespace PrintManager.PDF
                 }
 
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                var msg = e.Message;
-
                 if (supportDLL)
                 {
                     try
                     {
                         LoadDLL();
                     }
-                    catch (Exception dll)
+                    catch (Exception)
                     {
-                        var dllMsg = dll.Message;
                     }
                 }
             }
