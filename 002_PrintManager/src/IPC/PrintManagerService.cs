@@ -289,17 +289,17 @@ namespace PrintManager.IPC
         }
 
         /// <summary>
-        /// The userName parameter holds the group or OU name. As with LookupUser, 0 covers an
+        /// groupOUName is the name of the group or OU. As with LookupUser, 0 covers an
         /// unreachable service, and the Found flag is not checked.
         /// </summary>
-        public int LookupGroupOU(string Domain, string userName, bool isOU)
+        public int LookupGroupOU(string Domain, string groupOUName, bool isOU)
         {
             LookupGroupOUResult Result = null;
             string XMLResult;
 
             LookupGroupOUAttempt call = new LookupGroupOUAttempt();
             call.Domain = Domain;
-            call.GroupOUName = userName;
+            call.GroupOUName = groupOUName;
             call.IsOU = (isOU) ? BoolEnum.True : BoolEnum.False;
 
             if (PMP_Interprocess_Client.PMPIPCAdminAPICall(call.GetXMLMessage(), out XMLResult, "."))
