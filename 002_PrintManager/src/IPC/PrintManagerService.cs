@@ -334,8 +334,7 @@ namespace PrintManager.IPC
                     {
                         try
                         {
-                            ServiceStatus deserializedResult = XmlHelper.Deserialize<ServiceStatus>(XMLResult);
-                            _state = deserializedResult;
+                            _state = XmlHelper.Deserialize<ServiceStatus>(XMLResult);
                         }
                         catch (Exception)
                         {
