@@ -1,7 +1,7 @@
 namespace PrintManager.Common
 {
     /// <summary>
-    /// WebPortal is pinned at 100; the others run 0 to 8 implicitly, so new members inserted before
+    /// WebPortal is pinned at 100; the others run 0 to 10 implicitly, so new members inserted before
     /// it shift those values.
     /// </summary>
     public enum ConfigCategories

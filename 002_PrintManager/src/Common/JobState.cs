@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 namespace PrintManager.Common
 {
     /// <summary>
-    /// Stored as "0" to "9"; Unknown is 0 and so is the default for uninitialized jobs.
+    /// Stored as "0" to "14"; Unknown is 0 and so is the default for uninitialized jobs.
     /// </summary>
     public enum JobState
     {
