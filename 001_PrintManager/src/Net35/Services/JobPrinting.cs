@@ -239,7 +239,7 @@ namespace PrintManager.Net35.Services
 					PrintManagerPrintingService.IPMPPrintServices>(new NetTcpBinding() {
 						SendTimeout = new TimeSpan(0, 30, 0),    // 30 minutes
 					},
-					new EndpointAddress(new Uri($"net.tcp://{server}:{48115}/PMPPrint")));
+					new EndpointAddress(new Uri($"net.tcp://{server}:{PrintManagerPrintingService.PMPPrintService.PRINTING_PORT}/PMPPrint")));
 
 		}
 
