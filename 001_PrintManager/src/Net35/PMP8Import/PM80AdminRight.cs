@@ -23,7 +23,7 @@ namespace PrintManager.Net35.PMP8Import
         /// bit, regardless of the legacy entry.
         /// </summary>
         public AdminLevel AdminLevel { get { return AdminLevel.Manager; } }
-        public UserPermissions AdminRightsFlags { get { return (UserPermissions)(0x7fffffff); } }
+        public UserPermissions AdminRightsFlags { get { return UserPermissions.All; } }
         /// <summary>
         /// A restriction applies only when its filter flag is set and its list text is non-empty;
         /// otherwise the matching array is null, not empty.
