@@ -361,7 +361,7 @@ namespace PrintManager.Net35.PMP8Import
 
                     ImportRepository.SetConfiguration(ConfigCategories.Privacy, "PRIVACY_MASK_TITLES", LegacyRepository.GetConfigAsBool("bMaskJobTitles"));
 
-                    var importConsole = LegacyRepository.GetConfigAsBool("nXMLImportTimerOption", 0);
+                    var importConsole = LegacyRepository.GetConfigAsBool("nXMLImportTimerOption", BoolEnum.False);
                     if ( importConsole == BoolEnum.True )
                     {
                         // Defaults to a 22:00 to 02:00 window today, so the end falls before the
