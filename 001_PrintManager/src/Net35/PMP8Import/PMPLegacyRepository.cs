@@ -206,11 +206,11 @@ namespace PrintManager.Net35.PMP8Import
         {
             try
             {
-                using (RegistryKey timeQuery = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\services\PQService"))
+                using (RegistryKey serviceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\services\PQService"))
                 {
-                    if (timeQuery != null)
+                    if (serviceKey != null)
                     {
-                        string imagePath = timeQuery.GetValue("ImagePath") as string;
+                        string imagePath = serviceKey.GetValue("ImagePath") as string;
                         if (!String.IsNullOrEmpty(imagePath))
                         {
                             // In a 64-bit process the service path under System32 is rewritten to
@@ -236,7 +236,7 @@ namespace PrintManager.Net35.PMP8Import
                         {
                             logger.Error("Path to PQService.exe could not be found to verify version.");
                         }
-                        timeQuery.Close();
+                        serviceKey.Close();
                     }
                     else
                     {
