@@ -590,8 +590,7 @@ Select Distinct (PrintServer + '\' + PrinterName) AS ImportPrinter From JobLog
 Where PrintServer <> '*' AND PrintServer <> '+'
 ) UniquePrinters
 ";
-                var result = connection.Query<int>(query).FirstOrDefault();
-                return result;
+                return connection.Query<int>(query).FirstOrDefault();
             }
         }
 
