@@ -27,16 +27,16 @@ namespace PrintManager.Net35.PMP8Import
 			InGroupQuotas = true;
 		}
 
-		public static PM80GroupOU Create(string domain, string groupOU, bool inGroupQuotas, LegacyGroupType? gt)
+		public static PM80GroupOU Create(string domain, string groupOU, bool inGroupQuotas, LegacyGroupType? groupType)
 		{
 			if (string.IsNullOrEmpty(groupOU))
 			{
 				return null;
 			}
-			return new PM80GroupOU(domain,groupOU, inGroupQuotas, gt);
+			return new PM80GroupOU(domain,groupOU, inGroupQuotas, groupType);
 		}
 		
-		private PM80GroupOU(string domain, string groupOU, bool inGroupQuotas, LegacyGroupType? gt)
+		private PM80GroupOU(string domain, string groupOU, bool inGroupQuotas, LegacyGroupType? groupType)
 		{
 			if (string.IsNullOrEmpty(groupOU))
 			{
@@ -45,7 +45,7 @@ namespace PrintManager.Net35.PMP8Import
 
 			_domain = new PM80Domain(domain);
 			GroupName = groupOU;
-			Type= gt;
+			Type= groupType;
 			InGroupQuotas = inGroupQuotas;
 		}
 
