@@ -71,11 +71,11 @@ namespace PrintManager.Api.Models
 
         public UserImport Validate()
         {
-            if (!this.UserName.MeetsMinLength(3))
+            if (!this.UserName.MeetsMinLength(UserImport.MinimumNameLength))
             {
                 this.Valid = ImportValidation.MissingName;
             }
-            else if (!this.Password.MeetsMinLength(4, true))
+            else if (!this.Password.MeetsMinLength(UserImport.MinimumPasswordLength, true))
             {
                 this.Valid = ImportValidation.PasswordTooShort;
             }
