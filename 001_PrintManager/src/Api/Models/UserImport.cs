@@ -47,7 +47,7 @@ namespace PrintManager.Api.Models
 
             if (
                     this.Password.MeetsMinLength(UserImport.MinimumPasswordLength) &&
-                    (new PrintManager.Net35.PMPSecurityV2() as PMPSecurity).GeneratePasswordHash(this.Password, out encryptPassword, PMPSecurity.PMP_HASH_TYPE.SHA512_v1)
+                    new PrintManager.Net35.PMPSecurityV2().GeneratePasswordHash(this.Password, out encryptPassword, PMPSecurity.PMP_HASH_TYPE.SHA512_v1)
                 )
             {
                 return encryptPassword;
