@@ -91,7 +91,7 @@ namespace PrintManager.Repositories
         /// </summary>
         internal int GetServerID(string ServerName, ActiveState StateIfNew)
         {
-            string ServerID = @"
+            string query = @"
 Declare @ServiceID int Set @ServiceID = 0
 Select Top 1 @ServiceID = ServiceID FROM [Services] Where NetBIOSName = @ServerName
 
@@ -106,7 +106,7 @@ Select @ServiceID As ServiceID;
             {
                 // The name is uppercased so that lookup and insert use the same form. For example,
                 // "printsrv01" is stored and found as "PRINTSRV01".
-                return conn.Query<int>(ServerID, new { ServerName = ServerName.ToUpper(), StateIfNew = (int)StateIfNew }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(query, new { ServerName = ServerName.ToUpper(), StateIfNew = (int)StateIfNew }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -132,7 +132,7 @@ Select @ServiceID As ServiceID;
                 return 0; //an empty size name like NONAME causes issues
             }
 
-            string PageSizeID = @"
+            string query = @"
                 Declare @ID int  SET @ID=isnull((Select Top 1 PageSizeID From PageSizes Where Width = Round(@Width,2) AND Height = @Height AND Active=@Active AND IsDefault=0),0) 
 
 			    if (@ID = 0) BEGIN 
@@ -146,7 +146,7 @@ Select @ServiceID As ServiceID;
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(PageSizeID, new { Name = Name, Width = Width, Height = Height, Active = ActiveState.Active }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(query, new { Name = Name, Width = Width, Height = Height, Active = ActiveState.Active }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -169,7 +169,7 @@ UPDATE PageSizes SET [MonoCostPerPage] = @MonoCostPerPage,[ColorCostPerPage] = @
         /// </summary>
         internal int GetPrintQueueID(PM80PrintQueue printer)
         {
-            string PrinterID = @"
+            string query = @"
 Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Printers Where ServiceID = @ServiceID AND PrinterName = @PrinterName AND (@InPrintersTab=0 OR Active > @Removed) AND [Type]=@Type),0)
 
 
@@ -191,7 +191,7 @@ Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Prin
             {
                 // Active applies only to a newly inserted row. An existing match is returned
                 // unchanged.
-                return conn.Query<int>(PrinterID,
+                return conn.Query<int>(query,
                     new
                     {
                         InPrintersTab = printer.InPrintersTab,
@@ -237,7 +237,7 @@ Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Prin
 
         internal int GetPrinterGroupID(string GroupName)
         {
-            string PrinterGroupID = @"
+            string query = @"
 Declare @PrinterGroupID int Set @PrinterGroupID = 0
 Select Top 1 @PrinterGroupID = PrinterGroupID FROM [PrinterGroups] Where GroupName = @GroupName
 
@@ -251,7 +251,7 @@ Select @PrinterGroupID As PrinterGroupID;
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(PrinterGroupID, new
+                return conn.Query<int>(query, new
                 {
                     GroupName = GroupName
                 }, CurrentTransaction).FirstOrDefault();
@@ -398,7 +398,7 @@ WHERE AdminLevel <= @AdminLevel AND UserID = @UserID
         /// </summary>
         internal int GetBillingID(string ProjectName, bool Active)
         {
-            string BillingID = @"
+            string query = @"
 Declare @BillingID int SET @BillingID = isnull((SELECT Top 1 BillingID FROM Billings WHERE Active > @Removed AND Name=@ProjectName AND [ParentID] is NULL), 0)
 
 IF (@BillingID = 0) BEGIN 
@@ -411,7 +411,7 @@ Select @BillingID
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, ProjectName = ProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(query, new { Removed = ActiveState.Disabled, ProjectName = ProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled }, CurrentTransaction).FirstOrDefault();
             }
         }
 
@@ -421,7 +421,7 @@ Select @BillingID
         /// </summary>
         internal int GetSubBillingID(string SubProjectName, int ParentID, bool Active)
         {
-            string BillingID = @"
+            string query = @"
 Declare @BillingID int SET @BillingID = isnull((SELECT Top 1 BillingID FROM Billings WHERE Active > @Removed AND [ParentID] = @ParentID  AND Name=@SubProjectName), 0)
 
 IF (@BillingID = 0) BEGIN 
@@ -434,7 +434,7 @@ Select @BillingID
 
             using (var conn = GetConnection())
             {
-                return conn.Query<int>(BillingID, new { Removed = ActiveState.Disabled, SubProjectName = SubProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled, ParentID = ParentID }, CurrentTransaction).FirstOrDefault();
+                return conn.Query<int>(query, new { Removed = ActiveState.Disabled, SubProjectName = SubProjectName, ActiveState = Active ? ActiveState.Active : ActiveState.Disabled, ParentID = ParentID }, CurrentTransaction).FirstOrDefault();
             }
         }
 
