@@ -563,14 +563,14 @@ Update PrinterBillingOptions SET NoClientAction=@State, Timer=@Timer Where Print
         public void SetDefaultRestrictionAction(RestrictionType res, JobState action, string message)
         {
             // Changes the default action of every restriction of this type.
-            string SetNoClientState = @"
+            string query = @"
 Update RestrictionActions Set Message=@message, JobAction=@action FROM RestrictionActions
 Inner Join Restrictions ON RestrictionActions.RestrictionActionID=Restrictions.DefaultActionID
 WHERE Restrictions.RestrictionTypeID=@res
 ";
             using (var conn = GetConnection())
             {
-                conn.Execute(SetNoClientState, new
+                conn.Execute(query, new
                 {
                     message = message,
                     res = (int)res,
@@ -584,13 +584,13 @@ WHERE Restrictions.RestrictionTypeID=@res
         /// </summary>
         public void SetBalanceActions(JobState OutAction, string OutMessage, bool LowBalanceOption, double Threshold, string LowMessage)
         {
-            string SetNoClientState = @"
+            string query = @"
 Update RestrictionActions SET Message=@OutMessage, JobAction=@OutAction From RestrictionActions
 INNER JOIN Balances ON Balances.IsDefault=1 AND Balances.IsPaid=0 AND Balances.BalanceOutActionID=RestrictionActions.RestrictionActionID
 ";
             using (var conn = GetConnection())
             {
-                conn.Execute(SetNoClientState, new
+                conn.Execute(query, new
                 {
                     OutAction=OutAction,
                     OutMessage=OutMessage
@@ -600,13 +600,13 @@ INNER JOIN Balances ON Balances.IsDefault=1 AND Balances.IsPaid=0 AND Balances.B
                 // action stay as they are.
                 if (LowBalanceOption)
                 {
-                    SetNoClientState = @"
+                    query = @"
 Update Balances Set LowBalanceThreshold=@Threshold, LowBalanceOption=@LowBalanceOption WHERE Balances.IsDefault=1 AND Balances.IsPaid=0
 
 Update RestrictionActions SET Message=@LowMessage, JobAction=@Printed,SendClientPopup=@LowBalanceOption  From RestrictionActions
 INNER JOIN Balances ON Balances.IsDefault=1 AND Balances.IsPaid=0 AND Balances.BalanceLowActionID=RestrictionActions.RestrictionActionID
 ";
-                    conn.Execute(SetNoClientState, new
+                    conn.Execute(query, new
                     {
                         LowBalanceOption = LowBalanceOption,
                         Threshold=Threshold,
@@ -816,11 +816,11 @@ DELETE FROM [PrinterWebOptions]  WHERE PrinterOverrideID=@PrinterID
             // One web row covers both settings. It is written when either of them is on.
             if (printer.HoldForRelease || printer.WebPrintEnabled)
             {
-                string SetPrimaryPrinterGroup = @"
+                string SetWebPrint = @"
 INSERT INTO [PrinterWebOptions] ([AllowWebPrint],[HoldAllJobs],[AllowEndUserRelease],[PrinterOverrideID])
      VALUES(@WebPrintEnabled,@HoldForRelease,@AllowEndUserRelease,@PrinterID)
 ";
-                conn.Execute(SetPrimaryPrinterGroup, new
+                conn.Execute(SetWebPrint, new
                 {
                     PrinterID = printer.PrinterID,
                     HoldForRelease = printer.HoldForRelease,
