@@ -343,11 +343,11 @@ WHERE AdminLevel <= @AdminLevel AND UserID = @UserID
                     {
                         // Only entries of the form DOMAIN\Name are used, for example "CORP\Sales".
                         // Entries with more or fewer parts are skipped without an error.
-                        string[] SP = ou.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
-                        if (SP.Length == 2)
+                        string[] parts = ou.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length == 2)
                         {
                             var goID = GroupOUs.InsertGetItem(
-                                PM80GroupOU.Create(SP[0], SP[1], true, PM80GroupOU.LegacyGroupType.OrganizationalUnit)
+                                PM80GroupOU.Create(parts[0], parts[1], true, PM80GroupOU.LegacyGroupType.OrganizationalUnit)
                                 ).GroupOUID;
 
                             conn.Execute("INSERT INTO [UserRightsByGroupOU] ([UserID],[GroupOUID]) VALUES(@UserID,@GroupOUID)",
@@ -363,11 +363,11 @@ WHERE AdminLevel <= @AdminLevel AND UserID = @UserID
                     foreach (var group in AR.RestrictedGroups)
                     {
                         // Same DOMAIN\Name rule as for OUs. Other shapes are skipped.
-                        string[] SP = group.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
-                        if (SP.Length == 2)
+                        string[] parts = group.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length == 2)
                         {
                             var goID = GroupOUs.InsertGetItem(
-                                PM80GroupOU.Create(SP[0], SP[1], true, PM80GroupOU.LegacyGroupType.Group)
+                                PM80GroupOU.Create(parts[0], parts[1], true, PM80GroupOU.LegacyGroupType.Group)
                                 ).GroupOUID;
 
                             conn.Execute("INSERT INTO [UserRightsByGroupOU] ([UserID],[GroupOUID]) VALUES(@UserID,@GroupOUID)",
