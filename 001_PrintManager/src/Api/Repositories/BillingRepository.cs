@@ -456,14 +456,14 @@ Select @BillingID
             if (parents != null)
             {
                 //try to find a cached parent
-                List<BillingImportResult> id;
+                List<BillingImportResult> cached;
                 // Parent names are cached under their lower-case form, so lookups that differ only
                 // in case share one entry.
-                if (parents.TryGetValue(parentName.ToLower(), out id))
+                if (parents.TryGetValue(parentName.ToLower(), out cached))
                 {
                     // Only the first cached result for a name is used; any later entries in the
                     // list are ignored.
-                    return id.FirstOrDefault().BillingID.Value; //assume the first parent we found is the right one
+                    return cached.FirstOrDefault().BillingID.Value; //assume the first parent we found is the right one
                 }
                 else
                 {
