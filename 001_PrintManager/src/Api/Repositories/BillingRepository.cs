@@ -382,9 +382,9 @@ Select @BillingID AS BillingID, @isDuplicate as Duplicate
                         BillingPhone = im.BillingPhone,
                         Markup = im.GetMarkupForDB(),
                         Password = im.GetEncryptedPassword(),
-                        PasswordOption = string.IsNullOrEmpty(im.Password) ? 0 : 1,
+                        PasswordOption = string.IsNullOrEmpty(im.Password) ? (int)PasswordOption.None : (int)PasswordOption.Prompt,
                         Pincode = im.QualifiedPincode(),
-                        PincodeOption = string.IsNullOrEmpty(im.QualifiedPincode()) ? 0 : 2
+                        PincodeOption = string.IsNullOrEmpty(im.QualifiedPincode()) ? (int)PincodeOption.None : (int)PincodeOption.Custom
                     }).FirstOrDefault();
 
                     // The query always selects one row, even when nothing was written, so a result
