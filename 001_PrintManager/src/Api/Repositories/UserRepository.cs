@@ -440,7 +440,7 @@ end
             using (SqlConnection DB = GetConnection()) {
                 // Passwords shorter than the minimum hash to null, so the stored password is left
                 // unchanged.
-                var x = DB.Query<UserImportDatabaseResult>(sql, new {
+                var result = DB.Query<UserImportDatabaseResult>(sql, new {
                     OverrideUser,
                     user.UserName,
                     user.DomainID,
@@ -452,11 +452,11 @@ end
                 }).FirstOrDefault();
 
                 // When the batch returns no row, UserID stays unset and Duplicate stays false.
-                if(x != null) {
+                if(result != null) {
                     return new UserImportResult() {
                         ImportedUser = user,
-                        UserID = x.UserID,
-                        Duplicate = !x.IsNew
+                        UserID = result.UserID,
+                        Duplicate = !result.IsNew
                     };
                 } else {
                     return new UserImportResult() {
