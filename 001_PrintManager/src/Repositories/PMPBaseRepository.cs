@@ -517,7 +517,7 @@ WHERE u.UserID = @userID
 
             using (var conn = GetConnection())
             {
-                var data = conn.Query<DatabaseWebSession>(_sql,
+                return conn.Query<DatabaseWebSession>(_sql,
                                              new
                                              {
                                                  Type = (int)type,
@@ -525,7 +525,6 @@ WHERE u.UserID = @userID
                                                  Expired = DateTime.Now //token is expired if now >= expiration
                                              })
                                              .FirstOrDefault();
-                return data;
             }
         }
 

@@ -291,9 +291,7 @@ WHERE JobID = @jobID AND (
                 };
                 // The procedure is expected to return at least one row; First throws if it returns
                 // none. No user rights are checked here, so callers must check access first.
-                bool result = connection.Query<bool>("[RetractJob]", p, commandType: CommandType.StoredProcedure).First();
-                
-                return result;
+                return connection.Query<bool>("[RetractJob]", p, commandType: CommandType.StoredProcedure).First();
             }
         }
 
