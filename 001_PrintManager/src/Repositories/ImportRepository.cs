@@ -215,7 +215,7 @@ Declare @PRINTERID int SET @PRINTERID=isnull((Select Top 1 [PrinterID] From Prin
                         "Exec [InsertNewPrinter] @ServiceID,@Type,@Name,@Active ",
                      new
                      {
-                         ServiceID = ServiceID != 0 ? (int?)ServiceID : (int?)null,
+                         ServiceID = ServiceID != 0 ? (int?)ServiceID : null,
                          Type = Type,
                          Name = Name,
                          Active = ActiveState.Active
