@@ -382,9 +382,9 @@ Select @BillingID AS BillingID, @isDuplicate as Duplicate
                         BillingPhone = im.BillingPhone,
                         Markup = im.GetMarkupForDB(),
                         Password = im.GetEncryptedPassword(),
-                        PasswordOption = string.IsNullOrEmpty(im.Password) ? 0 : 1,
+                        PasswordOption = string.IsNullOrEmpty(im.Password) ? (int)PasswordOption.None : (int)PasswordOption.Prompt,
                         Pincode = im.QualifiedPincode(),
-                        PincodeOption = string.IsNullOrEmpty(im.QualifiedPincode()) ? 0 : 2
+                        PincodeOption = string.IsNullOrEmpty(im.QualifiedPincode()) ? (int)PincodeOption.None : (int)PincodeOption.Custom
                     }).FirstOrDefault();
 
                     // The query always selects one row, even when nothing was written, so a result
@@ -456,14 +456,14 @@ Select @BillingID
             if (parents != null)
             {
                 //try to find a cached parent
-                List<BillingImportResult> id;
+                List<BillingImportResult> cached;
                 // Parent names are cached under their lower-case form, so lookups that differ only
                 // in case share one entry.
-                if (parents.TryGetValue(parentName.ToLower(), out id))
+                if (parents.TryGetValue(parentName.ToLower(), out cached))
                 {
                     // Only the first cached result for a name is used; any later entries in the
                     // list are ignored.
-                    return id.FirstOrDefault().BillingID.Value; //assume the first parent we found is the right one
+                    return cached.FirstOrDefault().BillingID.Value; //assume the first parent we found is the right one
                 }
                 else
                 {
