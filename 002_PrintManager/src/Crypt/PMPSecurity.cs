@@ -583,7 +583,7 @@ namespace PrintManager.Crypt
             var strBytes = new System.IO.StringReader(data);
             for (int i = 0; i < bytes.Length; i++)
             {
-                bytes[i] = Convert.ToByte(new string(new Char[] { (Char)strBytes.Read(), (Char)strBytes.Read() }), IV_SIZE);
+                bytes[i] = Convert.ToByte(new string(new Char[] { (Char)strBytes.Read(), (Char)strBytes.Read() }), 16);
             }
 
             strBytes.Dispose();
