@@ -1,7 +1,7 @@
 /*
  * STAND-IN for msi.dll, the Windows Installer engine. This is NOT the real thing.
  *
- * It lets the installer custom actions (004_PMInstall) run under mono on Linux. The DTF
+ * It lets the installer custom actions (PMInstall) run under mono on Linux. The DTF
  * assembly Microsoft.Deployment.WindowsInstaller.dll (NuGet package `wix` 3.14.1,
  * tools/sdk/) P/Invokes "msi.dll"; this library answers exactly the calls that DTF's
  * Session makes for the members the custom actions use:

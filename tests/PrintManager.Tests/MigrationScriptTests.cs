@@ -22,7 +22,7 @@ namespace PrintManager.Tests
         [Fact]
         public void EveryScriptTheMigrationsNameIsEmbedded()
         {
-            var source = Path.Combine(Path.GetDirectoryName(typeof(MigrationScriptTests).Assembly.Location), "..", "..", "..", "..", "..", "003_PrintManagerDatabaseMigration", "src");
+            var source = Path.Combine(Path.GetDirectoryName(typeof(MigrationScriptTests).Assembly.Location), "..", "..", "..", "..", "..", "PrintManager.DatabaseMigration", "src");
             var named = Directory.GetFiles(source, "*.cs", SearchOption.AllDirectories)
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"EmbeddedScript\(\s*""([^""]+)""\s*\)").Cast<Match>().Select(m => m.Groups[1].Value))
                 .Distinct().ToList();
